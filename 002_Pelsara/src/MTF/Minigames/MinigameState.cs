@@ -1,0 +1,12 @@
+namespace Pelsara.MTF.Minigames {
+	/// <summary>
+	/// Declared in play order, from WaitingToPlay through Ended. WaitingToPlay is the default.
+	/// </summary>
+	public enum MinigameState {
+    WaitingToPlay,
+    Playing,
+    Paused,
+    EndedAndWaitingToContinue,
+    Ended
+  }
+}

@@ -1,0 +1,24 @@
+using Pelsara.Framework.Routines;
+using UnityEngine;
+
+namespace Pelsara.Pooling
+{
+    public class ReturnToPoolAfterSeconds : MonoBehaviour, IOnSpawn
+    {
+        /// <summary>
+        /// Runs on every spawn, so each reuse of the instance starts a fresh countdown.
+        /// </summary>
+        void IOnSpawn.OnSpawn()
+        {
+            Routine.WaitForSeconds( seconds, ReturnToPool );
+        }
+
+        private void ReturnToPool()
+        {
+            SimplePool.Despawn( this );
+        }
+
+        [SerializeField]
+        private float seconds;
+    }
+}

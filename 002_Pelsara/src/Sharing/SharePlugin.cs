@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace Pelsara.Sharing
+{
+    public static class SharePlugin
+    {
+        private static ISharePlugin instance = null;
+
+        /// <summary>
+        /// Built on first read, and the same object is returned after that.
+        /// </summary>
+        public static ISharePlugin Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    CreateInstance();
+                }
+                return instance;
+            }
+        }
+
+        private static void CreateInstance()
+        {
+            instance = new AndroidSharePlugin();
+        }
+    }
+}
