@@ -63,7 +63,14 @@ namespace UnityEngine
         {
             if (type.IsAbstract) throw new ArgumentException($"Cannot add component of abstract type {type.Name}");
             var component = (Component)Activator.CreateInstance(type, true);
+            InitSerializedDefaults(component);
             component.gameObject = this;
+            if (component is Transform replacement && components.Count > 0)
+            {
+                replacement.TakeOver((Transform)components[0]);
+                components[0] = component;
+                return component;
+            }
             components.Add(component);
             return component;
         }
@@ -125,8 +132,9 @@ namespace UnityEngine
         {
             var clone = new GameObject(source.name, false) { layer = source.layer, tag = source.tag };
             map[source] = clone;
-            map[source.transform] = clone.transform;
             var sourceTransform = source.transform;
+            if (sourceTransform.GetType() != typeof(Transform)) clone.AddComponentInternal(sourceTransform.GetType());
+            map[sourceTransform] = clone.transform;
             clone.transform.CopyLocal(sourceTransform);
             foreach (var component in source.components.Skip(1).Where(c => !c.destroyed))
             {

@@ -97,7 +97,7 @@ namespace UnityEngine
             if (parent != null) t.SetParent(parent, false);
             if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
             else if (parent != null && worldSpace) { t.position = sourceGo.transform.position; t.rotation = sourceGo.transform.rotation; }
-            foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
+            foreach (var pair in map.Where(p => p.Key is Component && p.Key.GetType() != typeof(Transform)))
                 CopySerialized(pair.Key, pair.Value, map);
             clone.ActivateFromClone(sourceGo.activeSelf);
             return map[original];
@@ -114,6 +114,29 @@ namespace UnityEngine
             typeof(Behaviour), typeof(MonoBehaviour), typeof(ScriptableObject), typeof(Transform), typeof(GameObject) };
 
         // Engine types keep their native data whole; scripts keep public and [SerializeField] fields.
+        /// As Unity's serializer does for a new object: strings, lists, arrays and [Serializable] classes are never null.
+        internal static void InitSerializedDefaults(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            for (var type = target.GetType(); type != null && !CoreTypes.Contains(type); type = type.BaseType)
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    var fieldType = f.FieldType;
+                    if (!IsSerialized(f) || f.GetValue(target) != null || typeof(Object).IsAssignableFrom(fieldType)
+                        || fieldType.IsValueType || fieldType.IsAbstract || fieldType.IsInterface) continue;
+                    object value = null;
+                    if (fieldType == typeof(string)) value = "";
+                    else if (fieldType.IsArray) value = Array.CreateInstance(fieldType.GetElementType(), 0);
+                    else if (fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(fieldType);
+                    else if (fieldType.IsSerializable && !fieldType.IsGenericTypeDefinition && fieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                    {
+                        value = Activator.CreateInstance(fieldType, true);
+                        InitSerializedDefaults(value, depth + 1);
+                    }
+                    if (value != null) f.SetValue(target, value);
+                }
+        }
+
         static bool IsSerialized(FieldInfo f) => !f.IsInitOnly && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType)
             && (f.DeclaringType.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 

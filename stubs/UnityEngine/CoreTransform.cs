@@ -141,6 +141,17 @@ namespace UnityEngine
 
         public void DetachChildren() { foreach (var child in children.ToArray()) child.SetParent(null, true); }
 
+        /// A RectTransform added to a game object takes the place of its plain Transform.
+        internal void TakeOver(Transform old)
+        {
+            CopyLocal(old);
+            parentTransform = old.parentTransform;
+            if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(old)] = this;
+            children.AddRange(old.children);
+            foreach (var child in children) child.parentTransform = this;
+            old.destroyed = true;
+        }
+
         internal void CopyLocal(Transform source)
         {
             localPosition = source.localPosition;

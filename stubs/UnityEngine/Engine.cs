@@ -36,6 +36,9 @@ namespace UnityEngine
             foreach (var hook in hooks) hook.Invoke(null, null);
         }
 
+        /// Preloads every asset of the shipped data folder, as the player does at start.
+        public static void LoadAssets(string folder) => AssetStore.Load(folder);
+
         public static void RunFrame(float deltaTime = 1f / 60f)
         {
             InFrame = true;
@@ -88,12 +91,14 @@ namespace UnityEngine
             foreach (var go in GameObject.All.Where(g => g.transform.parent == null).ToList()) Object.DestroyImmediate(go);
             foreach (var so in ScriptableObjects.ToList()) Object.DestroyImmediate(so);
             ScriptableObjects.Clear();
+            AssetStore.Clear();
             Invokes.Clear();
             pendingDestroys.Clear();
             Time.time = Time.unscaledTime = Time.fixedTime = Time.realtimeSinceStartup = Time.deltaTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
             QuitRequested = false;
+            Input.ResetInputAxes();
         }
 
         internal static void ScheduleDestroy(Object target, float due) => pendingDestroys.Add((target, due));

@@ -12,6 +12,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type, Action<ScriptableObject> fill)
         {
             var instance = (ScriptableObject)Activator.CreateInstance(type, true);
+            InitSerializedDefaults(instance);
             fill?.Invoke(instance);
             Engine.ScriptableObjects.Add(instance);
             Engine.SendMessage(instance, "Awake");

@@ -57,7 +57,7 @@ namespace Pelsara.Splines
 			{
 				float conversion = fraction * SegmentCount;
 				startIndex = Mathf.FloorToInt(conversion) * (PointsPerSegment - 1);
-				fraction = conversion - startIndex;
+				fraction = conversion - startIndex / (PointsPerSegment - 1);
 			}
 
 			return startIndex;
@@ -92,8 +92,8 @@ namespace Pelsara.Splines
 				float endDist = distances[currentIndex + 1];
 				float fraction = (distance - startDist) / (endDist - startDist);
 
-				float startMarker = (float)currentIndex / (float)distances.Length;
-				return startMarker + fraction / distances.Length;
+				float startMarker = (float)currentIndex / (float)(distances.Length - 1);
+				return startMarker + fraction / (distances.Length - 1);
 			}
 			else
 			{
@@ -117,8 +117,7 @@ namespace Pelsara.Splines
 			int endIndex = Mathf.CeilToInt(fraction * (distances.Length - 1));
 			int startIndex = Mathf.Max(0, endIndex - 1);
 
-			float fractionUnit = 1f / (distances.Length - 1);
-			float lerpFactor = (fraction % fractionUnit) / fractionUnit;
+			float lerpFactor = fraction * (distances.Length - 1) - startIndex;
 			return Mathf.Lerp(distances[startIndex], distances[endIndex], lerpFactor);
 		}
 

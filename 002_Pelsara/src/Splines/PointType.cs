@@ -7,7 +7,16 @@ namespace Pelsara.Splines {
         Handle,
 
         //The raycast has hit a point
-        Point
+        Point,
+
+        //A bezier point the curve passes through
+        Anchor,
+
+        //A bezier point that only bends the curve
+        Control,
+
+        //A biarc point that only steers a tangent
+        Invisible
 
     } //End of the PointType
 

@@ -1,5 +1,6 @@
 using System;
 using Pelsara.Framework.Attributes;
+using Pelsara.Framework.Sheets;
 
 namespace Pelsara.Framework.Enums
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 namespace Pelsara.Framework.Enums
 {
     using UnityEngine;
+    using Utilities;
 
     /// <summary>
     /// Lookup of enums by guid or type through the last enabled registry asset.
