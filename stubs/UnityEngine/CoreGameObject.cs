@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> All = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
         internal bool dontDestroyOnLoad;
+        internal readonly int sceneHandle = SceneManagement.SceneManager.ActiveHandle;
         bool active = true;
 
         public GameObject() : this("New Game Object") { }
@@ -37,6 +38,8 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool CompareTag(string otherTag) => tag == otherTag;
+        public SceneManagement.Scene scene => new SceneManagement.Scene(transform.root.gameObject.dontDestroyOnLoad
+            ? SceneManagement.SceneManager.DontDestroyOnLoadHandle : transform.root.gameObject.sceneHandle);
 
         public void SetActive(bool value)
         {

@@ -40,6 +40,7 @@ namespace UnityEngine
         static void Write(LogType type, object message)
         {
             (type == LogType.Log ? Console.Out : Console.Error).WriteLine(type == LogType.Log ? $"{message}" : $"{type}: {message}");
+            Application.RaiseLogMessage($"{message}", type);
         }
     }
 
@@ -52,6 +53,8 @@ namespace UnityEngine
         public delegate void LowMemoryCallback();
 
         public static event LowMemoryCallback lowMemory;
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
 
         public static bool isPlaying => true;
         public static bool isEditor => false;
@@ -67,5 +70,6 @@ namespace UnityEngine
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
         public static void Quit() => Engine.Quit();
         internal static void ReportLowMemory() => lowMemory?.Invoke();
+        internal static void RaiseLogMessage(string condition, LogType type) => logMessageReceived?.Invoke(condition, "", type);
     }
 }

@@ -89,6 +89,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in GameObject.All.Where(g => g.transform.parent == null).ToList()) Object.DestroyImmediate(go);
+            SceneManagement.SceneManager.Reset();
             foreach (var so in ScriptableObjects.ToList()) Object.DestroyImmediate(so);
             ScriptableObjects.Clear();
             AssetStore.Clear();

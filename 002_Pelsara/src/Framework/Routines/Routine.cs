@@ -63,7 +63,7 @@ namespace Pelsara.Framework.Routines {
         return;
       if (OwnerLost)
         Stop();
-      else if (!waitingOnEngine && lastStepFrame != Time.frameCount)
+      else if (!waitingOnEngine && lastStepFrame != UnityEngine.Time.frameCount)
         Step();
     }
 
@@ -73,7 +73,7 @@ namespace Pelsara.Framework.Routines {
 
     private void Step() {
       waitingOnEngine = false;
-      lastStepFrame = Time.frameCount;
+      lastStepFrame = UnityEngine.Time.frameCount;
       if (OwnerLost) {
         Stop();
         return;

@@ -9,11 +9,11 @@ namespace Pelsara.Framework.Routines {
     private readonly float endTime;
 
     public WaitForRealSeconds(float seconds) {
-      endTime = Time.realtimeSinceStartup + seconds;
+      endTime = UnityEngine.Time.realtimeSinceStartup + seconds;
     }
 
     public override bool keepWaiting {
-      get { return Time.realtimeSinceStartup < endTime; }
+      get { return UnityEngine.Time.realtimeSinceStartup < endTime; }
     }
   }
 }

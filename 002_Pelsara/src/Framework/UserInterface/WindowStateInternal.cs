@@ -5,6 +5,7 @@ namespace Pelsara.Framework.UserInterface {
   /// Because outside world will not have to know about these states, only intenally in the WindowComponent.
   /// </summary>
   public enum WindowStateInternal {
+    Uninitialized = -3,
     /// <summary>
     /// Values run from hidden to focussed. The shared values -2, 0 and 2 must stay equal to
     /// WindowState's.

@@ -50,5 +50,7 @@ namespace Pelsara.MTF.Analytics
             );
             newPlayer.SendInternal();
         }
+
+        public static void Send() { Send(null, null, null, default(Gender), null); }
     }
 }

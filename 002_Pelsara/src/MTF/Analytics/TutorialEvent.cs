@@ -32,18 +32,18 @@ namespace Pelsara.MTF.Analytics
         }
 
         public TutorialEvent(
-            int step,
-            AnalyticsFTUEStepLevel stepLevel,
-            AnalyticsFTUEStepName stepName,
+            int id,
+            AnalyticsFTUEStepLevel level,
+            AnalyticsFTUEStepName step,
             int stepCompletion,
-            UIType uIType
+            UIType ui
         ) : base("tutorial") {
-            AddParam("step", step);
-            AddParam("stepLevel", stepLevel);
-            AddParam("stepName", stepName);
+            AddParam("step", id);
+            AddParam("stepLevel", level);
+            AddParam("stepName", step);
             // Completion is an integer. The subclasses send it as a percentage from 0 to 100.
             AddParam("stepCompletion", stepCompletion);
-            AddParam("UIType", uIType);
+            AddParam("UIType", ui);
         }
 
         public static void Send(

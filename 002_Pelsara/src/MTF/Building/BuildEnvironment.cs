@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Pelsara.Framework.Assert;
 using Pelsara.Framework.Core;
 using Pelsara.Framework.TweakPanel;
 using Pelsara.MTF.CrossPromotion;

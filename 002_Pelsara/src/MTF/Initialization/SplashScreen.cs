@@ -2,10 +2,10 @@ using System.Collections;
 using DG.Tweening;
 using Pelsara.Framework.Core;
 using Pelsara.Framework.Routines;
-using Pelsara.Framework.Services.Services;
+using static Pelsara.Framework.Services.Services;
 using Pelsara.MTF.Building;
 using Pelsara.MTF.General;
-using Pelsara.MTF.Gameplay.Evolution;
+using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.UI.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,7 +25,7 @@ namespace Pelsara.MTF.Initialization
         [SerializeField]
         private CanvasGroup canvasGroup;
         [SerializeField]
-        private Camera splashScreenCamera;
+        private UnityEngine.Camera splashScreenCamera;
         [SerializeField]
         private StyledText versionText;
         [SerializeField]

@@ -1,4 +1,3 @@
-using Pelsara.MTF.Gameplay.Careers;
 using Pelsara.MTF.Tools.TypesToEnums;
 
 namespace Pelsara.MTF.Objectives

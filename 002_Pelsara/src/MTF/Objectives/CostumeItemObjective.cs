@@ -1,11 +1,9 @@
-using DG.Tweening;
 using Pelsara.Framework.Enums;
 using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.Localizations;
 using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.General;
 using Pelsara.MTF.Items.Costumes;
-using Pelsara.MTF.Parrot;
 using Pelsara.MTF.Tools.TypesToEnums;
 using Pelsara.MTF.UI.FashionStore;
 using Pelsara.MTF.UI.Onboarding;

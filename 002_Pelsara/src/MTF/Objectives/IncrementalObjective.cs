@@ -1,6 +1,5 @@
 using Pelsara.Framework.Enums;
 using Pelsara.Framework.ResourceAssets.Loading;
-using Pelsara.Framework.Services.Database;
 using Pelsara.MTF.Tools.TypesToEnums;
 using UnityEngine;
 

@@ -1,6 +1,4 @@
 using Pelsara.Framework.ResourceAssets.Loading;
-using Pelsara.Framework.Services.Database;
-using Pelsara.MTF.Localization;
 using Pelsara.MTF.Tools.TypesToEnums;
 using System;
 using UnityEngine;

@@ -1,7 +1,5 @@
-using Pelsara.MTF.Gameplay.Colors;
 using Pelsara.Framework.Enums;
 using Pelsara.MTF.Minigames;
-using Pelsara.Framework.Services.Database;
 using UnityEngine;
 
 namespace Pelsara.MTF.Objectives

@@ -1,4 +1,3 @@
-using Pelsara.Framework.Services.Database;
 using UnityEngine;
 
 namespace Pelsara.MTF.Objectives

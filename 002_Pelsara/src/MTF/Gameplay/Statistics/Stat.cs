@@ -1,5 +1,5 @@
 using System;
-using Events;
+using static Pelsara.MTF.Events;
 using Pelsara.Framework.Core;
 using Pelsara.Framework.TweakPanel;
 using Pelsara.MTF.Gameplay.Evolution;
@@ -7,7 +7,7 @@ using Pelsara.MTF.General;
 using Pelsara.MTF.Save;
 using Pelsara.MTF.Sheets;
 using UnityEngine;
-using Event = Events.Event;
+using Event = Pelsara.MTF.Events.Event;
 using Random = UnityEngine.Random;
 
 

@@ -1,12 +1,12 @@
 using System;
-using Events;
+using static Pelsara.MTF.Events;
 using Pelsara.Framework.Enums;
 using Pelsara.MTF.Animations;
 using Pelsara.MTF.General;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Sheets;
 using UnityEngine;
-using Event = Events.Event;
+using Event = Pelsara.MTF.Events.Event;
 
 
 namespace Pelsara.MTF.Gameplay.Statistics

@@ -61,7 +61,7 @@ namespace Pelsara.MTF.Gameplay.TamagotchiVisuals
 			allActiveTamagotchiPositions.Add(this);
 			// Unsubscribed in OnDestroy, not OnDisable, so inactive positions still refresh their
 			// offset after an evolution.
-			Pelsara.MTF.General.Events.Game.Evolution.OnEvolved += OnEvolved;
+			Pelsara.MTF.Events.Game.Evolution.OnEvolved += OnEvolved;
 		}
 
 		private void OnEvolved(TamagotchiID from, TamagotchiID to)
@@ -142,7 +142,7 @@ namespace Pelsara.MTF.Gameplay.TamagotchiVisuals
 
 		protected void OnDestroy()
 		{
-			Pelsara.MTF.General.Events.Game.Evolution.OnEvolved -= OnEvolved;
+			Pelsara.MTF.Events.Game.Evolution.OnEvolved -= OnEvolved;
 			allActiveTamagotchiPositions.Remove(this);
 		}
 

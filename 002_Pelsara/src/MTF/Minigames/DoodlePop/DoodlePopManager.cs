@@ -1,4 +1,4 @@
-using Events.Minigame.DoodlePop;
+using static Pelsara.MTF.Events.Minigame.DoodlePop;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.MTF.Analytics;
@@ -11,7 +11,7 @@ using Pelsara.Pooling;
 using System;
 using System.Collections;
 using DG.Tweening;
-using Events;
+using static Pelsara.MTF.Events;
 using Pelsara.Framework.Routines;
 using UnityEngine.Assertions;
 using UnityEngine;

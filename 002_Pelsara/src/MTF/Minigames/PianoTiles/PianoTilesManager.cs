@@ -1,5 +1,5 @@
 using DG.Tweening;
-using Events;
+using static Pelsara.MTF.Events;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.General;
 using Pelsara.MTF.Onboarding;
@@ -7,7 +7,7 @@ using Pelsara.MTF.Sheets;
 using Pelsara.Pooling;
 using System.Collections.Generic;
 using UnityEngine;
-using Event = Events.Event;
+using Event = Pelsara.MTF.Events.Event;
 
 namespace Pelsara.MTF.Minigames.PianoTiles
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
 using DG.Tweening;
-using Events;
-using Events.Minigame.Stack;
+using static Pelsara.MTF.Events;
+using static Pelsara.MTF.Events.Minigame.Stack;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.Framework.Cheats;

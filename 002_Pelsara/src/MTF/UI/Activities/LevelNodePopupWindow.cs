@@ -5,7 +5,6 @@ using Pelsara.Framework.UserInterface;
 using Pelsara.Localizations;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.General;
-using Pelsara.MTF.Localization;
 using Pelsara.MTF.Sheets;
 using Pelsara.MTF.Unlocking;
 using Pelsara.MTF.UI.Leveling;
@@ -20,7 +19,7 @@ namespace Pelsara.MTF.UI.Activities
     using Gameplay.Locations;
     using UnityEngine;
     using UnityEngine.UI;
-    using Events.Game.LevelUp;
+    using static Events.Game.LevelUp;
     using Framework.Cameras;
     using Framework.Utility;
     using UnityEngine.UI.Extensions;

@@ -7,7 +7,6 @@ using Pelsara.MTF.Player.Cloud;
 using Pelsara.Framework.Routines;
 using System.Collections;
 using Pelsara.MTF.Player;
-using Pelsara.Framework.Localization;
 using Pelsara.Localizations;
 using Pelsara.MTF.Gameplay.Evolution;
 using Pelsara.Framework.AssetBundles;

@@ -5,7 +5,7 @@ namespace Pelsara.MTF.UI.Generic
     using Pelsara.MTF.Gameplay;
     using UnityEngine;
     using Pelsara.Framework.Services;
-    using Pelsara.MTF.Events;
+    using static Pelsara.MTF.Events;
 
     public class ShowIfTamagotchiInPhase : MonoBehaviour
     {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Events;
+using static Pelsara.MTF.Events;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.Services;

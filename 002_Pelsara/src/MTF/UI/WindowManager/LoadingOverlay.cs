@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Events.Core;
+using static Pelsara.MTF.Events.Core;
 using Pelsara.MTF.General;
 using Pelsara.Framework.Routines;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using Events.Minigame.HideAndSeek;
+using static Pelsara.MTF.Events.Minigame.HideAndSeek;
 using MTAssets.EasySkinnedMeshColliders;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.Framework.Collections.Dictionaries;

@@ -1,0 +1,45 @@
+// Stand-in for the Google Play Games plugin's GooglePlayGames.PlayGamesPlatform (sign-in service: not rebuilt): it
+// answers as a device with no Google account signed in would: sign-in fails, reports fail, no Play Games screen opens.
+using System;
+using GooglePlayGames.BasicApi;
+using UnityEngine;
+
+namespace GooglePlayGames
+{
+    public class PlayGamesPlatform
+    {
+        static PlayGamesPlatform instance;
+
+        public static bool DebugLogEnabled { get; set; }
+        public static PlayGamesPlatform Instance => instance ?? (instance = new PlayGamesPlatform());
+
+        PlayGamesClientConfiguration configuration;
+        public PlayGamesLocalUser localUser { get; } = new PlayGamesLocalUser();
+
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration) => Instance.configuration = configuration;
+        public static PlayGamesPlatform Activate() => Instance;
+
+        public bool IsAuthenticated() => localUser.authenticated;
+
+        public void ShowLeaderboardUI() => ShowLeaderboardUI(null);
+        public void ShowLeaderboardUI(string leaderboardId) => RefuseUnauthenticated("ShowLeaderboardUI");
+        public void ShowAchievementsUI() => RefuseUnauthenticated("ShowAchievementsUI");
+
+        public void ReportScore(long score, string leaderboardId, Action<bool> callback) => callback?.Invoke(false);
+        public void ReportProgress(string achievementId, double progress, Action<bool> callback) => callback?.Invoke(false);
+
+        void RefuseUnauthenticated(string call) => Debug.LogError(call + " can only be called after authentication.");
+    }
+
+    public class PlayGamesLocalUser
+    {
+        public bool authenticated { get; private set; }
+
+        // No account on the device: the sign-in flow ends unauthenticated.
+        public void Authenticate(Action<bool> callback)
+        {
+            authenticated = false;
+            callback?.Invoke(false);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in for Unity's UnityEngine.Input (engine: not rebuilt): key state that a host or test sets with SimulateKey.
+// A key pressed or released between frames counts as down/up during the next frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode { None = 0, Escape = 27, F = 102, P = 112, LeftShift = 304 }
+
+    public static class Input
+    {
+        static readonly Dictionary<KeyCode, (bool held, int changedFrame)> keys = new Dictionary<KeyCode, (bool, int)>();
+
+        static int CurrentFrame => Engine.InFrame ? Time.frameCount : Time.frameCount + 1;
+
+        public static void SimulateKey(KeyCode key, bool held)
+        {
+            if (GetKey(key) != held) keys[key] = (held, CurrentFrame);
+        }
+
+        public static void ResetInputAxes() => keys.Clear();
+        public static Gyroscope gyro { get; } = new Gyroscope();
+
+        public static bool GetKey(KeyCode key) => keys.TryGetValue(key, out var k) && k.held;
+        public static bool GetKeyDown(KeyCode key) => keys.TryGetValue(key, out var k) && k.held && k.changedFrame == Time.frameCount;
+        public static bool GetKeyUp(KeyCode key) => keys.TryGetValue(key, out var k) && !k.held && k.changedFrame == Time.frameCount;
+    }
+}
