@@ -13,11 +13,14 @@ namespace DeltaDNA
 
         public PushNotifications IosNotifications { get; } = new PushNotifications();
 
-        public List<GameEvent> RecordedEvents { get; } = new List<GameEvent>();
+        /// <summary>
+        /// What was sent: each event's name with a copy of its parameters.
+        /// </summary>
+        public List<(string Name, Dictionary<string, object> Parameters)> RecordedEvents { get; } = new List<(string, Dictionary<string, object>)>();
 
         public void RecordEvent(GameEvent gameEvent)
         {
-            RecordedEvents.Add(gameEvent);
+            RecordedEvents.Add((gameEvent.Name, new Dictionary<string, object>(gameEvent.parameters.AsDictionary())));
         }
     }
 

@@ -5,7 +5,7 @@ namespace DeltaDNA
 {
     public class GameEvent
     {
-        protected readonly Params parameters = new Params();
+        protected internal readonly Params parameters = new Params();
 
         public GameEvent(string name) { Name = name; }
 

@@ -17,8 +17,6 @@ namespace FullSerializer
 
         public bool Failed => failed;
 
-        public bool Succeeded => !failed;
-
         public bool HasWarnings => messages != null && messages.Count > 0;
 
         public string FormattedMessages => messages == null ? string.Empty : string.Join(",\n", messages);

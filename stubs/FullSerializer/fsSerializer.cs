@@ -10,6 +10,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
@@ -136,6 +137,17 @@ namespace FullSerializer
                 var property = base.CreateProperty(member, memberSerialization);
                 property.Readable = property.Writable = true;
                 return property;
+            }
+
+            /// <summary>
+            /// A class without a parameterless constructor is made without running one, its fields then read.
+            /// </summary>
+            protected override JsonObjectContract CreateObjectContract(Type objectType)
+            {
+                var contract = base.CreateObjectContract(objectType);
+                if (!objectType.IsAbstract && !objectType.IsValueType && objectType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+                    contract.DefaultCreator = () => RuntimeHelpers.GetUninitializedObject(objectType);
+                return contract;
             }
 
             protected override JsonContract CreateContract(Type objectType)

@@ -1,6 +1,6 @@
 // Stand-in for Unity's legacy UnityEngine.Animation, AnimationState and AnimationClip (engine: not rebuilt; nothing is
 // animated): a playing state's time moves with Time by its speed; at either end of the clip it stops and rewinds to 0. A clip asset
-// takes its length from the data field "m_Length".
+// takes its length from the data field "m_Length" and its transform curves, used by SampleAnimation, from "m_Bindings".
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,8 +8,39 @@ namespace UnityEngine
 {
     public sealed class AnimationClip : Object
     {
+        /// One animated transform value: the object at path below the sampled one ("" for itself), a property as Unity
+        /// names it ("m_LocalPosition.x", "m_LocalScale.y", "localEulerAnglesRaw.z") and its curve over time.
+        [System.Serializable]
+        public sealed class Binding
+        {
+            public string path = "", propertyName = "";
+            public AnimationCurve curve = new AnimationCurve();
+        }
+
         [SerializeField] float m_Length;
+        [SerializeField] Binding[] m_Bindings = new Binding[0];
         public float length { get => m_Length; set => m_Length = value; }
+
+        /// Poses the object as the clip has it at the time; bindings whose object or property is unknown are skipped.
+        public void SampleAnimation(GameObject go, float time)
+        {
+            var eulers = new Dictionary<Transform, Vector3>();
+            foreach (var binding in m_Bindings)
+            {
+                var target = binding.path == "" ? go.transform : go.transform.Find(binding.path);
+                var parts = binding.propertyName.Split('.');
+                int axis = parts.Length == 2 ? "xyz".IndexOf(parts[1]) : -1;
+                if (target == null || axis < 0 || parts[1].Length != 1) continue;
+                float value = binding.curve.Evaluate(time);
+                if (parts[0] == "m_LocalPosition") target.localPosition = With(target.localPosition, axis, value);
+                else if (parts[0] == "m_LocalScale") target.localScale = With(target.localScale, axis, value);
+                else if (parts[0] == "localEulerAnglesRaw")
+                    eulers[target] = With(eulers.TryGetValue(target, out var euler) ? euler : target.localEulerAngles, axis, value);
+            }
+            foreach (var pair in eulers) pair.Key.localEulerAngles = pair.Value;
+        }
+
+        static Vector3 With(Vector3 v, int axis, float value) => new Vector3(axis == 0 ? value : v.x, axis == 1 ? value : v.y, axis == 2 ? value : v.z);
     }
 
     public sealed class AnimationState

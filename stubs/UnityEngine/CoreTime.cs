@@ -36,6 +36,7 @@ namespace UnityEngine
         public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
         public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogErrorFormat(Object context, string format, params object[] args) => LogErrorFormat(format, args);
+        public static void LogWarningFormat(Object context, string format, params object[] args) => LogWarningFormat(format, args);
 
         static void Write(LogType type, object message)
         {

@@ -19,6 +19,8 @@ namespace UnityEngine
 
         public static void ResetInputAxes() => keys.Clear();
         public static Gyroscope gyro { get; } = new Gyroscope();
+        /// Pointer position in pixels, set by the host or a test.
+        public static Vector3 mousePosition { get; set; }
 
         public static bool GetKey(KeyCode key) => keys.TryGetValue(key, out var k) && k.held;
         public static bool GetKeyDown(KeyCode key) => keys.TryGetValue(key, out var k) && k.held && k.changedFrame == Time.frameCount;

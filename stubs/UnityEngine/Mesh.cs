@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Mesh (engine: not rebuilt; plain working replacement).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -47,12 +48,24 @@ namespace UnityEngine
 
         public Bounds bounds { get; set; }
 
+        // Skinning data: one weight per vertex, one bind pose per bone. The stand-in keeps a single sub-mesh.
+        public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
+        public Matrix4x4[] bindposes { get; set; } = new Matrix4x4[0];
+        public int subMeshCount => 1;
+
+        public void GetVertices(List<Vector3> list) { list.Clear(); list.AddRange(vertexData); }
+        public void GetNormals(List<Vector3> list) { list.Clear(); list.AddRange(normalData); }
+        public void GetBoneWeights(List<BoneWeight> list) { list.Clear(); list.AddRange(boneWeights); }
+        public void GetTriangles(List<int> list, int submesh) { list.Clear(); list.AddRange(triangleData); }
+
         public void Clear()
         {
             vertexData = new Vector3[0];
             normalData = new Vector3[0];
             uvData = new Vector2[0];
             triangleData = new int[0];
+            boneWeights = new BoneWeight[0];
+            bindposes = new Matrix4x4[0];
             bounds = default;
         }
 

@@ -4,5 +4,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material sharedMaterial { get; set; }
+        public bool enabled { get; set; } = true;
     }
 }

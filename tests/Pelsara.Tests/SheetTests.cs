@@ -69,3 +69,20 @@ public class SheetTests
         Assert.Throws<ArgumentException>(() => Read("Item,Size\nApple,Huge"));
     }
 }
+
+public class ShippedSheetTests
+{
+    [Fact]
+    public void GeneralAndLevelSheetsReadTheShippedRecords()
+    {
+        UnityEngine.Engine.Reset();
+        UnityEngine.Engine.LoadAssets(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+
+        Assert.Equal(5f, Pelsara.MTF.Sheets.GeneralSheet.Hints.ShowDuration);
+        // The date text is read as UTC.
+        Assert.Equal(new DateTime(2019, 1, 7, 12, 0, 0, DateTimeKind.Utc), Pelsara.MTF.Sheets.GeneralSheet.Christmas2018EndDate);
+        Assert.Equal(DateTimeKind.Utc, Pelsara.MTF.Sheets.GeneralSheet.Christmas2018EndDate.Kind);
+        Assert.Equal(4, Pelsara.MTF.Sheets.PlayerLevelSheet.Instance.Count);
+        Assert.Equal(40, Pelsara.MTF.Sheets.PlayerLevelSheet.GetCoinReward(2));
+    }
+}

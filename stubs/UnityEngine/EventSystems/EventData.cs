@@ -19,5 +19,7 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
         public int pointerId { get; set; }
         public InputButton button { get; set; }
+        /// The camera of the press that started this pointer's gesture.
+        public Camera pressEventCamera { get; set; }
     }
 }

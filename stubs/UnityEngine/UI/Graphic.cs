@@ -7,6 +7,9 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
+
+        /// Marks the material for a rebuild; there is no renderer to rebuild it, so only overrides act on it.
+        public virtual void SetMaterialDirty() { }
     }
 
     public abstract class MaskableGraphic : Graphic

@@ -23,6 +23,13 @@ namespace Pelsara.Framework.Sheets
 		public abstract string WorksheetName { get; }
 		public abstract bool IsTransposed { get; }
 
+		public int Count { get { return records.Count; } }
+
+		/// <summary>
+		/// The record of the row, counted from 0; a single-record sheet reads its values from row 0.
+		/// </summary>
+		public TRecord this[int index] { get { return records[index]; } }
+
 		/// <summary>
 		/// The records whose primary key equals the key, in sheet order; empty for an unknown key. Rows without a key
 		/// are left out.

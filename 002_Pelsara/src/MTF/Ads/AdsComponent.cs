@@ -2,7 +2,6 @@ using Pelsara.Framework.Enums;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.TweakPanel;
 using Pelsara.MTF.Analytics;
-using Pelsara.MTF.Analytics.Mixpanel;
 using Pelsara.MTF.AppsFlyerAnalytics;
 using Pelsara.MTF.General;
 

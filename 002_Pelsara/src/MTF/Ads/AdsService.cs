@@ -149,7 +149,7 @@ namespace Pelsara.MTF.Ads
             adsComponents.Add(rewardedVideos);
             adsComponents.Add(banners);
             adsComponents.ForEach((c) => { c.Initialize(this); });
-            adsComponents.ForEach(TweakPanel.TweakPanel.RegisterTweakableObject);
+            adsComponents.ForEach(TweakPanel.RegisterTweakableObject);
             
             Debug.Log("Calling IronSource.Agent.init");
 	        IronSource.Agent.init(SingletonScriptableObject<BuildEnvironment>.Instance.IronSourceAppKey);

@@ -1,11 +1,11 @@
 using System;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.Enums;
-using Pelsara.Framework.Game;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.TweakPanel;
 using Pelsara.Framework.UserInterface;
+using Pelsara.MTF.Analytics;
 using Pelsara.MTF.General;
 using Pelsara.MTF.UI.ReleaseNotes;
 using UnityEngine;

@@ -1,7 +1,7 @@
 using Pelsara.Framework.Animations;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
-using Pelsara.Framework.Coroutines;
+using Pelsara.Framework.Routines;
 using UnityEngine;
 
 namespace Pelsara.MTF.Audio

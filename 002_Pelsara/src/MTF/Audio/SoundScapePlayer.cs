@@ -1,5 +1,5 @@
 using Pelsara.Framework.Audio;
-using Pelsara.Framework.Coroutines;
+using Pelsara.Framework.Routines;
 using Pelsara.Framework.Services;
 using Pelsara.MTF.Initialization;
 using Pelsara.MTF.UI.WindowManager;

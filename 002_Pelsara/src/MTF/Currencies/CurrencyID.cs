@@ -1,6 +1,7 @@
 using System;
 using Pelsara.Framework.Enums;
 using Pelsara.Framework.ResourceAssets.Loading;
+using Pelsara.Localizations;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Tools.Observables;
 using UnityEngine;
@@ -16,11 +17,22 @@ namespace Pelsara.MTF.Currencies
 		private Sprite icon;
 		[SerializeField]
 		private Sprite buttonIcon;
+		[SerializeField, LocalizationKey]
+		private string gainTextKey;
 		[NonSerialized]
 		private PreloadedTexture iconTexture;
 
 		public ILoadableTexture Icon { get { return iconTexture ?? (iconTexture = new PreloadedTexture(icon)); } }
+		public ILoadableTexture GUITexture { get { return Icon; } }
 		public Sprite ButtonIcon { get { return buttonIcon; } }
+
+		/// <summary>
+		/// The localized text for gaining the amount, such as "+50 coins".
+		/// </summary>
+		public string GetLocalizedGainTextWithAmount(int amount)
+		{
+			return ((LocalizationKey)gainTextKey).FormatLocalized(amount);
+		}
 
 		/// <summary>
 		/// The player's amount of this currency, with its change events.

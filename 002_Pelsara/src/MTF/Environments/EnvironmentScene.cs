@@ -2,7 +2,6 @@ using System;
 using Pelsara.Framework.Enums;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.TweakPanel;
-using Pelsara.Framework.Utility;
 using Pelsara.MTF.Initialization.Scenes;
 using UnityEngine;
 using UnityEngine.SceneManagement;

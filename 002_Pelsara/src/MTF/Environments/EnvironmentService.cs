@@ -9,7 +9,6 @@ using Pelsara.MTF.General;
 using Pelsara.MTF.Gameplay.Evolution;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Pelsara.Framework.Utility;
 using Pelsara.Framework.Routines;
 using Pelsara.MTF.AssetBundles;
 using Pelsara.MTF.Initialization;

@@ -1,9 +1,5 @@
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.GameActivities;
-using Pelsara.Framework.GameActivities.Common;
-using Pelsara.Framework.GameActivities.Gpgs;
-using Pelsara.Framework.GameActivities.Tamagotchi;
-using Pelsara.Framework.General;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.TweakPanel;
 using UnityEngine;

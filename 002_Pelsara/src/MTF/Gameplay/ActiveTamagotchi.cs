@@ -1,7 +1,6 @@
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.Enums;
 using Pelsara.Framework.Services;
-using Pelsara.Framework.Services.Saving.Mapping;
 using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.Gameplay.Evolution;

@@ -7,7 +7,7 @@ using Pelsara.MTF.General;
 using UnityEngine;
 using Pelsara.MTF.Sheets;
 using Pelsara.MTF.Initialization;
-using Pelsara.MTF.Evolution;
+using Pelsara.MTF.Gameplay.Evolution;
 using Pelsara.Framework.Enums;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.UI.Generic;
@@ -16,6 +16,8 @@ using Pelsara.MTF.Sessions;
 
 namespace Pelsara.MTF.Gameplay
 {
+    using Services = Pelsara.Framework.Services;
+
     /// <summary>
     /// Picks the one window that should interrupt play and opens it, waiting for a state machine
     /// sequence if another window has focus.

@@ -2,7 +2,6 @@ using FullSerializer;
 using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.Environments;
 using Pelsara.MTF.General;
-using Pelsara.MTF.UI.Home;
 using Pelsara.MTF.Audio;
 using Pelsara.MTF.GameStateMachines;
 using UnityEngine;

@@ -4,7 +4,6 @@ using Pelsara.Framework.Services;
 using Pelsara.Localizations;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.Environments.Buttons;
-using Pelsara.MTF.Environments.Locations;
 using Pelsara.MTF.General;
 using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Gameplay.Locations;

@@ -19,7 +19,6 @@ namespace Pelsara.MTF.Memories
   using Vector3 = UnityEngine.Vector3;
 
   using Pelsara.Framework.TweakPanel;
-  using Pelsara.Framework.Services.TakePhoto;
 
   using Pelsara.MTF.Onboarding;
   using Pelsara.MTF.Minigames.AR.HideAndSeek;

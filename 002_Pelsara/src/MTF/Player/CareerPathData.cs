@@ -5,7 +5,6 @@ using Pelsara.MTF.CareerPaths;
 using Pelsara.Framework.Routines;
 using Pelsara.MTF.Objectives;
 using UnityEngine;
-using Pelsara.Framework.UserInterface.WindowIDs;
 using Pelsara.MTF.UI.AlertIcons;
 using Pelsara.Framework.UserInterface;
 using Pelsara.Framework.TweakPanel;

@@ -1,6 +1,5 @@
 using Pelsara.Framework.Sheets;
 using Pelsara.MTF.Currencies;
-using Pelsara.MTF.Monetization;
 
 namespace Pelsara.MTF.Player {
 	/// <summary>

@@ -6,7 +6,6 @@ using System.Linq;
 using Pelsara.Framework.Core;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.Enums;
-using Pelsara.Framework.Events;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.TweakPanel;
@@ -30,7 +29,6 @@ using Pelsara.MTF.Timers;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.Serialization;
-using Events = Pelsara.Framework.Events.Events;
 
 namespace Pelsara.MTF.Player
 {

@@ -52,6 +52,6 @@ namespace Pelsara.MTF.Sheets
 		/// <summary>
 		/// All rows of the slot, one per phase; empty for an unknown slot.
 		/// </summary>
-		public DroppingsRecord[] this[int droppingID] { get { return FindRecords(droppingID); } }
+		public new DroppingsRecord[] this[int droppingID] { get { return FindRecords(droppingID); } }
 	}
 }

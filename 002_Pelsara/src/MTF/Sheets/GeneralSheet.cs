@@ -31,7 +31,7 @@ namespace Pelsara.MTF.Sheets
 			}
 		}
 
-		private static GeneralRecord Record { get { return Instance.records[0]; } }
+		private static GeneralRecord Record { get { return Instance[0]; } }
 
 		/// <summary>
 		/// The sheet's date text read as UTC.

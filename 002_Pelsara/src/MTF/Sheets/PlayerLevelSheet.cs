@@ -29,10 +29,6 @@ namespace Pelsara.MTF.Sheets
 			}
 		}
 
-		public int Count { get { return records.Count; } }
-
-		public PlayerLevelRecord this[int levelIndex] { get { return records[levelIndex]; } }
-
 		public static int GetCoinReward(int levelIndex)
 		{
 			return Instance[levelIndex].CoinReward;

@@ -251,7 +251,7 @@ namespace Pelsara.MTF.Snapshots
             targetCamera.transform.position = cameraCompositionComponent.Position;
             targetCamera.transform.eulerAngles = cameraCompositionComponent.Rotation.eulerAngles;
             // 0 fixes the horizontal FOV and 1 the vertical; the value is a lerp weight.
-            targetCamera.FixateFieldOfViewLerp = cameraCompositionComponent.FixateFieldOfViewMode == SnapshotFOVMode.HORIZONTAL ? 0 : 1;
+            targetCamera.FixateFieldOfViewLerp = cameraCompositionComponent.FixateFieldOfViewMode == FixateFieldOfViewMode.Horizontal ? 0 : 1;
             targetCamera.FieldOfView = cameraCompositionComponent.FieldOfView;
 
             switch (cameraCompositionComponent.Composition)

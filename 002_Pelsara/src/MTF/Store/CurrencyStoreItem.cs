@@ -1,6 +1,5 @@
 using Pelsara.Framework.Attributes;
 using Pelsara.Framework.Enums;
-using Pelsara.Framework.Extensions;
 using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.Framework.Services;
 using Pelsara.Localizations;

@@ -6,7 +6,6 @@ using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.UserInterface;
-using Pelsara.Framework.Utils;
 using Pelsara.Localizations;
 using Pelsara.MTF.Building;
 using Pelsara.MTF.GameStateMachines;

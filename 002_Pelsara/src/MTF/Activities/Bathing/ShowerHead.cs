@@ -2,7 +2,6 @@ using DG.Tweening;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.Framework.Services;
-using Pelsara.MTF.General.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -4,6 +4,8 @@ using UnityEngine;
 
 namespace Pelsara.MTF.Gameplay.DayNightSwitching
 {
+	using Camera = UnityEngine.Camera;
+
 	[RequireComponent(typeof(Camera))]
 	[DependsOn(typeof(DayNightSwitcher))]
 	public class CameraBackgroundColorDayNight : MonoBehaviour, ISwitchToDayOrNight

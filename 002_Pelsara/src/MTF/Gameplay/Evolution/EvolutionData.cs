@@ -9,7 +9,6 @@ using UnityEngine;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Gameplay.Food;
 using Pelsara.MTF.Gameplay.Statistics;
-using Pelsara.MTF.Utils;
 
 namespace Pelsara.MTF.Gameplay.Evolution
 {

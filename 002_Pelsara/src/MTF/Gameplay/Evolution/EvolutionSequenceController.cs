@@ -6,6 +6,8 @@ using Pelsara.Framework.Services;
 
 namespace Pelsara.MTF.Gameplay.Evolution
 {
+    using Services = Pelsara.Framework.Services;
+
     /// <summary>
     /// Plays the evolution cutscene by handing the game camera to the timeline and giving it back
     /// once playback ends.

@@ -6,6 +6,8 @@ using Pelsara.Framework.UserInterface;
 
 namespace Pelsara.MTF.Gameplay.Evolution
 {
+    using Services = Pelsara.Framework.Services;
+
     /// <summary>
     /// Shows evolution progress as a fill and pulses the button in a loop while the pet can evolve.
     /// </summary>

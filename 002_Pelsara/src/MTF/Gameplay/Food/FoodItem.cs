@@ -6,6 +6,7 @@ using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Items;
 using Pelsara.MTF.Sheets;
 using Pelsara.MTF.Store;
+using Pelsara.MTF.Unlocking;
 using UnityEngine;
 
 namespace Pelsara.MTF.Gameplay.Food

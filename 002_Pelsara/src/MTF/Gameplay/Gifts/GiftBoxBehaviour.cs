@@ -3,6 +3,7 @@ using DG.Tweening;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.Framework.Routines;
+using Services = Pelsara.Framework.Services;
 using Pelsara.Pooling;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,5 @@
 using Pelsara.Framework.Services;
+using Services = Pelsara.Framework.Services;
 using Pelsara.Framework.UserInterface;
 using UnityEngine;
 

@@ -1,8 +1,8 @@
 using FullSerializer;
 using Pelsara.Framework.Services;
+using Services = Pelsara.Framework.Services;
 using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.Environments;
-using Pelsara.MTF.Templates.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

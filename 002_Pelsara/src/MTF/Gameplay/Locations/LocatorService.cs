@@ -4,7 +4,6 @@ using Pelsara.MTF.General;
 using Pelsara.Framework.Core.ServiceLocator;
 using System;
 using Pelsara.MTF.Items.Town;
-using Pelsara.DTO;
 
 namespace Pelsara.MTF.Gameplay.Locations
 {

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using Pelsara.Framework.Enums;
-using Pelsara.MTF.Saving;
 using Pelsara.MTF.Items.Town;
 using Pelsara.MTF.UI.AlertIcons;
 using UnityEngine;

@@ -3,7 +3,6 @@ using System;
 using Pelsara.Localizations;
 using Pelsara.Framework.Enums;
 using Pelsara.MTF.Items;
-using Pelsara.Framework.Game.Saving;
 using Pelsara.MTF.Gameplay.Locations;
 
 namespace Pelsara.MTF.Gameplay.Locations

@@ -6,6 +6,7 @@ using Pelsara.Framework.Core;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.Framework.Services;
+using Services = Pelsara.Framework.Services;
 using Pelsara.Sharing;
 using Pelsara.MTF.General;
 using Pelsara.Localizations;
@@ -16,7 +17,7 @@ namespace Pelsara.MTF.Gameplay.Photos
     public class PhotoSharingService : SingletonBehaviour<PhotoSharingService>
     {
         [SerializeField]
-        Camera camera;
+        UnityEngine.Camera camera;
 
         [SerializeField]
         RenderTexture renderTexture;

@@ -15,7 +15,7 @@ namespace Pelsara.MTF.Gameplay.Photos
     #region Inspector
 
     [SerializeField]
-    Camera photoCamera;
+    UnityEngine.Camera photoCamera;
 
     #endregion
     

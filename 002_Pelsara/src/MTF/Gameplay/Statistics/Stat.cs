@@ -4,7 +4,6 @@ using Pelsara.Framework.Core;
 using Pelsara.Framework.TweakPanel;
 using Pelsara.MTF.Gameplay.Evolution;
 using Pelsara.MTF.General;
-using Pelsara.MTF.Save;
 using Pelsara.MTF.Sheets;
 using UnityEngine;
 using Event = Pelsara.MTF.Events.Event;

@@ -1,4 +1,3 @@
-using Pelsara.Framework.Extensions;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.Services;
 using Pelsara.MTF.Activities;

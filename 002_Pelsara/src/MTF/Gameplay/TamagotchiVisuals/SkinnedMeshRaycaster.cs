@@ -1,4 +1,3 @@
-using Pelsara.Framework.Extensions;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -109,7 +109,7 @@ namespace Pelsara.MTF.Gameplay.TamagotchiVisuals
         }
 
         Tween lookAtTween;
-        public void WalkTo(Vector3 target, bool useLookAt, Vector3 lookAtTarget, Transform lookAtTargetTransform)
+        public void WalkTo(Vector3 target, bool useLookAt, Vector3 lookAtTarget, Transform lookAtTargetTransform = null)
         {
             // A new walk cancels any running look-at turn so it does not fight the agent's own
             // rotation.

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using Pelsara.Framework.Services;
 using Pelsara.MTF.Camera.Interaction;
-using Pelsara.MTF.Camera.Interaction.Accelerometer;
-using Pelsara.MTF.Collectables;
-using Pelsara.MTF.Collectables.CollectableManagers;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
 using Pelsara.Splines;
 using UnityEngine;

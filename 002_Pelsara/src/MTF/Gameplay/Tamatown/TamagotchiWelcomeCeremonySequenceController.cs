@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Pelsara.MTF.Tamatown;
 using Pelsara.MTF.Timelines;
 using UnityEngine;
 

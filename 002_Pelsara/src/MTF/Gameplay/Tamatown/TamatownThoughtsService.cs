@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Pelsara.Framework.Extensions;
-using Pelsara.Framework.Extensions.Unity;
 using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.Services;
@@ -14,7 +12,6 @@ using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
 using Pelsara.MTF.UI.EvolutionTree;
-using Pelsara.MTF.UI.GameplayUI;
 using Pelsara.MTF.UI.Onboarding;
 using Pelsara.MTF.UI.TownItemShop;
 using UnityEngine;
@@ -259,7 +256,7 @@ namespace Pelsara.MTF.Gameplay.Tamatown
 
 			if (moment.AreFriendsUnlocked())
 			{
-				SingletonBehaviour<ThinkingBubbleOverlay>.Instance.Show(moment.TownItem.GUITexture.GetTextureInstantly(), GeneralSheet.Tamatown.ThoughtShowDuration, callback: () => OpenTownItemShopWindowWithItem(moment.TownItem));
+				SingletonBehaviour<ThinkingBubbleOverlay>.Instance.Show(moment.TownItem.GUITexture.GetTextureInstantly(), GeneralSheet.Tamatown.ThoughtShowDuration, onClickAction: () => OpenTownItemShopWindowWithItem(moment.TownItem));
 			}
 			else
 			{
@@ -273,7 +270,7 @@ namespace Pelsara.MTF.Gameplay.Tamatown
 						{
 							// Captures the loop variable i. The immediate return stops the loop,
 							// so i still indexes the locked friend when the bubble is tapped.
-							SingletonBehaviour<ThinkingBubbleOverlay>.Instance.Show(moment.FriendIDs[i].AvatarOldSchoolTexture.GetTextureInstantly(), GeneralSheet.Tamatown.ThoughtShowDuration, callback: () => OpenTamagotchiBiography(moment.FriendIDs[i]));
+							SingletonBehaviour<ThinkingBubbleOverlay>.Instance.Show(moment.FriendIDs[i].AvatarOldSchoolTexture.GetTextureInstantly(), GeneralSheet.Tamatown.ThoughtShowDuration, onClickAction: () => OpenTamagotchiBiography(moment.FriendIDs[i]));
 
 							// The tint is set after Show, and only friend bubbles are tinted.
 							SingletonBehaviour<ThinkingBubbleOverlay>.Instance.SetImageColor(friendThoughtColor);
@@ -283,7 +280,7 @@ namespace Pelsara.MTF.Gameplay.Tamatown
 				}
 				else
 				{
-					SingletonBehaviour<ThinkingBubbleOverlay>.Instance.Show(moment.TownItem.GUITexture.GetTextureInstantly(), GeneralSheet.Tamatown.ThoughtShowDuration, callback: () => OpenTownItemShopWindowWithItem(moment.TownItem));
+					SingletonBehaviour<ThinkingBubbleOverlay>.Instance.Show(moment.TownItem.GUITexture.GetTextureInstantly(), GeneralSheet.Tamatown.ThoughtShowDuration, onClickAction: () => OpenTownItemShopWindowWithItem(moment.TownItem));
 				}
 			}
 		}

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Pelsara.Framework.Enums;
-using Pelsara.Framework.Extensions;
-using Pelsara.Framework.Extensions.Unity;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.Services;
 using Pelsara.MTF.Camera;

@@ -7,6 +7,7 @@ using Pelsara.MTF.Memories;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
 using Pelsara.MTF.Tools;
+using Pelsara.MTF.Unlocking;
 using UnityEngine;
 
 namespace Pelsara.MTF.Items.Town

@@ -130,7 +130,8 @@ namespace Pelsara.MTF.Social.Facebook
             Services.AnalyticsService.SendUiInteractionEvent("facebook", false, true);
 
             // Subscribes a one-shot handler; SendOnLoginEvent removes itself after the first
-            // success so repeated logins do not stack handlers.
+            // success; a failed login leaves it subscribed, so it is removed first to never stack.
+            OnLoginSuccessEvent -= SendOnLoginEvent;
             OnLoginSuccessEvent += SendOnLoginEvent;
             base.Login();
         }

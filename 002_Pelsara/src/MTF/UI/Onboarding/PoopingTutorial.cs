@@ -28,7 +28,7 @@ namespace Pelsara.MTF.UI.Onboarding
             // Over 2 s, the dirt value is brought down to zero.
             yield return DirtyUtility.DecreaseDirtyOverTime(
                 dirtyValue: 0f,
-                overDurationInSeconds: 2f);
+                duration: 2f);
 
             Singleton<PlayerData>.Instance.SetMinLevelXPProgress(0.6f);
         }

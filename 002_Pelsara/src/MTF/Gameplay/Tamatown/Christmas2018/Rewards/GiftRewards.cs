@@ -1,4 +1,3 @@
-using Pelsara.Framework.Common;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Gameplay.Tamatown.Christmas2018.Rewards;
 using UnityEngine;

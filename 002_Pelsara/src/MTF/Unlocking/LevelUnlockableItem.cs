@@ -1,9 +1,9 @@
 using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Items;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Tools;
-using Pelsara.MTF.Unlocking;
 
-namespace Pelsara.MTF.Items
+namespace Pelsara.MTF.Unlocking
 {
 	/// <summary>
 	/// An item that unlocks when the player reaches a level, or earlier when the skip price is paid.

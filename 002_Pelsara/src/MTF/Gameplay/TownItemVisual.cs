@@ -2,10 +2,11 @@ using System.Collections;
 using System.Collections.ObjectModel;
 using Pelsara.MTF.Camera;
 using Pelsara.MTF.Gameplay.Locations;
+using Pelsara.MTF.Items.Town;
 using Pelsara.MTF.Player;
 using UnityEngine;
 
-namespace Pelsara.MTF.Items.Town
+namespace Pelsara.MTF.Gameplay
 {
 	/// <summary>
 	/// The spot of one town location that shows the item placed there; the town item shop previews items on it.

@@ -1,0 +1,8 @@
+namespace Pelsara.MTF.UI.Generic
+{
+    using Framework.SubPrefab;
+
+    public class ParticleSystemControllerSubPrefab : SubPrefab<ParticleSystemController>
+    {
+    }
+}
