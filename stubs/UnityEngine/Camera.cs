@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.Camera (engine: not rebuilt; no rendering): a perspective camera looking along its
-// transform's forward, projecting points for real onto the screen (Screen size, or the aspect set on it).
+// Stand-in for Unity's UnityEngine.Camera (engine: not rebuilt; no rendering): a perspective or orthographic camera looking
+// along its transform's forward, projecting points for real onto the screen (Screen size, or the aspect set on it).
 using System.Linq;
 
 namespace UnityEngine
@@ -10,6 +10,9 @@ namespace UnityEngine
 
         public float depth { get; set; }
         public float fieldOfView { get; set; } = 60f;
+        public bool orthographic { get; set; }
+        /// Half the view's height in world units, for an orthographic camera.
+        public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
@@ -26,6 +29,7 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             var p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            if (orthographic) return new Vector3(0.5f + 0.5f * p.x / (orthographicSize * aspect), 0.5f + 0.5f * p.y / orthographicSize, p.z);
             var z = Mathf.Abs(p.z) < 1e-6f ? 1e-6f : p.z;
             return new Vector3(0.5f + 0.5f * p.x / (z * TanHalfFov * aspect), 0.5f + 0.5f * p.y / (z * TanHalfFov), p.z);
         }
@@ -40,6 +44,8 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 position)
         {
             var local = new Vector3((position.x / Screen.width * 2f - 1f) * TanHalfFov * aspect, (position.y / Screen.height * 2f - 1f) * TanHalfFov, 1f);
+            if (orthographic)
+                return new Ray(transform.position + transform.rotation * new Vector3(local.x / TanHalfFov * orthographicSize, local.y / TanHalfFov * orthographicSize, nearClipPlane), transform.forward);
             return new Ray(transform.position + transform.rotation * (local * nearClipPlane), transform.rotation * local);
         }
 
@@ -60,6 +66,8 @@ namespace UnityEngine
         {
             depth = other.depth;
             fieldOfView = other.fieldOfView;
+            orthographic = other.orthographic;
+            orthographicSize = other.orthographicSize;
             nearClipPlane = other.nearClipPlane;
             farClipPlane = other.farClipPlane;
             backgroundColor = other.backgroundColor;

@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> All = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
         internal bool dontDestroyOnLoad;
+        internal bool isAsset;
         internal readonly int sceneHandle = SceneManagement.SceneManager.ActiveHandle;
         bool active = true;
 
@@ -23,20 +24,31 @@ namespace UnityEngine
             foreach (var type in components) AddComponent(type);
         }
 
-        GameObject(string name, bool active)
+        GameObject(string name, bool active, bool isAsset = false)
         {
             this.name = name;
             this.active = active;
+            this.isAsset = isAsset;
             AddComponentInternal(typeof(Transform));
-            All.Add(this);
+            if (!isAsset) All.Add(this);
         }
+
+        /// A prefab asset: outside every scene, it gets no messages; Instantiate makes live copies of it.
+        internal static GameObject CreateAsset(string name, Transform parent)
+        {
+            var asset = new GameObject(name, true, true);
+            if (parent != null) asset.transform.SetParent(parent, false);
+            return asset;
+        }
+
+        internal Component AddAssetComponent(Type type) => GetComponent(type) is Transform t && type.IsInstanceOfType(t) ? t : AddComponentInternal(type);
 
         public Transform transform => (Transform)components[0];
         public GameObject gameObject => this;
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
         public bool activeSelf => active;
-        public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => active && !destroyed && !isAsset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool CompareTag(string otherTag) => tag == otherTag;
         public SceneManagement.Scene scene => new SceneManagement.Scene(transform.root.gameObject.dontDestroyOnLoad
             ? SceneManagement.SceneManager.DontDestroyOnLoadHandle : transform.root.gameObject.sceneHandle);
@@ -97,6 +109,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive = false) => Hierarchy(includeInactive).SelectMany(g => g.GetComponents(type)).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Hierarchy(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
+        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
         public T GetComponentInParent<T>() => GetComponentsInParent<T>().FirstOrDefault();
         public T[] GetComponentsInParent<T>(bool includeInactive = false)
         {
@@ -153,12 +166,6 @@ namespace UnityEngine
             return clone;
         }
 
-        internal void ActivateFromClone(bool activeSelf)
-        {
-            foreach (var go in Hierarchy()) go.active = go == this ? activeSelf : go.active;
-            Engine.RefreshActivation(this);
-        }
-
         internal void SetActiveSilently(bool value) => active = value;
     }
 
@@ -180,6 +187,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => gameObject.GetComponentsInChildren(includeInactive, results);
+        public void GetComponentsInChildren<T>(List<T> results) => gameObject.GetComponentsInChildren(false, results);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
     }

@@ -99,7 +99,8 @@ namespace UnityEngine
             else if (parent != null && worldSpace) { t.position = sourceGo.transform.position; t.rotation = sourceGo.transform.rotation; }
             foreach (var pair in map.Where(p => p.Key is Component && p.Key.GetType() != typeof(Transform)))
                 CopySerialized(pair.Key, pair.Value, map);
-            clone.ActivateFromClone(sourceGo.activeSelf);
+            foreach (var pair in map) if (pair.Key is GameObject source) ((GameObject)pair.Value).SetActiveSilently(source.activeSelf);
+            Engine.RefreshActivation(clone);
             return map[original];
         }
 

@@ -1,5 +1,6 @@
 // Stand-in helper (engine: not rebuilt): runs the per-frame work of the engine parts that are not scripts (Animator,
-// PlayableDirector, DOTween) after the scripts' Update, from a hidden object that Engine.Reset removes.
+// PlayableDirector, DOTween) after the scripts' Update, and the 2D physics step after their FixedUpdate, from a hidden
+// object that Engine.Reset removes.
 using System;
 
 namespace UnityEngine
@@ -9,6 +10,7 @@ namespace UnityEngine
     {
         static FrameTicker instance;
         internal static event Action Tick;
+        internal static event Action FixedTick;
         /// Raised when Engine.Reset destroys the ticker, so the parts drop what they hold.
         internal static event Action Cleared;
 
@@ -21,6 +23,8 @@ namespace UnityEngine
         }
 
         void Update() => Tick?.Invoke();
+
+        void FixedUpdate() => FixedTick?.Invoke();
 
         void OnDestroy() => Cleared?.Invoke();
     }

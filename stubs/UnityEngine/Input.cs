@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Input (engine: not rebuilt): key state that a host or test sets with SimulateKey.
+// Stand-in for Unity's UnityEngine.Input (engine: not rebuilt): key, mouse-button and touch state that a host or test sets (SimulateKey, SimulateMouseButton, SimulateTouches).
 // A key pressed or released between frames counts as down/up during the next frame.
 using System.Collections.Generic;
 
@@ -17,7 +17,17 @@ namespace UnityEngine
             if (GetKey(key) != held) keys[key] = (held, CurrentFrame);
         }
 
-        public static void ResetInputAxes() => keys.Clear();
+        static readonly List<Touch> touches = new List<Touch>();
+        static readonly HashSet<int> mouseButtons = new HashSet<int>();
+
+        /// The fingers now on the screen, as the host or a test sets them.
+        public static void SimulateTouches(params Touch[] current) { touches.Clear(); touches.AddRange(current); }
+        public static void SimulateMouseButton(int button, bool held) { if (held) mouseButtons.Add(button); else mouseButtons.Remove(button); }
+        public static int touchCount => touches.Count;
+        public static Touch GetTouch(int index) => touches[index];
+        public static bool GetMouseButton(int button) => mouseButtons.Contains(button);
+
+        public static void ResetInputAxes() { keys.Clear(); touches.Clear(); mouseButtons.Clear(); }
         public static Gyroscope gyro { get; } = new Gyroscope();
         /// Pointer position in pixels, set by the host or a test.
         public static Vector3 mousePosition { get; set; }

@@ -5,5 +5,7 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
+        /// Pixels per inch of a common phone screen.
+        public static float dpi { get; set; } = 420f;
     }
 }

@@ -29,5 +29,14 @@ namespace UnityEngine
 		{
 			return !gameObject.scene.IsValid();
 		}
+
+		/// <summary>
+		/// Puts the object and everything below it, inactive parts too, on the layer.
+		/// </summary>
+		public static void SetLayerRecursive(this GameObject gameObject, int layer)
+		{
+			foreach (Transform child in gameObject.GetComponentsInChildren<Transform>(true))
+				child.gameObject.layer = layer;
+		}
 	}
 }

@@ -8,6 +8,9 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
 
+        /// Whether the graphic takes pointer hits.
+        public bool raycastTarget { get; set; } = true;
+
         /// Marks the material for a rebuild; there is no renderer to rebuild it, so only overrides act on it.
         public virtual void SetMaterialDirty() { }
     }

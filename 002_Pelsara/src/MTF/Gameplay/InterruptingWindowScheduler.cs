@@ -1,4 +1,5 @@
 using System.Collections;
+using DG.Tweening;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.UserInterface;

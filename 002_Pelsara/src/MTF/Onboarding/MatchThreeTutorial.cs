@@ -1,13 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
-using Pelsara.Framework.Extensions;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.UserInterface;
 using Pelsara.Localizations;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.General;
-using Pelsara.MTF.Mascot;
 using Pelsara.MTF.Minigames.MatchThree.UI;
 using Pelsara.MTF.UI.Onboarding;
 using Pelsara.MTF.UI.WaitForTap;

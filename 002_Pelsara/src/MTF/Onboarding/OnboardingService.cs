@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Pelsara.Framework.Abstractions.Data.Savefile;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.TweakPanel;
 using Pelsara.Framework.UserInterface;
@@ -218,7 +217,7 @@ namespace Pelsara.MTF.Onboarding
                 {
                     // When showing a final tutorial window and there is no window to open the tutorials will no longer auto start from the window service, 
                     // so we will have to start this manually from here by way of the InterruptingWindowScheduler
-                    Gameplay.Evolution.InterruptingWindowScheduler.StartRouting();
+                    Gameplay.InterruptingWindowScheduler.StartRouting();
                 }
                 return;
             }
@@ -229,7 +228,7 @@ namespace Pelsara.MTF.Onboarding
             if (tutorialID.AutoStart)
             {
                 // attempt to route interrupting windows here aswell, since it would normally not route if a tutorial completes without when having no visible window
-                Gameplay.Evolution.InterruptingWindowScheduler.StartRouting();
+                Gameplay.InterruptingWindowScheduler.StartRouting();
             }
         }
 

@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using Pelsara.Framework.Abstractions.Data.Savefile;
 using Pelsara.Framework.Attributes;
 using Pelsara.Framework.Enums;
 using Pelsara.Framework.Services;

@@ -8,6 +8,8 @@ namespace Pelsara.MTF.Onboarding
     [CreateAssetMenu(fileName = "TutorialIDs", menuName = "Database/TutorialIDs")]
     public class TutorialIDs : Enum<TutorialID>
     {
+        public new TutorialID GetEnumItem(string guid) { return (TutorialID)base.GetEnumItem(guid); }
+
         /// <summary>
         /// Adds one "Name: True/False" line per tutorial under the key "Tutorials". Dictionary.Add
         /// throws if that key is already present.

@@ -2,10 +2,7 @@ using static Pelsara.MTF.Events.Minigame.DoodlePop;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.MTF.Analytics;
-using Pelsara.MTF.Minigames.Examine;
-using Pelsara.MTF.Minigames.MemoryFlip;
 using Pelsara.MTF.Sheets;
-using Pelsara.MTF.Sheets.Categories;
 using Pelsara.MTF.UI.Generic;
 using Pelsara.Pooling;
 using System;
@@ -18,6 +15,7 @@ using UnityEngine;
 
 namespace Pelsara.MTF.Minigames.DoodlePop
 {
+    using Camera = UnityEngine.Camera;
     /// <summary>
     /// Runs one DoodlePop session: lives, a per-pair countdown that shrinks as pairs are found, a
     /// combo score multiplier, and at most one bonus coin on screen at a time.
@@ -248,7 +246,7 @@ namespace Pelsara.MTF.Minigames.DoodlePop
         {
             // Taps are ignored while pausing, while a previous tap is still animating, and once
             // lives are gone, so two taps can never resolve together.
-            if (this.MinigameState == GameState.STARTED_PAUSING)
+            if (this.MinigameState == MinigameState.Paused)
             {
                 return;
             }

@@ -19,6 +19,7 @@ using Pelsara.Pooling;
 
 namespace Pelsara.MTF.Minigames.MatchThree
 {
+    using Camera = UnityEngine.Camera;
     /// <summary>
     /// Cheat actions on this class are listed under "Cheats" in the tweak panel, titled
     /// "MatchThree".

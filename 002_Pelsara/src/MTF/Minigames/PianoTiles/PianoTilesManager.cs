@@ -11,6 +11,7 @@ using Event = Pelsara.MTF.Events.Event;
 
 namespace Pelsara.MTF.Minigames.PianoTiles
 {
+    using Camera = UnityEngine.Camera;
     [RequireComponent(typeof(PianoTilesDrumMachine))]
     public class PianoTilesManager : MinigameManager<PianoTilesManager>
     {

@@ -1,21 +1,18 @@
 using DG.Tweening;
-using Pelsara.Core.Enums;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.MTF.Analytics;
-using Pelsara.MTF.Core.PlayableAssets;
 using Pelsara.MTF.General;
 using Pelsara.MTF.Onboarding;
-using Pelsara.MTF.Session;
 using Pelsara.MTF.Sheets;
 using Pelsara.Pooling;
-using Pelsara.Tracking.Session;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace Pelsara.MTF.Minigames.PlanetHop
 {
+	using Camera = UnityEngine.Camera;
 	/// <summary>
 	/// Runs the Planet Hop round: spawns level parts from pools as the player hops, moves the
 	/// camera to each new part and despawns what falls behind.

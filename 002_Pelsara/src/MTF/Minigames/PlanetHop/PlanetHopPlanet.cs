@@ -1,7 +1,5 @@
 using DG.Tweening;
-using Pelsara.Core.Interface;
 using Pelsara.MTF.General;
-using Pelsara.MTF.Session;
 using Pelsara.MTF.Sheets;
 using Pelsara.Pooling;
 using System;

@@ -5,23 +5,21 @@ using static Pelsara.MTF.Events;
 using static Pelsara.MTF.Events.Minigame.Stack;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
-using Pelsara.Framework.Cheats;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.TweakPanel;
 using Pelsara.Localizations;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.Minigames.Stack;
-using Pelsara.MTF.Monetization;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
 using Pelsara.Pooling;
-using UI.Views;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
 namespace Pelsara.MTF.Minigames.Stack
 {
+    using Camera = UnityEngine.Camera;
     [TweakableClass("General")]
     public class StackManager : MinigameManager<StackManager>, IOnPause
     {

@@ -61,7 +61,7 @@ namespace Pelsara.MTF.UI.AR
 
         private void OnBackButtonClicked()
         {
-            AnalyticsService.SendUiInteractionEvent("close",
+            Pelsara.Framework.Services.Services.AnalyticsService.SendUiInteractionEvent("close",
                 false, true);
             
             WindowService.NavigateBack();
@@ -167,7 +167,7 @@ namespace Pelsara.MTF.UI.AR
                 noTownPreviewChangesTime = 0;
                 
                 Vector2 currentTouch1, currentTouch2;
-                Touch touch0 = Input.GetTouch(0);
+                UnityEngine.Touch touch0 = Input.GetTouch(0);
                 currentTouch1 = touch0.position;
                 currentTouch2 = Input.GetTouch(1).position;
                 // The center uses the previous frame's touches, so both angles are measured around

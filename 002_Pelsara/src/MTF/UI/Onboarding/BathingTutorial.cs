@@ -1,4 +1,5 @@
 using System.Collections;
+using Pelsara.Framework.UserInterface;
 using Pelsara.Localizations;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.Gameplay.Statistics;

@@ -48,7 +48,7 @@ namespace Pelsara.MTF.UI.Onboarding
 
             Transform plateTransform = plateGUIs.GetPlateTransform( FoodItem.Apple );
 
-            HandOverlay.Instance.PointAt( plateTransform, HandAnimation.DragUp, verticalOffset: -40 );
+            HandOverlay.Instance.PointAt( plateTransform, HandAnimation.DragUp, distance: 40 );
 
             // Hunger rising above 0 is taken as the sign the food was given.
             while( StatType.Hunger.Value <= 0 )

@@ -125,7 +125,7 @@ namespace Pelsara.MTF.UI.Onboarding
 		{
 			// The Animation component stays disabled because clips are sampled by hand in
 			// HandPointingData.
-			Animation component = handPivot.GetComponent<Animation>();
+			UnityEngine.Animation component = handPivot.GetComponent<UnityEngine.Animation>();
 			component.enabled = false;
 		}
 	}

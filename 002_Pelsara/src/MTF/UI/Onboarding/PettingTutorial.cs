@@ -10,7 +10,7 @@ using Pelsara.MTF.Gameplay.Statistics;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.UI.MainButtons;
-using Pelsara.MTF.UI.Overlays;
+using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.UI.Windows;
 using UnityEngine;
 using TamagotchiVisuals = Pelsara.MTF.Gameplay.TamagotchiVisuals;
@@ -98,7 +98,7 @@ namespace Pelsara.MTF.UI.Onboarding
 
             SingletonBehaviour<HandOverlay>
                 .Instance
-                .PointAt(roomWindowButtonGUIs.GetButtonTransform(StatType.Hunger), HandAnimation.Click, rotation: -180f);
+                .PointAt(roomWindowButtonGUIs.GetButtonTransform(StatType.Hunger), HandAnimation.Click, angle: -180f);
         }
 
         private void OnRubEnd(float progress)

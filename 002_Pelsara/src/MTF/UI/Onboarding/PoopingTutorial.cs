@@ -2,7 +2,6 @@ using System.Collections;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.General;
 using Pelsara.MTF.Gameplay.Statistics;
-using Pelsara.MTF.Gameplay.Waste;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 

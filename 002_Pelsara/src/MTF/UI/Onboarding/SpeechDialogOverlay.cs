@@ -45,7 +45,7 @@ namespace Pelsara.MTF.UI.Onboarding
 		/// </summary>
 		public bool IsOpening => openRoutine != null && openRoutine.Running;
 
-		public void Show(string text, SpeechDialogLocation location, SpeechDialogImage speechDialogImage)
+		public void Show(string text, SpeechDialogLocation location, SpeechDialogImage speechDialogImage = SpeechDialogImage.Smile)
 		{
 			if (Window.State != WindowState.Shown)
 			{

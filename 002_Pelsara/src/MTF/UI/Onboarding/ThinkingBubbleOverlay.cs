@@ -27,7 +27,7 @@ namespace Pelsara.MTF.UI.Onboarding
 		private Button thinkingButton;
 
 		[SerializeField]
-		private Animation animation;
+		private UnityEngine.Animation animation;
 
 		private Sequence showSequence;
 

@@ -1,13 +1,13 @@
 using DG.Tweening;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
-using Pelsara.QUANERO.General;
+using Pelsara.MTF.General;
 using Pelsara.Pooling;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-namespace Pelsara.QUANERO.Minigames.MatchThree
+namespace Pelsara.MTF.Minigames.MatchThree
 {
     /// <summary>
     /// Pooled grid piece: input handlers forward taps and swipes to MatchThreeManager, and every

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Pelsara.QUANERO.Minigames.MatchThree
+namespace Pelsara.MTF.Minigames.MatchThree
 {
     /// <summary>
     /// One matched set plus the piece where any created bonus should appear. The list is stored,

@@ -1,4 +1,4 @@
-namespace Pelsara.QUANERO.Minigames.MatchThree
+namespace Pelsara.MTF.Minigames.MatchThree
 {
     /// <summary>
     /// Pairs a piece with the bonus it should fire. It is a value type, so copies are independent.

@@ -5,18 +5,14 @@ using UnityEngine;
 using Pelsara.Framework.Attributes;
 
 using Pelsara.Framework.Routines;
-using Pelsara.Framework.Services.VisualStateManager;
 
 using Pelsara.MTF.Items;
 using Pelsara.MTF.Items.Town;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Visuals;
-using Pelsara.MTF.VisualStates;
 
 namespace Pelsara.MTF.Minigames.AR.HideAndSeek
 {
-  using Pelsara.MTF.UI.Tamatown;
-
   /// <summary>
   /// A hiding place for a tamagotchi; it owns the hidden and found sequence objects it creates as
   /// children.

@@ -1,9 +1,7 @@
-using Pelsara.MTF.Tutorials.Progress;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Pelsara.Pooling;
-using Pelsara.MTF.Tutorials.Core;
 using Pelsara.MTF.Audio;
 
 namespace Pelsara.MTF.Minigames.AR.HideAndSeek

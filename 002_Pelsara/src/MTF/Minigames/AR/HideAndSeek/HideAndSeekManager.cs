@@ -1,12 +1,9 @@
 using DG.Tweening;
 using static Pelsara.MTF.Events.Minigame.HideAndSeek;
-using MTAssets.EasySkinnedMeshColliders;
 using Pelsara.Framework.Audio.Library;
-using Pelsara.Framework.Collections.Dictionaries;
 using Pelsara.Framework.Enums;
 using Pelsara.Framework.Routines;
 using Pelsara.MTF.Analytics;
-using Pelsara.MTF.Cutscenes;
 using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Gameplay.Evolution;
 using Pelsara.MTF.Gameplay.Locations;
@@ -19,7 +16,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Pelsara.MTF.Analytics.VirtualTransactionEvent;
+using static Pelsara.MTF.Analytics.VirtualTransactionEvent;
 
 namespace Pelsara.MTF.Minigames.AR.HideAndSeek
 {

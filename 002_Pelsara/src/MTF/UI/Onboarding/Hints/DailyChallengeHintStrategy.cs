@@ -50,7 +50,7 @@ namespace Pelsara.MTF.UI.Onboarding.Hints
 
         public override ILoadableTexture GetHintTexture()
         {
-            Objectives.MinigameObjective currentObjective =
+            MTF.Objectives.MinigameObjective currentObjective =
                     dailyChallengeServiceReference.Reference.CurrentObjective;
             return currentObjective.GUITexture;
         }
