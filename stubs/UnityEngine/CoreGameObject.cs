@@ -50,7 +50,8 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && !isAsset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public bool CompareTag(string otherTag) => tag == otherTag;
-        public SceneManagement.Scene scene => new SceneManagement.Scene(transform.root.gameObject.dontDestroyOnLoad
+        /// A prefab asset is in no scene: its scene is not valid.
+        public SceneManagement.Scene scene => new SceneManagement.Scene(transform.root.gameObject.isAsset ? 0 : transform.root.gameObject.dontDestroyOnLoad
             ? SceneManagement.SceneManager.DontDestroyOnLoadHandle : transform.root.gameObject.sceneHandle);
 
         public void SetActive(bool value)

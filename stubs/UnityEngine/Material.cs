@@ -7,6 +7,14 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+        static readonly List<string> PropertyNames = new List<string>();
+
+        /// As Unity's Shader.PropertyToID: one lasting id per property name.
+        internal static int PropertyToID(string name)
+        {
+            if (!PropertyNames.Contains(name)) PropertyNames.Add(name);
+            return PropertyNames.IndexOf(name);
+        }
 
         public Material() { }
 
@@ -22,6 +30,7 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => properties[name] = value;
         public float GetFloat(string name) => properties.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public void SetColor(string name, Color value) => properties[name] = value;
+        public void SetColor(int nameID, Color value) => SetColor(PropertyNames[nameID], value);
         public Color GetColor(string name) => properties.TryGetValue(name, out var v) && v is Color c ? c : Color.white;
         public void SetTexture(string name, Texture value) => properties[name] = value;
         public Texture GetTexture(string name) => properties.TryGetValue(name, out var v) ? v as Texture : null;

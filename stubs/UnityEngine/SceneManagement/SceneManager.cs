@@ -1,6 +1,6 @@
-// Stand-in for Unity's UnityEngine.SceneManagement.SceneManager (engine: not rebuilt). There are no scene files: loading
-// makes an empty scene named by the given name or path; new game objects go into the active scene, so a host fills a
-// scene by making it active. Loads and unloads finish at once and raise sceneLoaded/sceneUnloaded; unloading destroys
+// Stand-in for Unity's UnityEngine.SceneManagement.SceneManager (engine: not rebuilt). Loading makes a scene named by the
+// given name or path, holding copies of the root prefabs of the SceneContent asset with that path or name (empty without
+// one); new game objects go into the active scene, so a host fills a scene by making it active. Loads and unloads finish at once and raise sceneLoaded/sceneUnloaded; unloading destroys
 // the scene's objects, a single load unloads every other scene. Objects marked DontDestroyOnLoad are in no loaded scene.
 using System;
 using System.Collections.Generic;
@@ -68,7 +68,11 @@ namespace UnityEngine.SceneManagement
             if (mode == LoadSceneMode.Single)
                 foreach (var handle in LoadedHandles.ToList()) Unload(handle);
             var scene = new Scene(Add(sceneName));
-            if (mode == LoadSceneMode.Single || loadedHandles.Count == 1) activeHandle = scene.handle;
+            int previousActive = activeHandle;
+            activeHandle = scene.handle;
+            var content = Object.FindObjectsOfType<SceneContent>().FirstOrDefault(c => c.path == sceneName || c.name == sceneName);
+            foreach (var root in content?.roots ?? new GameObject[0]) Object.Instantiate(root).name = root.name;
+            if (mode == LoadSceneMode.Additive && loadedHandles.Count > 1) activeHandle = previousActive;
             sceneLoaded?.Invoke(scene, mode);
         }
 

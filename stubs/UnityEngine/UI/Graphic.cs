@@ -13,6 +13,11 @@ namespace UnityEngine.UI
 
         /// Marks the material for a rebuild; there is no renderer to rebuild it, so only overrides act on it.
         public virtual void SetMaterialDirty() { }
+
+        /// Marks layout, vertices and material for a rebuild; only the material mark has overrides here.
+        public virtual void SetAllDirty() => SetMaterialDirty();
+
+        public RectTransform rectTransform => (RectTransform)transform;
     }
 
     public abstract class MaskableGraphic : Graphic

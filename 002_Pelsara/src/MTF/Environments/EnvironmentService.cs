@@ -6,7 +6,7 @@ using Pelsara.Framework.Services;
 using Pelsara.Framework.TweakPanel;
 using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.General;
-using Pelsara.MTF.Gameplay.Evolution;
+using Pelsara.MTF.Gameplay;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Pelsara.Framework.Routines;

@@ -192,11 +192,20 @@ namespace Pelsara.MTF.Minigames
                 EndGame();
         }
 
+        /// <summary>
+        /// The game goes on after a continue; it stays waiting to continue until the game itself,
+        /// or ContinuePlaying, takes up play again.
+        /// </summary>
         protected virtual void ResumeGame()
         {
             hasContinued = true;
-            SetMinigameState(MinigameState.Playing);
             onGameContinuedEvent.Dispatch();
+        }
+
+        public void ContinuePlaying()
+        {
+            if (hasContinued && minigameState == MinigameState.EndedAndWaitingToContinue)
+                SetMinigameState(MinigameState.Playing);
         }
 
         /// <summary>
@@ -245,7 +254,9 @@ namespace Pelsara.MTF.Minigames
             }
 
             onPauseGameEvent.Dispatch(pause);
-            foreach (GameObject root in gameObject.scene.GetRootGameObjects())
+            List<GameObject> roots = new List<GameObject>();
+            gameObject.scene.GetRootGameObjects(roots);
+            foreach (GameObject root in roots)
             {
                 foreach (IOnPause onPause in root.GetComponentsInChildren<IOnPause>(true))
                 {

@@ -21,6 +21,7 @@ namespace Pelsara.MTF.Objectives
 		private bool isListening;
 
 		public event Action<Objective> OnProgressEvent;
+		public event Action<ShowAlertInfo> ShowAlertEvent;
 
 		/// <summary>
 		/// The record may be null for a kind that keeps every value itself.
@@ -54,8 +55,11 @@ namespace Pelsara.MTF.Objectives
 
 		public void ReportAlertSeen()
 		{
-			if (IsComplete)
-				isSeenCompleted = true;
+			if (!HasAlert)
+				return;
+
+			isSeenCompleted = true;
+			ShowAlertEvent?.Invoke(new ShowAlertInfo(this, false));
 		}
 
 		public void CheatCompletion()

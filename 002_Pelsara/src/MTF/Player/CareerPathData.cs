@@ -29,6 +29,8 @@ namespace Pelsara.MTF.Player
 	[TweakableClass("Objectives")]
 	public class CareerPathData : ICareerPathService, IAlertSource
 	{
+		public event System.Action<ShowAlertInfo> ShowAlertEvent;
+
 		bool ICareerPathService.HasReceivedCoinsReward => hasReceivedCoinsReward;
 
 		bool ICareerPathService.HasReceivedDiamondsReward => hasReceivedDiamondsReward;

@@ -9,6 +9,8 @@ namespace Pelsara.MTF.Unlocking {
     /// </summary>
     public abstract class UnlockableEnumItem : EnumItem, IUnlockable, IAlertSource {
 
+        public event System.Action<ShowAlertInfo> ShowAlertEvent;
+
         public abstract string DisplayName { get; }
         public abstract ILoadableTexture GUITexture { get; }
         public abstract bool IsLocked { get; }
@@ -19,8 +21,11 @@ namespace Pelsara.MTF.Unlocking {
         }
 
         public virtual void ReportAlertSeen() {
-            if (!PlayerData.Instance.IsSeenUnlocked(this))
-                PlayerData.Instance.SetSeenUnlocked(this);
+            if (PlayerData.Instance.IsSeenUnlocked(this))
+                return;
+
+            PlayerData.Instance.SetSeenUnlocked(this);
+            ShowAlertEvent?.Invoke(new ShowAlertInfo(this, false));
         }
     }
 }

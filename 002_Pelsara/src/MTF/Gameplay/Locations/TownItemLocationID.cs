@@ -25,6 +25,8 @@ namespace Pelsara.MTF.Gameplay.Locations
 		private static TownItemLocationID parking;
 
 
+		public event System.Action<ShowAlertInfo> ShowAlertEvent;
+
 		public Sprite Sprite => sprite;
 
 		public TownItemVisual TownItemVisual => Get<TownItemVisual>();

@@ -862,7 +862,7 @@ namespace Pelsara.MTF.Minigames.MatchThree
                 // This stops spawning if the manager was destroyed while the routine waited.
                 if (this == null) yield break;
 
-                int gemIndex = UnityEngine.Random.Range(0, Enum.GetNames(typeof(GemColor)).Length);
+                int gemIndex = UnityEngine.Random.Range(0, System.Enum.GetNames(typeof(GemColor)).Length);
                 var spawned = SimplePool.Spawn(gemPrefabs[gemIndex], transform);
                 spawned.transform.position = GridToWorldPosition(x, GridSize.y + i);
 

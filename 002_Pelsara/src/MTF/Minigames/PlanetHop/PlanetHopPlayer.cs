@@ -43,6 +43,7 @@ namespace Pelsara.MTF.Minigames.PlanetHop
 			Vector2 direction = transform.position - attachedPlanet.transform.position;
 			attachedPlanet = null;
 			transform.SetParent(PlanetHopManager.Instance.transform, true);
+			body.isKinematic = false;
 			body.velocity = direction.normalized * jumpSpeed;
 			jumpAudio.Play(this);
 		}
@@ -97,9 +98,13 @@ namespace Pelsara.MTF.Minigames.PlanetHop
 				Die();
 		}
 
+		/// <summary>
+		/// A standing player is kinematic, so only the planet's turn moves it.
+		/// </summary>
 		private void PlaceOn(PlanetHopPlanet planet, Vector3 direction)
 		{
 			body.velocity = Vector2.zero;
+			body.isKinematic = true;
 			attachedPlanet = planet;
 			transform.SetParent(planet.transform, true);
 			transform.position = planet.transform.position + direction * (planet.Radius + surfaceOffset);

@@ -20,8 +20,6 @@ namespace Pelsara.MTF.UI.Activities
     using UnityEngine;
     using UnityEngine.UI;
     using static Events.Game.LevelUp;
-    using Framework.Cameras;
-    using Framework.Utility;
     using UnityEngine.UI.Extensions;
     using DefaultWindows;
     using GameStateMachines;

@@ -1,6 +1,5 @@
 using System.Collections;
 using Pelsara.Framework.Routines;
-using Pelsara.Framework.ServiceLocators;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.Ads;

@@ -9,7 +9,7 @@ namespace Pelsara.MTF.UI.Christmas2018
     /// <summary>
     /// Turns on snow particles while any listed window is shown and off when the last one hides.
     /// </summary>
-    [RequireComponent(typeof(Camera))]
+    [RequireComponent(typeof(UnityEngine.Camera))]
     [DependsOn(typeof(IWindowService))]
     public class ChristmasSnowOnCamera : MonoBehaviour
     {

@@ -9,11 +9,10 @@ using System.Collections;
 using Pelsara.MTF.Player;
 using Pelsara.Localizations;
 using Pelsara.MTF.Gameplay.Evolution;
-using Pelsara.Framework.AssetBundles;
-using Pelsara.Framework.Huds;
+using Pelsara.MTF.GameStateMachines;
 using Pelsara.MTF.General;
 using Pelsara.MTF.Audio;
-using Pelsara.MTF.Gameplay.World;
+using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.UI.Alert;
 
@@ -129,6 +128,7 @@ namespace Pelsara.MTF.UI.CloudSaving
 
         void IOnWindowShow.OnWindowShow()
         {
+            ((TamagotchiWindowManager)Services.WindowService).SetNavigationFilter(this);
             Services.AnalyticsService.SendUiInteractionEvent(window.ID.AnalyticsID, true);
             Services.OnboardingService.DeactivateCurrentlyActiveTutorial();
             cloudSaveFileGUI.SetSaveFileData(Services.CloudSavingService.CloudSaveFileData);

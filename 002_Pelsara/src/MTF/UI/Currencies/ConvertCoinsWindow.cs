@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.General;

@@ -8,7 +8,6 @@ using Pelsara.MTF.UI.AlertIcons;
 using Pelsara.MTF.UI.Generic;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Pelsara.Audio;
 using DG.Tweening;
 
 namespace Pelsara.MTF.UI.EvolutionTree

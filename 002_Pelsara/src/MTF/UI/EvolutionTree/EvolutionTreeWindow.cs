@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Pelsara.Framework.UserInterface;
 using Pelsara.Framework.Services;
-using Pelsara.MTF.Data;
 using Pelsara.MTF.General;
-using Pelsara.MTF.Lifecycle;
-using Pelsara.MTF.Services;
 using Pelsara.MTF.UI.Generic;
 using UnityEngine;
 using Pelsara.MTF.Gameplay;

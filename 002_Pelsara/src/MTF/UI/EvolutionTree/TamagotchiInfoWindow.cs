@@ -168,7 +168,7 @@ namespace Pelsara.MTF.UI.EvolutionTree
             // object's components are set up.
             Routine.WaitForNumberOfFrames(1, () =>
                                              {
-                                                 tamagotchiObject.ChangeLayerRecursively(Layers.UI);
+                                                 tamagotchiObject.SetLayerRecursive(Layers.UI);
                                                  var tamagotchiBehaviour =
                                                      tamagotchiObject.GetComponent<Gameplay.TamagotchiVisuals.TamagotchiBehaviour>();
                                                  tamagotchiBehaviour.Animator.SetTrigger(TamagotchiAnimatorParameters.Cheer);

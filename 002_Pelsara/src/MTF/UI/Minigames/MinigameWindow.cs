@@ -46,7 +46,7 @@ namespace Pelsara.MTF.UI.Minigames
 
         protected T Manager { get { return SingletonBehaviour<T>.Instance; } }
 
-        protected bool IsGameIntroRunning { get { return introRoutine != null && introRoutine.Running; } }
+        public bool IsGameIntroRunning { get { return introRoutine != null && introRoutine.Running; } }
 
         public Price ContinuePrice { get { return Price.Currency(CurrencyID.Diamonds, GeneralSheet.Instance[0].MinigamesContinuePriceDiamonds); } }
 
@@ -208,7 +208,7 @@ namespace Pelsara.MTF.UI.Minigames
         }
 
         /// <summary>
-        /// Back pauses a running game and resumes a paused one; otherwise it leaves.
+        /// Back pauses a running game (a continued one too) and resumes a paused one; otherwise it leaves.
         /// </summary>
         public virtual void OnWindowBackPressed()
         {
@@ -218,18 +218,13 @@ namespace Pelsara.MTF.UI.Minigames
                 return;
             }
 
-            switch (Manager.MinigameState)
-            {
-                case MinigameState.Playing:
-                    Pause();
-                    break;
-                case MinigameState.Paused:
-                    Resume();
-                    break;
-                default:
-                    Exit();
-                    break;
-            }
+            MinigameState state = Manager.MinigameState;
+            if (state == MinigameState.Playing || (state == MinigameState.EndedAndWaitingToContinue && Manager.HasContinued))
+                Pause();
+            else if (state == MinigameState.Paused)
+                Resume();
+            else
+                Exit();
         }
 
         private void OnPauseGame(bool isPaused)

@@ -12,7 +12,6 @@ using Pelsara.MTF.Items.Town;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.UI.Currencies;
 using Pelsara.MTF.UI.Generic;
-using Pelsara.MTF.UI.MemorableMoments.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Pelsara.Localizations;

@@ -13,6 +13,7 @@ using UnityEngine.EventSystems;
 
 namespace Pelsara.MTF.Minigames.AR.HideAndSeek
 {
+  using Camera = UnityEngine.Camera;
   /// <summary>
   /// Base for anything the player can find by tapping it while it is within range, on screen and
   /// not blocked.

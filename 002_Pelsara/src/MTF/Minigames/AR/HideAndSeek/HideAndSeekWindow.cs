@@ -111,7 +111,7 @@ namespace Pelsara.MTF.Minigames.AR.HideAndSeek
             findableTamagotchiGUIs.ShowCrossMarksOnNotFoundTamagotchis();
             Manager.TryToEndGame();
 
-            while (Manager.MinigameState == MinigameState.EndedAndWaitingToContinue)
+            while (Manager.MinigameState == MinigameState.EndedAndWaitingToContinue && !Manager.HasContinued)
                 yield return null;
 
             if (Manager.MinigameState == MinigameState.Ended)
@@ -121,6 +121,7 @@ namespace Pelsara.MTF.Minigames.AR.HideAndSeek
             }
 
             findableTamagotchiGUIs.HideCrossMarks();
+            Manager.ContinuePlaying();
             Manager.PauseTime = false;
         }
 

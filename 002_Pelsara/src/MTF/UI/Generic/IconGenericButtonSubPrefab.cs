@@ -1,0 +1,6 @@
+namespace Pelsara.MTF.UI.Generic
+{
+    public class IconGenericButtonSubPrefab : GenericButtonSubprefab<IconGenericButton>
+    {
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's UnityEngine.VerticalWrapMode (engine: not rebuilt).
+namespace UnityEngine
+{
+    public enum VerticalWrapMode { Truncate, Overflow }
+}

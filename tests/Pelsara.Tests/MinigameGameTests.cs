@@ -1,0 +1,439 @@
+// Runs once the minigame managers join the normal build (they need the onboarding, the player data and the
+// windows, so the whole game): remove this #if then.
+#if MINIGAMES_IN_BUILD
+using System;
+using System.IO;
+using System.Reflection;
+using Pelsara.Framework.Audio.Library;
+using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.LaneRacers.Graphics;
+using Pelsara.MTF;
+using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Minigames;
+using Pelsara.MTF.Minigames.DoodlePop;
+using Pelsara.MTF.Minigames.MatchThree;
+using Pelsara.MTF.Minigames.PianoTiles;
+using Pelsara.MTF.Minigames.PlanetHop;
+using Pelsara.MTF.Minigames.Stack;
+using Pelsara.MTF.Onboarding;
+using Pelsara.MTF.Player;
+using Pelsara.MTF.UI.Generic;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class MinigameGameTests
+{
+    static T Set<T>(T target, string field, object value)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
+        {
+            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+            if (info != null)
+            {
+                info.SetValue(target, value);
+                return target;
+            }
+        }
+        throw new ArgumentException(field);
+    }
+
+    static void RunUntil(Func<bool> done, float maxSeconds = 30f)
+    {
+        for (float t = 0f; t < maxSeconds && !done(); t += 1f / 60f)
+            Engine.RunFrame();
+        Assert.True(done(), "timed out");
+    }
+
+    static void Run(float seconds)
+    {
+        for (float t = 0f; t < seconds; t += 1f / 60f)
+            Engine.RunFrame();
+    }
+
+    /// Data, a ready save file with its player, and an onboarding with no tutorial running.
+    static void StartGameCore()
+    {
+        Engine.Reset();
+        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-minigame-" + Guid.NewGuid().ToString("N"));
+        new GameObject("SaveFile").AddComponent<SaveFileService>().SetReady();
+        new GameObject("Onboarding").AddComponent<OnboardingService>();
+        Assert.NotNull(PlayerData.Instance);
+        RunUntil(() => ServiceLocator.Instance.IsServiceReady<PlayerData>(), 1f);
+    }
+
+    /// Like a prefab asset: active itself, under an inactive holder so it takes no part in the scene.
+    static GameObject Prefab(string name)
+    {
+        var holder = new GameObject("Prefabs");
+        holder.SetActive(false);
+        var go = new GameObject(name);
+        go.transform.SetParent(holder.transform, false);
+        return go;
+    }
+
+    /// The scene object of a game: filled in while inactive, then started.
+    static GameObject SceneObject(string name)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    static GameObject Child(GameObject parent, string name, Vector3 localPosition = default)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        child.transform.localPosition = localPosition;
+        return child;
+    }
+
+    static AudioKeyReference[] Audio(int count)
+    {
+        var audio = new AudioKeyReference[count];
+        for (int i = 0; i < count; i++)
+            audio[i] = new AudioKeyReference();
+        return audio;
+    }
+
+    static PointerEventData Pointer(Vector2 position) => new PointerEventData(null) { position = position };
+
+    static int Coins => PlayerData.Instance.Currencies[CurrencyID.Coins].Value;
+
+    // ---------------------------------------------------------------- match three
+
+    static MatchThreeManager MatchThree()
+    {
+        var gems = new GameObject[5];
+        for (int i = 0; i < gems.Length; i++)
+        {
+            gems[i] = Prefab("Gem" + (GemColor)i);
+            Child(gems[i], "Sprite").AddComponent<MeshRenderer>();
+            Set(gems[i].AddComponent<Gem>(), "gemColor", (GemColor)i);
+        }
+        var go = SceneObject("MatchThree");
+        var manager = go.AddComponent<MatchThreeManager>();
+        Set(manager, "gemPrefabs", gems);
+        Set(manager, "triggerAudio", new AudioKeyReference[5]);
+        Set(manager, "triggerEffects", new ParticleSystem[5]);
+        Set(manager, "newSpecialBombEffect", Prefab("NewBomb").AddComponent<ParticleSystem>());
+        Set(manager, "gridSize", new Point(4, 4));
+        Set(manager, "tileSize", Vector2.one);
+        Set(manager, "collapseTime", 0.02f);
+        Set(manager, "swapTime", 0.05f);
+        go.SetActive(true);
+        Engine.RunFrame();
+        // Columns from the left, each from the bottom: swapping the blue and orange gems of row 1
+        // makes the only line of three, blue.
+        manager.StartWithTutorial(new[]
+        {
+            GemColor.Orange, GemColor.Blue, GemColor.Green, GemColor.Pink,
+            GemColor.Yellow, GemColor.Blue, GemColor.Orange, GemColor.Green,
+            GemColor.Green, GemColor.Orange, GemColor.Yellow, GemColor.Orange,
+            GemColor.Green, GemColor.Blue, GemColor.Pink, GemColor.Yellow,
+        });
+        RunUntil(() => manager.IsInteractable);
+        return manager;
+    }
+
+    static void Swipe(Gem gem, Vector2 direction)
+    {
+        ExecuteEvents.Execute(gem.gameObject, Pointer(Vector2.zero), ExecuteEvents.beginDragHandler);
+        ExecuteEvents.Execute(gem.gameObject, Pointer(direction * 50f), ExecuteEvents.dragHandler);
+    }
+
+    [Fact]
+    public void MatchThreeSwipeThatMakesALineScoresClearsAndRefillsTheBoard()
+    {
+        StartGameCore();
+        var manager = MatchThree();
+        Gem blue = manager.GetGridGem(3, 1);
+        Assert.Equal(GemColor.Blue, blue.GemColor);
+
+        Swipe(blue, new Vector2(-1f, 0f));
+        RunUntil(() => manager.IsInteractable && manager.CurrentMove == 1);
+
+        Assert.Equal(manager.MaxMoves - 1, manager.MovesLeft);
+        Assert.True(manager.RoundScore >= 3 * MinigameSettingsSheetValues.MatchThreeGemScore);
+        Assert.Equal(manager.RoundScore, manager.Score);
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
+        foreach (Gem gem in manager.GetGrid())
+            Assert.NotNull(gem);
+    }
+
+    [Fact]
+    public void MatchThreeOutOfMovesOffersOneContinueThenPaysTheCoinsForTheScore()
+    {
+        StartGameCore();
+        var manager = MatchThree();
+        int coins = Coins;
+        Set(manager, "currentMove", manager.MaxMoves - 1);
+
+        Swipe(manager.GetGridGem(3, 1), new Vector2(-1f, 0f));
+        RunUntil(() => manager.MinigameState == MinigameState.EndedAndWaitingToContinue);
+        manager.ContinueGame();
+        Assert.Equal(MinigameSettingsSheetValues.MatchThreeContinueMoves, manager.MovesLeft);
+
+        manager.DeclineContinue();
+        Assert.Equal(MinigameState.Ended, manager.MinigameState);
+        Assert.Equal(coins + manager.Score / 50, Coins);
+        Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.MatchThree));
+    }
+
+    static class MinigameSettingsSheetValues
+    {
+        public static int MatchThreeGemScore => Pelsara.MTF.Sheets.MinigameSettingsSheet.MatchThree.ScorePerGemClear;
+        public static int MatchThreeContinueMoves => Pelsara.MTF.Sheets.MinigameSettingsSheet.MatchThree.ContinueMoves;
+    }
+
+    // ---------------------------------------------------------------- piano tiles
+
+    [Fact]
+    public void PianoTilesTapScoresAWrongTileOffersTheContinueAndAMissedTileEndsTheRun()
+    {
+        StartGameCore();
+        var tile = Prefab("Tile");
+        tile.AddComponent<PianoTilesTile>();
+        var go = SceneObject("PianoTiles");
+        var manager = go.AddComponent<PianoTilesManager>();
+        var drums = go.GetComponent<PianoTilesDrumMachine>();
+        Set(drums, "audioMixer", new AudioMixer());
+        Set(drums, "beats", new bool[PianoTilesDrumMachine.INSTRUMENT_COUNT]);
+        drums.BeatTrackLength = 1;
+        Set(manager, "tilePrefab", tile.GetComponent<PianoTilesTile>());
+        Set(manager, "gridSize", new Point(4, 4));
+        go.SetActive(true);
+        Engine.RunFrame();
+
+        ExecuteEvents.Execute(manager.GetFirstTile().gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
+        Assert.Equal(1, manager.Score);
+
+        Run(1.2f);
+        PianoTilesTile next = manager.GetFirstUnclearedTile();
+        PianoTilesTile wrong = next.TileRow.Tiles[(next.Column + 1) % 4];
+        wrong.Tap();
+        RunUntil(() => manager.MinigameState == MinigameState.EndedAndWaitingToContinue);
+
+        manager.ContinueGame();
+        RunUntil(() => manager.HasContinued);
+        manager.GetFirstUnclearedTile().Tap();
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
+        Assert.Equal(2, manager.Score);
+
+        bool ended = false;
+        manager.OnGameEndedEvent += () => ended = true;
+        RunUntil(() => ended, 60f);
+        Assert.Equal(2, PlayerData.HighScores.GetHighScore(MinigameID.PianoTiles));
+    }
+
+    // ---------------------------------------------------------------- planet hop
+
+    static GameObject Planet(bool first)
+    {
+        var planet = Prefab(first ? "FirstPlanet" : "Planet");
+        planet.AddComponent<CircleCollider2D>().isTrigger = true;
+        var behaviour = planet.AddComponent<PlanetHopPlanet>();
+        Set(behaviour, "attractor", Child(planet, "Attractor"));
+        Set(behaviour, "graphic", Child(planet, "Graphic").transform);
+        Set(behaviour, "firstPlanet", first);
+        return planet;
+    }
+
+    static GameObject LevelPart(GameObject planet, Vector3 planetPosition)
+    {
+        var part = Prefab("Part");
+        var levelPart = part.AddComponent<PlanetHopLevelPart>();
+        Set(levelPart, "spawnPoints", new[]
+        {
+            new PlanetHopLevelPart.SpawnPoint { point = Child(part, "Point", planetPosition).transform, prefab = planet, linkedPrefabs = new GameObject[0] }
+        });
+        return part;
+    }
+
+    [Fact]
+    public void PlanetHopJumpReachesTheNextPlanetAFallOffersTheContinueWhichPutsThePetBack()
+    {
+        StartGameCore();
+        var part = LevelPart(Planet(false), new Vector3(0f, 6f, 0f));
+        var player = Prefab("Player");
+        player.AddComponent<Rigidbody2D>().gravityScale = 0f;
+        player.AddComponent<CircleCollider2D>().radius = 0.3f;
+        player.AddComponent<PlanetHopPlayer>();
+        var pivot = new GameObject("Pivot");
+        var camera = Child(pivot, "Camera", new Vector3(0f, 0f, -10f)).AddComponent<Camera>();
+
+        var go = SceneObject("PlanetHop");
+        var manager = go.AddComponent<PlanetHopManager>();
+        Set(manager, "firstPlanet", LevelPart(Planet(true), Vector3.zero));
+        Set(manager, "normalLevelParts", new[] { part });
+        Set(manager, "difficultLevelParts", new[] { part });
+        Set(manager, "starterLevelParts", new[] { part });
+        Set(manager, "cameraPivot", pivot.transform);
+        Set(manager, "gameCamera", camera);
+        Set(manager, "playerObject", player);
+        Set(manager, "pickupParticle", Prefab("Particle"));
+        go.SetActive(true);
+        Engine.RunFrame();
+
+        var hopper = Object.FindObjectOfType<PlanetHopPlayer>();
+        RunUntil(() => hopper.AttachedPlanet != null);
+        PlanetHopPlanet start = hopper.AttachedPlanet;
+        Run(1f);
+
+        manager.OnUserTap();
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
+        RunUntil(() => hopper.AttachedPlanet != null && hopper.AttachedPlanet != start);
+        Assert.Equal(1, manager.Score);
+        PlanetHopPlanet reached = hopper.AttachedPlanet;
+
+        // Straight after landing the pet stands on the planet's lower side: jumping falls away.
+        Run(1f);
+        manager.OnUserTap();
+        RunUntil(() => manager.MinigameState == MinigameState.EndedAndWaitingToContinue);
+        Assert.True(hopper.IsDead);
+
+        manager.ContinueGame();
+        Assert.Same(reached, hopper.AttachedPlanet);
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
+        manager.OnUserTap();
+        RunUntil(() => hopper.AttachedPlanet != null && hopper.AttachedPlanet != reached);
+        Assert.Equal(2, manager.Score);
+    }
+
+    // ---------------------------------------------------------------- stack
+
+    static StackPlatform StackPlatformPrefab()
+    {
+        var cutoff = Prefab("Cutoff");
+        cutoff.AddComponent<MaterialProperties>();
+        cutoff.AddComponent<StackCutoff>();
+        var go = Prefab("Platform");
+        var mesh = Child(go, "Mesh");
+        mesh.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(0.5f, 0.1f, 0.5f)) };
+        mesh.AddComponent<MeshRenderer>();
+        mesh.AddComponent<MaterialProperties>();
+        go.transform.localScale = new Vector3(2f, 1f, 2f);
+        var platform = go.AddComponent<StackPlatform>();
+        Set(platform, "defaultCutoff", cutoff);
+        Set(platform, "particleCut", Prefab("CutParticle"));
+        return platform;
+    }
+
+    [Fact]
+    public void StackTapsStackPlatformsUntilOneMissesWhichEndsTheGame()
+    {
+        StartGameCore();
+        var go = SceneObject("Stack");
+        var manager = go.AddComponent<StackManager>();
+        var perfect = new GameObject[4];
+        for (int i = 0; i < perfect.Length; i++)
+        {
+            perfect[i] = Prefab("Perfect" + i);
+            perfect[i].AddComponent<ParticleSystem>();
+        }
+        var music = new GameObject("Music");
+        music.AddComponent<AudioSource>();
+        Set(manager, "platforms", new[] { StackPlatformPrefab() });
+        Set(manager, "cameraPivot", new GameObject("Pivot"));
+        Set(manager, "gameCamera", new GameObject("Camera").AddComponent<Camera>());
+        Set(manager, "particleStackPerfectPrefab", perfect);
+        Set(manager, "perfectLanding", Audio(4));
+        Set(manager, "sequenceStackCherry", Prefab("Cherry"));
+        Set(manager, "backgroundMusicPlayer", music.AddComponent<Pelsara.Framework.Audio.AudioPlayer>());
+        Set(manager, "amountPrespawnedPlatforms", 2);
+        Set(manager, "maxPlatformDistanceFromCenter", 1.5f);
+        go.SetActive(true);
+        Engine.RunFrame();
+
+        // The platform scales in, then sweeps from 1.5 to -1.5 in two seconds: a second later it is
+        // about over the one below.
+        manager.SetIsIntroPlaying(false);
+        Run(1.35f);
+        manager.OnUserTap();
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
+        Assert.Equal(MinigameSettingsSheetStack.BaseScore, manager.Score);
+
+        // The next platform starts at the far end of its path: stopped at once it misses.
+        manager.OnUserTap();
+        Assert.Equal(MinigameState.EndedAndWaitingToContinue, manager.MinigameState);
+        manager.DeclineContinue();
+        RunUntil(() => manager.MinigameState == MinigameState.Ended, 10f);
+        Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.Stack));
+    }
+
+    static class MinigameSettingsSheetStack
+    {
+        public static int BaseScore => Pelsara.MTF.Sheets.MinigameSettingsSheet.Stack.BaseScore;
+    }
+
+    // ---------------------------------------------------------------- doodle pop
+
+    [Fact]
+    public void DoodlePopPairTapScoresAndWrongTapsCostTheLivesUntilTheGameEnds()
+    {
+        StartGameCore();
+        var sprites = new SpriteInfo[6];
+        for (int i = 0; i < sprites.Length; i++)
+            sprites[i] = new SpriteInfo((Sprite)Activator.CreateInstance(typeof(Sprite), true), SpriteInfo.Type.Food);
+        var item = Prefab("Doodle");
+        var box = item.AddComponent<BoxCollider2D>();
+        item.AddComponent<SpriteRenderer>();
+        item.AddComponent<Rigidbody2D>().gravityScale = 0f;
+        Set(item.AddComponent<DoodlePopItem>(), "boxCollider2D", box);
+        var effect = Prefab("Effect");
+        effect.AddComponent<ParticleSystem>();
+        var effectController = effect.AddComponent<ParticleSystemController>();
+
+        var go = SceneObject("DoodlePop");
+        var controllerObject = Child(go, "Items");
+        var controller = controllerObject.AddComponent<DoodlePopItemController>();
+        Set(controller, "spriteInfos", sprites);
+        Set(controller, "itemTemplate", item.GetComponent<DoodlePopItem>());
+        Set(controller, "doodlePopItemMaterial", new Material());
+        Set(controller, "glowHintObject", Prefab("Glow"));
+        Set(controller, "matchPairEffectPrefab", effectController);
+        Set(controller, "explosionEffectPrefab", effectController);
+        var manager = go.AddComponent<DoodlePopManager>();
+        var camera = Child(go, "Camera").AddComponent<Camera>();
+        Set(manager, "gameCamera", camera);
+        Set(manager, "minigameCamera", camera.gameObject.AddComponent<MinigameCamera>());
+        Set(manager, "doodlePopItemController", controller);
+        Set(manager, "coinPickUpEffectPrefab", effectController);
+        var spiral = Child(go, "Spiral");
+        spiral.AddComponent<Animation>();
+        Set(manager, "spiralEffectController", Set(spiral.AddComponent<SpiralEffectController>(), "animation", spiral.GetComponent<Animation>()));
+        go.SetActive(true);
+        Engine.RunFrame();
+
+        bool started = false;
+        Pelsara.Framework.Routines.Routine.Start(Wait(manager.StartEnumerator(), () => started = true));
+        RunUntil(() => started);
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
+
+        DoodlePopItem pair = Array.Find(Object.FindObjectsOfType<DoodlePopItem>(), d => d.gameObject.activeSelf && d != item.GetComponent<DoodlePopItem>() && controller.IsPair(d));
+        ExecuteEvents.Execute(pair.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
+        RunUntil(() => manager.PairsFound == 1);
+        Assert.Equal(Pelsara.MTF.Sheets.MinigameSettingsSheet.DoodlePop.BasicScore, manager.Score);
+
+        while (manager.Lives > 0)
+        {
+            int lives = manager.Lives;
+            DoodlePopItem single = Array.Find(Object.FindObjectsOfType<DoodlePopItem>(), d => d.gameObject.activeSelf && d != item.GetComponent<DoodlePopItem>() && !controller.IsPair(d));
+            single.OnPointerDown(Pointer(Vector2.zero));
+            RunUntil(() => manager.Lives < lives);
+            Run(1.5f);
+        }
+        RunUntil(() => manager.MinigameState == MinigameState.EndedAndWaitingToContinue);
+    }
+
+    static System.Collections.IEnumerator Wait(System.Collections.IEnumerator enumerator, Action done)
+    {
+        yield return enumerator;
+        done();
+    }
+}
+#endif
