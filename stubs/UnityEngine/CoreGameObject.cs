@@ -65,11 +65,16 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
+        /// Types whose required components are being added; two components that require each other are each added once.
+        readonly List<Type> adding = new List<Type>();
+
         public Component AddComponent(Type type)
         {
+            adding.Add(type);
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                    if (needed != null && GetComponent(needed) == null) AddComponent(needed);
+                    if (needed != null && GetComponent(needed) == null && !adding.Exists(needed.IsAssignableFrom)) AddComponent(needed);
+            adding.Remove(type);
             var component = AddComponentInternal(type);
             Engine.RefreshActivation(this);
             return component;

@@ -7,6 +7,12 @@ using Pelsara.Framework.Audio.Library;
 using Pelsara.MTF.Audio;
 using UnityEngine;
 using Xunit;
+#if MEMORIES_IN_BUILD
+using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.MTF;
+using Pelsara.MTF.Player;
+using UnityEngine.Audio;
+#endif
 
 public class AudioTests
 {
@@ -42,4 +48,48 @@ public class AudioTests
 
         Assert.Equal(new[] { "step_left", "step_right", "step_left" }, steps.Take(3));
     }
+
+    // Runs once the audio service joins the normal build (it needs the player data): remove this #if then.
+#if MEMORIES_IN_BUILD
+    [Fact]
+    public void AudioSettingsTurnTheMixerGroupsOnAndOff()
+    {
+        Engine.Reset();
+        Engine.LoadAssets(Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-audio-" + System.Guid.NewGuid().ToString("N"));
+        new GameObject("SaveFile").AddComponent<SaveFileService>().SetReady();
+        var player = PlayerData.Instance;
+        for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<PlayerData>(); i++)
+            Engine.RunFrame();
+        var mixer = new AudioMixer();
+        typeof(AudioMixer).GetField("exposedParameters", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mixer,
+            new[] { "GUIVolume", "CharacterSFXVolume", "VoiceVolume", "MusicVolume", "MinigameMusicVolume", "GameSFXVolume" });
+        var host = new GameObject("Audio");
+        host.SetActive(false);
+        var audio = host.AddComponent<TamagotchiAudioManager>();
+        typeof(TamagotchiAudioManager).GetField("audioMixer", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(audio, mixer);
+        host.SetActive(true);
+        float Volume(string name) { mixer.GetFloat(name, out float value); return value; }
+        void RunSecond() { for (int i = 0; i < 12; i++) Engine.RunFrame(0.1f); }
+
+        PlayerData.Settings.EnableMusic.Set(false);
+        PlayerData.Settings.EnableSoundEffects.Set(false);
+        Assert.Equal(-80f, Volume("MusicVolume"));
+        Assert.Equal(-80f, Volume("MinigameMusicVolume"));
+        Assert.Equal(-80f, Volume("GUIVolume"));
+        audio.ToggleGSFX(true);
+        RunSecond();
+        Assert.Equal(-80f, Volume("GameSFXVolume"));
+
+        PlayerData.Settings.EnableMusic.Set(true);
+        PlayerData.Settings.EnableSoundEffects.Set(true);
+        Assert.Equal(0f, Volume("MusicVolume"));
+        Assert.Equal(4f, Volume("GUIVolume"));
+        audio.ToggleGSFX(false);
+        Assert.Equal(-80f, Volume("GameSFXVolume"));
+        audio.ToggleGSFX(true);
+        RunSecond();
+        Assert.Equal(0f, Volume("GameSFXVolume"), 3);
+    }
+#endif
 }

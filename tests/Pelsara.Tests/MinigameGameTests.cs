@@ -6,18 +6,26 @@ using System.IO;
 using System.Reflection;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.Framework.UserInterface;
 using Pelsara.LaneRacers.Graphics;
 using Pelsara.MTF;
+using Pelsara.MTF.Camera;
 using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Gameplay.Locations;
+using Pelsara.MTF.Gameplay.TamagotchiVisuals;
 using Pelsara.MTF.Minigames;
+using Pelsara.MTF.Minigames.AR.HideAndSeek;
 using Pelsara.MTF.Minigames.DoodlePop;
 using Pelsara.MTF.Minigames.MatchThree;
 using Pelsara.MTF.Minigames.PianoTiles;
 using Pelsara.MTF.Minigames.PlanetHop;
+using Pelsara.MTF.Minigames.PlanetHop.UI;
 using Pelsara.MTF.Minigames.Stack;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
+using Pelsara.MTF.Sheets;
 using Pelsara.MTF.UI.Generic;
+using Pelsara.MTF.UI.Minigames;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -157,7 +165,7 @@ public class MinigameGameTests
         RunUntil(() => manager.IsInteractable && manager.CurrentMove == 1);
 
         Assert.Equal(manager.MaxMoves - 1, manager.MovesLeft);
-        Assert.True(manager.RoundScore >= 3 * MinigameSettingsSheetValues.MatchThreeGemScore);
+        Assert.True(manager.RoundScore >= 3 * MinigameSettingsSheet.MatchThree.ScorePerGemClear);
         Assert.Equal(manager.RoundScore, manager.Score);
         Assert.Equal(MinigameState.Playing, manager.MinigameState);
         foreach (Gem gem in manager.GetGrid())
@@ -175,7 +183,7 @@ public class MinigameGameTests
         Swipe(manager.GetGridGem(3, 1), new Vector2(-1f, 0f));
         RunUntil(() => manager.MinigameState == MinigameState.EndedAndWaitingToContinue);
         manager.ContinueGame();
-        Assert.Equal(MinigameSettingsSheetValues.MatchThreeContinueMoves, manager.MovesLeft);
+        Assert.Equal(MinigameSettingsSheet.MatchThree.ContinueMoves, manager.MovesLeft);
 
         manager.DeclineContinue();
         Assert.Equal(MinigameState.Ended, manager.MinigameState);
@@ -183,11 +191,6 @@ public class MinigameGameTests
         Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.MatchThree));
     }
 
-    static class MinigameSettingsSheetValues
-    {
-        public static int MatchThreeGemScore => Pelsara.MTF.Sheets.MinigameSettingsSheet.MatchThree.ScorePerGemClear;
-        public static int MatchThreeContinueMoves => Pelsara.MTF.Sheets.MinigameSettingsSheet.MatchThree.ContinueMoves;
-    }
 
     // ---------------------------------------------------------------- piano tiles
 
@@ -254,10 +257,9 @@ public class MinigameGameTests
         return part;
     }
 
-    [Fact]
-    public void PlanetHopJumpReachesTheNextPlanetAFallOffersTheContinueWhichPutsThePetBack()
+    /// The pet lands on the first planet; each part holds one planet six units up.
+    static PlanetHopManager PlanetHop(out PlanetHopPlayer hopper)
     {
-        StartGameCore();
         var part = LevelPart(Planet(false), new Vector3(0f, 6f, 0f));
         var player = Prefab("Player");
         player.AddComponent<Rigidbody2D>().gravityScale = 0f;
@@ -279,10 +281,20 @@ public class MinigameGameTests
         go.SetActive(true);
         Engine.RunFrame();
 
-        var hopper = Object.FindObjectOfType<PlanetHopPlayer>();
-        RunUntil(() => hopper.AttachedPlanet != null);
-        PlanetHopPlanet start = hopper.AttachedPlanet;
+        var found = Object.FindObjectOfType<PlanetHopPlayer>();
+        RunUntil(() => found.AttachedPlanet != null);
         Run(1f);
+        hopper = found;
+        return manager;
+    }
+
+    [Fact]
+    public void PlanetHopJumpReachesTheNextPlanetAFallOffersTheContinueWhichPutsThePetBack()
+    {
+        StartGameCore();
+        PlanetHopPlayer hopper;
+        var manager = PlanetHop(out hopper);
+        PlanetHopPlanet start = hopper.AttachedPlanet;
 
         manager.OnUserTap();
         Assert.Equal(MinigameState.Playing, manager.MinigameState);
@@ -302,6 +314,50 @@ public class MinigameGameTests
         manager.OnUserTap();
         RunUntil(() => hopper.AttachedPlanet != null && hopper.AttachedPlanet != reached);
         Assert.Equal(2, manager.Score);
+    }
+
+    [Fact]
+    public void MinigameWindowTapPlaysPauseOnBackContinueForDiamondsAndExitEndsTheGame()
+    {
+        StartGameCore();
+        var windowObject = new GameObject("PlanetHopWindow");
+        windowObject.SetActive(false);
+        var window = windowObject.AddComponent<PlanetHopWindow>();
+        var score = Child(windowObject, "Score").AddComponent<MinigameScoreGUI>();
+        var scoreText = Child(score.gameObject, "Score").AddComponent<StyledText>();
+        Set(score, "scoreText", scoreText);
+        Set(score, "coinsText", Child(score.gameObject, "Coins").AddComponent<StyledText>());
+        Set(score, "highScoreText", Child(score.gameObject, "HighScore").AddComponent<StyledText>());
+        Set(window, "minigameScore", score);
+        var continuePanel = Child(windowObject, "Continue");
+        var gameOverPanel = Child(windowObject, "GameOver");
+        Set(window, "continuePanel", continuePanel);
+        Set(window, "gameOverPanel", gameOverPanel);
+        windowObject.SetActive(true);
+        ((IOnWindowInitialized)window).OnWindowInitialized(window);
+        ((IOnWindowShown)window).OnWindowShown();
+        PlanetHopPlayer hopper;
+        var manager = PlanetHop(out hopper);
+
+        ExecuteEvents.Execute(windowObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
+        RunUntil(() => manager.Score == 1);
+        Assert.Equal("1", scoreText.Text);
+        window.OnWindowBackPressed();
+        Assert.True(manager.IsPaused);
+        window.OnWindowBackPressed();
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
+
+        Run(1f);
+        ExecuteEvents.Execute(windowObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
+        RunUntil(() => continuePanel.activeSelf);
+        PlayerData.Instance.Currencies[CurrencyID.Diamonds].Add(window.ContinuePrice.Amount);
+        window.ContinueWithDiamonds();
+        Assert.False(continuePanel.activeSelf);
+        Assert.Equal(0, PlayerData.Instance.Currencies[CurrencyID.Diamonds].Value);
+
+        window.Exit();
+        Assert.Equal(MinigameState.Ended, manager.MinigameState);
+        Assert.True(gameOverPanel.activeSelf);
     }
 
     // ---------------------------------------------------------------- stack
@@ -355,7 +411,7 @@ public class MinigameGameTests
         Run(1.35f);
         manager.OnUserTap();
         Assert.Equal(MinigameState.Playing, manager.MinigameState);
-        Assert.Equal(MinigameSettingsSheetStack.BaseScore, manager.Score);
+        Assert.Equal(MinigameSettingsSheet.Stack.BaseScore, manager.Score);
 
         // The next platform starts at the far end of its path: stopped at once it misses.
         manager.OnUserTap();
@@ -365,15 +421,10 @@ public class MinigameGameTests
         Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.Stack));
     }
 
-    static class MinigameSettingsSheetStack
-    {
-        public static int BaseScore => Pelsara.MTF.Sheets.MinigameSettingsSheet.Stack.BaseScore;
-    }
-
     // ---------------------------------------------------------------- doodle pop
 
     [Fact]
-    public void DoodlePopPairTapScoresAndWrongTapsCostTheLivesUntilTheGameEnds()
+    public void DoodlePopPairTapScoresAndWrongTapsCostTheLivesUntilTheContinueIsOffered()
     {
         StartGameCore();
         var sprites = new SpriteInfo[6];
@@ -417,7 +468,7 @@ public class MinigameGameTests
         DoodlePopItem pair = Array.Find(Object.FindObjectsOfType<DoodlePopItem>(), d => d.gameObject.activeSelf && d != item.GetComponent<DoodlePopItem>() && controller.IsPair(d));
         ExecuteEvents.Execute(pair.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
         RunUntil(() => manager.PairsFound == 1);
-        Assert.Equal(Pelsara.MTF.Sheets.MinigameSettingsSheet.DoodlePop.BasicScore, manager.Score);
+        Assert.Equal(MinigameSettingsSheet.DoodlePop.BasicScore, manager.Score);
 
         while (manager.Lives > 0)
         {
@@ -428,6 +479,77 @@ public class MinigameGameTests
             Run(1.5f);
         }
         RunUntil(() => manager.MinigameState == MinigameState.EndedAndWaitingToContinue);
+    }
+
+    // ---------------------------------------------------------------- hide and seek
+
+    static GameObject MeshPrefab(string name)
+    {
+        var go = Prefab(name);
+        go.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(0.2f, 0.2f, 0.2f)) };
+        go.AddComponent<MeshRenderer>();
+        return go;
+    }
+
+    [Fact]
+    public void HideAndSeekTapFindsWhatIsInViewTheClockRunsAndOneContinueGivesTimeBack()
+    {
+        StartGameCore();
+        var cameraObject = SceneObject("Camera");
+        cameraObject.AddComponent<Camera>();
+        Set(cameraObject.AddComponent<CameraController>(), "aspectCamera", cameraObject.AddComponent<AspectCamera>());
+        cameraObject.SetActive(true);
+        var locator = new GameObject("Locator").AddComponent<LocatorService>();
+        var mainTama = Child(new GameObject("MainTamaStart"), "MainTama");
+        mainTama.AddComponent<WalkingController>();
+        locator.RegisterLocation(LocationID.ARMainTamaInHideAndSeek, mainTama.transform);
+        var items = new HiddenItem[5];
+        for (int i = 0; i < items.Length; i++)
+        {
+            items[i] = new GameObject("Spot" + i).AddComponent<HiddenItem>();
+            items[i].transform.position = new Vector3(-1f + 0.5f * i, 0f, 4f);
+        }
+        var blocker = new GameObject("Wall") { layer = Layers.HIDING_BLOCKER }.AddComponent<BoxCollider>();
+        blocker.transform.position = new Vector3(0.5f, 0f, 2f);
+        blocker.size = new Vector3(0.2f, 1f, 0.2f);
+
+        var go = SceneObject("HideAndSeek");
+        var manager = go.AddComponent<HideAndSeekManager>();
+        Set(manager, "questionMark", Child(go, "?"));
+        Set(manager, "exclamationMark", Child(go, "!"));
+        Set(manager, "coinPrefab", MeshPrefab("Coin"));
+        Set(manager, "clockPrefab", MeshPrefab("Clock"));
+        Set(manager, "coinFoundParticlesPrefab", Prefab("CoinParticles"));
+        Set(manager, "clockFoundParticlesPrefab", Prefab("ClockParticles"));
+        go.SetActive(true);
+        Engine.RunFrame();
+        int found = 0;
+        manager.OnFindableFoundEvent += findable => found++;
+
+        manager.InitializeGame();
+        manager.SetupStartOfNewLevel();
+        manager.StartLevel();
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
+        Assert.InRange(manager.TotalSecondsLeft, manager.StartingTime - 0.1f, manager.StartingTime);
+
+        ExecuteEvents.Execute(items[0].gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerClickHandler);
+        ExecuteEvents.Execute(items[4].gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerClickHandler);
+        Assert.True(items[0].Found && (items[0].IsCoin || items[0].IsClock));
+        Assert.False(items[4].Found);
+        Assert.Equal(1, found);
+
+        Run(1f);
+        Assert.InRange(manager.TotalSecondsLeft, manager.StartingTime - 1.2f, manager.StartingTime - 0.9f);
+        manager.TryToEndGame();
+        Assert.Equal(MinigameState.EndedAndWaitingToContinue, manager.MinigameState);
+        float left = manager.TotalSecondsLeft;
+        manager.ContinueGame();
+        manager.ContinuePlaying();
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
+        Assert.True(manager.TotalSecondsLeft > left + 10f);
+
+        manager.TryToEndGame();
+        Assert.Equal(MinigameState.Ended, manager.MinigameState);
     }
 
     static System.Collections.IEnumerator Wait(System.Collections.IEnumerator enumerator, Action done)

@@ -37,11 +37,13 @@ public class PlayerTests
 
         // Surplus XP carries into the next level.
         int level = player.LevelIndex;
-        player.AddXP(PlayerLevelSheet.Instance[level + 1].XPRequired + 30);
+        float required = PlayerLevelSheet.Instance[level + 1].XPRequired;
+        float surplus = player.LevelXPProgress * required + 30;
+        player.AddXP(required + 30);
         Assert.True(player.IsReadyToLevel);
         player.LevelUp();
         Assert.Equal(level + 1, player.LevelIndex);
-        Assert.Equal(30f / PlayerLevelSheet.Instance[level + 2].XPRequired, player.LevelXPProgress, 4);
+        Assert.Equal(surplus / PlayerLevelSheet.Instance[level + 2].XPRequired, player.LevelXPProgress, 4);
 
         int apples = FoodItem.Apple.OwnedCount;
         FoodItem.Apple.ItemInInventory.Add(2);

@@ -3,7 +3,11 @@
 #if PLAYER_IN_BUILD
 using System;
 using System.IO;
+using Pelsara.Framework.CloudSaving;
+using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.MTF;
+using Pelsara.MTF.Player;
+using Pelsara.MTF.Player.Cloud;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +17,18 @@ public class SaveFileTests
     {
         public int Saves;
         public void OnBeforeSave() { Saves++; }
+    }
+
+    class Cloud : ICloudSavingProvider
+    {
+        public string Stored;
+        public event Action<CloudOperationResult> OnRetrieveDataEvent;
+        public event Action<CloudOperationResult> OnStoreDataEvent;
+        public string CachedData { get; set; }
+        public void RetrieveData() { OnRetrieveDataEvent(CloudOperationResult.Success); }
+        public void StoreData(string saveDataJson, TimeSpan totalPlayedTime) { Stored = saveDataJson; }
+        public void ClearData() { CachedData = null; }
+        public void ToggleAllowDataOverwriting(bool allowOverwrite) { }
     }
 
     static string NewFolder()
@@ -93,6 +109,40 @@ public class SaveFileTests
         broken["Coins"] = 1;
         save.RestoreSaveFileData(broken);
         Assert.Equal(40, save.GetInt("Coins", 0));
+    }
+
+    [Fact]
+    public void ACloudSaveWithMorePlayTimeIsOfferedAndRestored()
+    {
+        SaveFileService save = Start(NewFolder());
+        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+        save.SetInt("Coins", 5);
+        save.SetReady();
+        PlayerData player = PlayerData.Instance;
+        for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<PlayerData>(); i++)
+            Engine.RunFrame();
+
+        var cloudData = new SaveFileData { LevelIndex = 6, TotalPlayDuration = player.TotalPlayDuration + TimeSpan.FromHours(5) };
+        cloudData["Coins"] = 900;
+        var cloud = new Cloud { CachedData = cloudData.ToJsonString() };
+        ServiceLocator.Instance.RegisterInstance<ICloudSavingProvider>(cloud);
+        var cloudService = new GameObject("Cloud").AddComponent<TamagotchiCloudService>();
+        bool offered = false;
+        cloudService.OnCloudSaveDataAvailableEvent += () => offered = true;
+
+        cloudService.Initialize();
+        Assert.True(offered);
+        Assert.True(cloudService.IsCloudSaveRestorable);
+        Assert.Equal(6, cloudService.CloudSaveFileData.LevelIndex);
+
+        cloudService.Restore();
+        Assert.False(cloudService.IsCloudSaveRestorable);
+        Assert.Equal(900, save.GetInt("Coins", 0));
+
+        // Once chosen, every save goes to the cloud.
+        save.Save();
+        Assert.Equal(900, (int)SaveFileData.FromJsonString(cloud.Stored)["Coins"]);
+        ServiceLocator.Instance.Remove<ICloudSavingProvider>();
     }
 }
 #endif

@@ -5,6 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Pelsara.MTF.Minigames;
 using Pelsara.Pooling;
+using Pelsara.Framework.Utilities;
 using Pelsara.MTF;
 using Pelsara.MTF.CareerPaths;
 using Pelsara.MTF.Currencies;

@@ -2,7 +2,6 @@ using System.Collections;
 using DG.Tweening;
 using Pelsara.Framework.Core;
 using Pelsara.Framework.Routines;
-using static Pelsara.Framework.Services.Services;
 using Pelsara.MTF.Building;
 using Pelsara.MTF.General;
 using Pelsara.MTF.Gameplay;
@@ -12,6 +11,9 @@ using UnityEngine.SceneManagement;
 
 namespace Pelsara.MTF.Initialization
 {
+    // Inside the namespace, so its service properties come before the types of the same names in Pelsara.MTF.
+    using static Pelsara.Framework.Services.Services;
+
     /// <summary>
     /// Its Awake subscribes to OnInitializationFinished, so the splash scene must be loaded before
     /// Initializer finishes.

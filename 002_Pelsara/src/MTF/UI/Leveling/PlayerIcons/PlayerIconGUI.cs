@@ -30,7 +30,7 @@ namespace Pelsara.MTF.UI.Leveling.PlayerIcons
             pictureRawImage.texture = defaultPicture;
             nameText.Text = user != null ? user.Name : string.Empty;
 
-            if (user == null)
+            if (user == null || string.IsNullOrEmpty(user.PictureUrl))
             {
                 return;
             }

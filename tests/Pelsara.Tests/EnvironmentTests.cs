@@ -1,0 +1,45 @@
+// Runs once the memories, snapshots and environments join the normal build (they need the player data, the
+// windows and the services facade, so the whole game): remove this #if then.
+#if MEMORIES_IN_BUILD
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Pelsara.MTF.AssetBundles;
+using Pelsara.MTF.Environments;
+using Pelsara.MTF.Initialization.Scenes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class EnvironmentTests
+{
+    [Fact]
+    public void SwitchEnvironmentLoadsTheNewSceneOverTheCoreSceneAndUnloadsTheOld()
+    {
+        Engine.Reset();
+        Engine.LoadAssets(Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+        var core = new GameObject("Core");
+        core.SetActive(false);
+        typeof(SceneLoader).GetField("sceneNames", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(core.AddComponent<SceneLoader>(), new List<string>());
+        core.AddComponent<AssetBundleService>();
+        var service = core.AddComponent<EnvironmentService>();
+        core.SetActive(true);
+        for (int i = 0; i < 5; i++) Engine.RunFrame();
+        Assert.Same(EnvironmentScene.House, service.CurrentEnvironmentScene);
+        Assert.True(service.IsServiceReady);
+
+        bool switched = false, beforeSwitch = false;
+        service.OnBeforeSceneSwitchEvent += () => beforeSwitch = true;
+        service.SwitchEnvironment(EnvironmentScene.Tamatown, () => switched = true);
+        Engine.RunFrame();
+        Engine.RunFrame();
+
+        Assert.True(beforeSwitch && switched);
+        Assert.Same(EnvironmentScene.Tamatown, service.CurrentEnvironmentScene);
+        Assert.True(EnvironmentScene.Tamatown.Scene.isLoaded);
+        Assert.False(EnvironmentScene.House.Scene.isLoaded);
+        Assert.True(core.scene.isLoaded);
+        Assert.Equal(2, SceneManager.sceneCount);
+    }
+}
+#endif

@@ -1,0 +1,80 @@
+// Runs once the memories, snapshots and environments join the normal build (they need the player data, the
+// windows and the services facade, so the whole game): remove this #if then.
+#if MEMORIES_IN_BUILD
+using System.IO;
+using System.Reflection;
+using Pelsara.Framework.ResourceAssets.Loading;
+using Pelsara.MTF.Camera;
+using Pelsara.MTF.Gameplay.Locations;
+using Pelsara.MTF.Snapshots;
+using Pelsara.MTF.Snapshots.Camera;
+using Pelsara.MTF.Visuals.Lighting;
+using UnityEngine;
+using Xunit;
+
+public class SnapshotTests
+{
+    public class Probe : MonoBehaviour, IOnBeforeSnapshot
+    {
+        public int LayerInShot = -1;
+        public Transform ParentInShot;
+        public void OnBeforeSnapshot() { LayerInShot = gameObject.layer; ParentInShot = transform.parent; }
+    }
+
+    static T Set<T>(T target, string field, object value)
+    {
+        for (var type = target.GetType(); ; type = type.BaseType)
+        {
+            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info == null) continue;
+            info.SetValue(target, value);
+            return target;
+        }
+    }
+
+    [Fact]
+    public void SnapshotTextureRendersTheObjectAtTheCameraSpotAndPutsItBack()
+    {
+        Engine.Reset();
+        Engine.LoadAssets(Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+        new GameObject("Locator").AddComponent<LocatorService>();
+        new GameObject("Lighting").AddComponent<LightingController>();
+        var pivot = new GameObject("Pivot");
+        var spot = new GameObject("DefaultSpot");
+        spot.SetActive(false);
+        spot.transform.SetParent(pivot.transform, false);
+        Set(spot.AddComponent<SnapshotCameraPositionReporter>(), "snapshotCameraLocationID", SnapshotCameraLocationID.Default);
+        spot.SetActive(true);
+
+        var system = new GameObject("Snapshots");
+        system.SetActive(false);
+        var template = new GameObject("Renderer");
+        template.transform.SetParent(system.transform, false);
+        var renderer = template.AddComponent<SnapshotRenderer>();
+        foreach (var field in new[] { "snapshotCamera", "fullscreenCamera" })
+        {
+            var camera = new GameObject(field, typeof(Camera));
+            camera.transform.SetParent(template.transform, false);
+            Set(renderer, field, camera.AddComponent<AspectCamera>());
+        }
+        Set(system.AddComponent<SnapshotSystem>(), "template", renderer);
+        system.SetActive(true);
+
+        var pet = new GameObject("Pet");
+        var probe = pet.AddComponent<Probe>();
+        ILoadableTexture snapshot = new SnapshotTexture(pet, SnapshotCameraLocationID.Default, Resources.Load<LightingConfiguration>("Lighting/DefaultSnapshot"), SnapshotSize.Small);
+        Loader.Load(snapshot);
+
+        Assert.Equal(128, snapshot.Texture.texture.width);
+        Assert.Equal(128, snapshot.Texture.texture.height);
+        Assert.Equal(Layers.SNAPSHOT, probe.LayerInShot);
+        Assert.Same(pivot.transform, probe.ParentInShot);
+        Assert.Null(pet.transform.parent);
+        Assert.Equal(Layers.DEFAULT, pet.layer);
+        Assert.True(pet.activeSelf);
+
+        Loader.Unload(snapshot);
+        Assert.False(snapshot.IsLoaded);
+    }
+}
+#endif
