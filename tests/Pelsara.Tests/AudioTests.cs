@@ -7,12 +7,10 @@ using Pelsara.Framework.Audio.Library;
 using Pelsara.MTF.Audio;
 using UnityEngine;
 using Xunit;
-#if MEMORIES_IN_BUILD
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.MTF;
 using Pelsara.MTF.Player;
 using UnityEngine.Audio;
-#endif
 
 public class AudioTests
 {
@@ -50,7 +48,6 @@ public class AudioTests
     }
 
     // Runs once the audio service joins the normal build (it needs the player data): remove this #if then.
-#if MEMORIES_IN_BUILD
     [Fact]
     public void AudioSettingsTurnTheMixerGroupsOnAndOff()
     {
@@ -91,5 +88,4 @@ public class AudioTests
         RunSecond();
         Assert.Equal(0f, Volume("GameSFXVolume"), 3);
     }
-#endif
 }

@@ -1,6 +1,5 @@
 // Runs once the memories, snapshots and environments join the normal build (they need the player data, the
 // windows and the services facade, so the whole game): remove this #if then.
-#if MEMORIES_IN_BUILD
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -42,4 +41,3 @@ public class EnvironmentTests
         Assert.Equal(2, SceneManager.sceneCount);
     }
 }
-#endif

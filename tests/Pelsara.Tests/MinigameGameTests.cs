@@ -1,6 +1,5 @@
 // Runs once the minigame managers join the normal build (they need the onboarding, the player data and the
 // windows, so the whole game): remove this #if then.
-#if MINIGAMES_IN_BUILD
 using System;
 using System.IO;
 using System.Reflection;
@@ -558,4 +557,3 @@ public class MinigameGameTests
         done();
     }
 }
-#endif

@@ -1,6 +1,5 @@
 // Runs once the objectives, careers and items join the normal build (they need Events, the player data and the
 // pet, which need the rest of the game): remove this #if then.
-#if OBJECTIVES_IN_BUILD
 using System.Collections.Generic;
 using Pelsara.MTF;
 using Pelsara.MTF.CareerPaths;
@@ -44,4 +43,3 @@ public class ObjectiveTests
         Assert.Equal(1, fruit.CurrentCount);
     }
 }
-#endif

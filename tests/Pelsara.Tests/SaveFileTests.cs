@@ -1,6 +1,5 @@
 // Runs once the player data and the save file join the normal build (they need the pet, the items and the
 // rest of the game core): remove this #if then.
-#if PLAYER_IN_BUILD
 using System;
 using System.IO;
 using Pelsara.Framework.CloudSaving;
@@ -117,10 +116,7 @@ public class SaveFileTests
         SaveFileService save = Start(NewFolder());
         Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
         save.SetInt("Coins", 5);
-        save.SetReady();
-        PlayerData player = PlayerData.Instance;
-        for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<PlayerData>(); i++)
-            Engine.RunFrame();
+        PlayerData player = PlayerTests.ReadyPlayer(save);
 
         var cloudData = new SaveFileData { LevelIndex = 6, TotalPlayDuration = player.TotalPlayDuration + TimeSpan.FromHours(5) };
         cloudData["Coins"] = 900;
@@ -143,6 +139,6 @@ public class SaveFileTests
         save.Save();
         Assert.Equal(900, (int)SaveFileData.FromJsonString(cloud.Stored)["Coins"]);
         ServiceLocator.Instance.Remove<ICloudSavingProvider>();
+        PlayerTests.ReleasePlayer(player);
     }
 }
-#endif

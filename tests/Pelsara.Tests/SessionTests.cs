@@ -1,6 +1,5 @@
 // Runs once the session, the player data and the windows join the normal build (they need the rest of the game
 // core): remove this #if then.
-#if SESSION_IN_BUILD
 using System;
 using System.IO;
 using System.Reflection;
@@ -49,4 +48,3 @@ public class SessionTests
         Assert.Equal(sessions + 2, player.TotalNumberOfSessions);
     }
 }
-#endif

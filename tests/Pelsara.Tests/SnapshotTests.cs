@@ -1,6 +1,5 @@
 // Runs once the memories, snapshots and environments join the normal build (they need the player data, the
 // windows and the services facade, so the whole game): remove this #if then.
-#if MEMORIES_IN_BUILD
 using System.IO;
 using System.Reflection;
 using Pelsara.Framework.ResourceAssets.Loading;
@@ -77,4 +76,3 @@ public class SnapshotTests
         Assert.False(snapshot.IsLoaded);
     }
 }
-#endif

@@ -105,10 +105,16 @@ namespace Pelsara.MTF.Player
             return (MinigameObjective)records[UnityEngine.Random.Range(0, records.Count)].CreateObjective();
         }
 
+        /// <summary>
+        /// An objective replaced by a load stops listening.
+        /// </summary>
         private void OnProgress(Objective objective)
         {
             if (objective != currentObjective)
+            {
+                objective.Release();
                 return;
+            }
 
             Events.Game.DailyChallenges.OnProgress.Dispatch(objective);
             if (objective.IsComplete)

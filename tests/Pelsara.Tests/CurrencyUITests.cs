@@ -1,0 +1,56 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.MTF;
+using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Player;
+using Pelsara.MTF.UI.Currencies;
+using Pelsara.MTF.UI.Generic;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class CurrencyUITests
+{
+    static void Set(object target, string field, object value)
+    {
+        for (var type = target.GetType(); ; type = type.BaseType)
+        {
+            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null) { info.SetValue(target, value); return; }
+        }
+    }
+
+    [Fact]
+    public void PlayerCurrencyGUICountsToTheNewAmountAndShortensMillions()
+    {
+        Engine.Reset();
+        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-currency-" + Guid.NewGuid().ToString("N"));
+        new GameObject("SaveFile").AddComponent<SaveFileService>().SetReady();
+        PlayerData player = PlayerData.Instance;
+        for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<PlayerData>(); i++)
+            Engine.RunFrame();
+        var coins = player.Currencies[CurrencyID.Coins];
+        coins.Add(1234 - coins.Value);
+
+        var go = new GameObject("Coins");
+        go.AddComponent<RectTransform>();
+        go.SetActive(false);
+        var amount = go.AddComponent<StyledText>();
+        Set(amount, "textStyle", ScriptableObject.CreateInstance<TextStyle>());
+        var gui = go.AddComponent<PlayerCurrencyGUI>();
+        Set(gui, "targetCurrencyID", CurrencyID.Coins);
+        Set(gui, "amountText", amount);
+        go.SetActive(true);
+        Assert.Equal(1234.ToString("N0", CultureInfo.CurrentCulture), go.GetComponent<TextMeshProUGUI>().text);
+
+        coins.Add(2500000 - 1234);
+        Engine.RunFrame(0.5f);
+        Assert.NotEqual(2.5f.ToString("F1", CultureInfo.CurrentCulture) + "m", amount.Text);
+        Engine.RunFrame(0.6f);
+        Assert.Equal(2.5f.ToString("F1", CultureInfo.CurrentCulture) + "m", amount.Text);
+    }
+}

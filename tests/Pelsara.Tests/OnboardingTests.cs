@@ -1,0 +1,155 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.Framework.UserInterface;
+using Pelsara.MTF;
+using Pelsara.MTF.GameStateMachines;
+using Pelsara.MTF.Gameplay;
+using Pelsara.MTF.General;
+using Pelsara.MTF.Onboarding;
+using Pelsara.MTF.Player;
+using Pelsara.MTF.UI.Onboarding;
+using Pelsara.MTF.UI.Onboarding.Hints;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Services = Pelsara.Framework.Services.Services;
+
+public class OnboardingTests
+{
+    public OnboardingTests()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-onboarding-" + Guid.NewGuid().ToString("N"));
+        Engine.Reset();
+        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+    }
+
+    static void Set(object target, string field, object value)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
+        {
+            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null) { info.SetValue(target, value); return; }
+        }
+        throw new ArgumentException(field);
+    }
+
+    // EnumItem's == compares guids, so the static accessors (TutorialID.Arcade) may still hold an item of an
+    // earlier load with its own cached completion: tests act on the loaded item and read completion from the save.
+    static TutorialID Loaded(TutorialID item) => TutorialID.Values.GetEnumItem(item.EnumItemGuid);
+    static bool Played(TutorialID item) => Services.SaveFileService.GetBool("TutorialID/Played/" + item.EnumItemGuid, false);
+
+    /// A fresh save (with the given tutorials complete in it), the windows and the onboarding service, as the core
+    /// scene holds them; prepare adds a window's components before the manager takes the windows up.
+    static OnboardingService Boot(TutorialID[] played, Action<Window> prepare, params WindowID[] windows)
+    {
+        SaveFileService save = new GameObject("Save").AddComponent<SaveFileService>();
+        save.SetReady();
+        foreach (TutorialID tutorial in played)
+            save.SetBool("TutorialID/Played/" + tutorial.EnumItemGuid, true);
+        GameObject root = new GameObject("UI");
+        root.SetActive(false);
+        root.AddComponent<Canvas>();
+        foreach (WindowID id in windows)
+        {
+            GameObject go = new GameObject(id.Name);
+            go.transform.SetParent(root.transform, false);
+            Window window = go.AddComponent<Window>();
+            Set(window, "id", id);
+            foreach (WindowLayer layer in WindowLayer.Values)
+                if (layer.Name == (id == WindowID.ThinkingBubbleOverlay ? "Overlay" : "Default")) Set(window, "layer", layer);
+            prepare?.Invoke(window);
+        }
+        WindowManager manager = root.AddComponent<WindowManager>();
+        Set(manager, "windowPrefabs", new Window[0]);
+        Set(manager, "startupWindows", new WindowID[0]);
+        root.SetActive(true);
+        OnboardingService onboarding = new GameObject("Onboarding").AddComponent<OnboardingService>();
+        Engine.RunFrame();
+        return onboarding;
+    }
+
+    [Fact]
+    public void TutorialsStartWithTheirWindowInSequenceAndCompleteIntoTheSave()
+    {
+        OnboardingService onboarding = Boot(new TutorialID[0], null, WindowID.RoomWindowIDs.MainRoom, WindowID.Arcade);
+        Assert.Same(WindowID.TermsOfService, onboarding.GetWindowToOpen());
+
+        // Petting belongs to the main room but waits for the sequence before it.
+        WindowID.RoomWindowIDs.MainRoom.Window.Open();
+        Assert.Null(onboarding.ActiveTutorial);
+
+        // The arcade tutorial stands outside the sequence, so it starts with its window.
+        TutorialID arcade = Loaded(TutorialID.Arcade);
+        bool completed = false;
+        arcade.OnCompleteEvent += () => completed = true;
+        WindowID.Arcade.Window.Open();
+        Assert.Same(arcade, onboarding.ActiveTutorial);
+        Assert.True(arcade.IsActive);
+        Assert.True(GameState.Tutorial.IsInState);
+
+        arcade.SetComplete();
+        Assert.True(completed);
+        Assert.Null(onboarding.ActiveTutorial);
+        Assert.True(Played(arcade));
+
+        // A completed tutorial does not start again.
+        WindowID.RoomWindowIDs.MainRoom.Window.Open();
+        WindowID.Arcade.Window.Open();
+        Assert.Null(onboarding.ActiveTutorial);
+        Assert.True(onboarding.IsOnboarding);
+    }
+
+    [Fact]
+    public void ALaterCompletedSequentialTutorialCompletesTheOnesBeforeIt()
+    {
+        OnboardingService onboarding = Boot(new[] { TutorialID.EggOpening }, null, WindowID.RoomWindowIDs.MainRoom);
+        Assert.True(Played(TutorialID.TermsOfServiceGDPR));
+        Assert.True(Played(TutorialID.Petting));
+        Assert.True(Played(TutorialID.GoBackToHome));
+        Assert.False(Played(TutorialID.Arcade));
+        // Nothing mandatory is left to open; the tutorials outside the sequence start only with their windows.
+        Assert.Null(onboarding.GetWindowToOpen());
+    }
+
+    [Fact]
+    public void TheMinigameHintShowsInTheMainRoomAndItsThoughtOpensTheArcade()
+    {
+        // The main room holds the hints; the thought bubble overlay has no bubble art, only its picture and button.
+        Button button = null;
+        Pelsara.MTF.UI.Generic.RawImageOrImage picture = null;
+        Sprite icon = new Sprite { name = "MinigameHint" };
+        Boot(new[] { TutorialID.LastMandatoryTutorial, TutorialID.Arcade }, window =>
+        {
+            if (window.ID == WindowID.RoomWindowIDs.MainRoom)
+                Set(window.gameObject.AddComponent<HintsController>(), "minigameHintIcon", icon);
+            if (window.ID != WindowID.ThinkingBubbleOverlay)
+                return;
+            button = new GameObject("ThoughtButton").AddComponent<Button>();
+            ThinkingBubbleOverlay bubble = window.gameObject.AddComponent<ThinkingBubbleOverlay>();
+            Set(bubble, "bubbles", new Image[0]);
+            picture = window.gameObject.AddComponent<Pelsara.MTF.UI.Generic.RawImageOrImage>();
+            Set(picture, "image", new GameObject("Sprite").AddComponent<Image>());
+            Set(picture, "rawImage", new GameObject("Texture").AddComponent<RawImage>());
+            Set(bubble, "image", picture);
+            Set(bubble, "thinkingButton", button);
+            Set(bubble, "animation", window.gameObject.AddComponent<UnityEngine.Animation>());
+        }, WindowID.RoomWindowIDs.MainRoom, WindowID.RoomWindowIDs.DinnerRoom, WindowID.Arcade, WindowID.ThinkingBubbleOverlay);
+        Assert.NotNull(PlayerData.Instance);
+        for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(); i++)
+            Engine.RunFrame();
+        // No need, no career: the minigame hint is the one that applies.
+        Singleton<ActiveTamagotchi>.Instance.Stats.FillAll();
+        ((CareerPathData)Services.CareerPathService).Reset();
+
+        WindowID.RoomWindowIDs.MainRoom.Window.Open();
+        for (int i = 0; i < 70; i++) Engine.RunFrame(1f / 60f);
+        Assert.Equal(WindowState.Shown, WindowID.ThinkingBubbleOverlay.Window.State);
+        Assert.Same(icon, picture.TextureOrSprite.sprite);
+
+        button.onClick.Invoke();
+        for (int i = 0; i < 40; i++) Engine.RunFrame(1f / 60f);
+        Assert.Equal(WindowState.Shown, WindowID.Arcade.Window.State);
+    }
+}

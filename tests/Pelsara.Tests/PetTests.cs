@@ -1,0 +1,349 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Pelsara.Framework.Audio;
+using Pelsara.Framework.Audio.Library;
+using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.Framework.UserInterface;
+using Pelsara.MTF;
+using Pelsara.MTF.Activities.Bathing;
+using Pelsara.MTF.Activities.Eating.Visuals;
+using Pelsara.MTF.Activities.Sleeping;
+using Pelsara.MTF.Camera;
+using Pelsara.MTF.Environments;
+using Pelsara.MTF.Gameplay;
+using Pelsara.MTF.Gameplay.DayNightSwitching;
+using Pelsara.MTF.Gameplay.Evolution;
+using Pelsara.MTF.Gameplay.Food;
+using Pelsara.MTF.Gameplay.Statistics;
+using Pelsara.MTF.Gameplay.TamagotchiVisuals;
+using Pelsara.MTF.General;
+using Pelsara.MTF.Items.Costumes;
+using Pelsara.MTF.Onboarding;
+using Pelsara.MTF.Player;
+using Pelsara.MTF.Sheets;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class PetTests
+{
+    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+    /// The save, the player and the pet are singletons made once per process: the first test boots them
+    /// on a fresh save folder, later tests go on with the same pet.
+    public PetTests()
+    {
+        if (ActiveTamagotchi.Instance == null)
+        {
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-pets-" + Guid.NewGuid().ToString("N"));
+            Engine.Reset();
+            Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+            new GameObject("Save").AddComponent<SaveFileService>().SetReady();
+            // Needs only decrease once onboarding (and the window manager it needs) is up.
+            new GameObject("Windows").AddComponent<WindowManager>();
+            new GameObject("Onboarding").AddComponent<OnboardingService>();
+            Assert.NotNull(Singleton<PlayerData>.Instance);
+            for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(); i++)
+                Engine.RunFrame();
+        }
+    }
+
+    static ActiveTamagotchi Pet(TamagotchiID tamagotchiID)
+    {
+        ActiveTamagotchi pet = ActiveTamagotchi.Instance;
+        if (pet.TamagotchiID != tamagotchiID)
+            pet.Evolution.EvolveTo(tamagotchiID);
+        // The needs bars read every need each frame; values are cached for the frame.
+        Engine.RunFrame();
+        for (int i = 0; i < StatType.Values.Count; i++)
+            Assert.InRange(StatType.Values[i].Value, 0f, 1f);
+        return pet;
+    }
+
+    /// Sets a serialized field, as the scene or prefab data does.
+    static T Set<T>(T target, string field, object value)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var info = type.GetField(field, Fields);
+            if (info != null) { info.SetValue(target, value); return target; }
+        }
+        throw new ArgumentException(field);
+    }
+
+    /// The house scene is loaded and Mametchi's art is a box with the pet's behaviour and animator.
+    static ActiveTamagotchiVisual Visual()
+    {
+        Pet(TamagotchiID.Mametchi);
+        if (!ActiveTamagotchiVisual.HasInstance())
+        {
+            GameObject art = new GameObject("MametchiArt", typeof(Animator), typeof(BoxCollider), typeof(TamagotchiBehaviour));
+            art.transform.position = Vector3.down * 1000f;
+            object[] targets = (object[])typeof(CostumeItem).GetField("targetDatas", Fields).GetValue(CostumeItem.None);
+            Set(targets[0], "prefab", art);
+            EnvironmentService environment = new GameObject("Environment").AddComponent<EnvironmentService>();
+            ServiceLocator.Instance.ReportInstanceReady(environment);
+        }
+        return ActiveTamagotchiVisual.Instance;
+    }
+
+    static void Run(float seconds)
+    {
+        for (float t = 0f; t < seconds; t += 0.1f) Engine.RunFrame(0.1f);
+    }
+
+    [Fact]
+    public void StatsDrainAndRechargeOverUtcTime()
+    {
+        ActiveTamagotchi pet = Pet(TamagotchiID.Mametchi);
+        Stat hunger = pet.Stats[StatType.Hunger];
+        hunger.SetValue(1f);
+        // The shipped sheet empties hunger in 6 hours and recharges sleepiness in 8.
+        hunger.GoForwardInTime(3 * 3600);
+        Stat sleepiness = pet.Stats[StatType.Sleepiness];
+        sleepiness.SetValue(0.25f);
+        sleepiness.SetFillType(StatFillType.Recharging);
+        sleepiness.GoForwardInTime(2 * 3600);
+        Engine.RunFrame();
+
+        Assert.Equal(0.5f, hunger.Value, 2);
+        Assert.Equal(0.5f, sleepiness.Value, 2);
+        Assert.Equal(4 * 3600f, sleepiness.GetRemainingRechargeTime(), 0);
+        sleepiness.SetFillType(StatFillType.Draining);
+    }
+
+    [Fact]
+    public void AnEggsNeedsDoNotDrain()
+    {
+        ActiveTamagotchi pet = Pet(TamagotchiID.Egg);
+        StatType.Hunger.SetValue(0.6f);
+        pet.Stats[StatType.Hunger].GoForwardInTime(10 * 3600);
+        Engine.RunFrame();
+
+        Assert.Equal(0.6f, StatType.Hunger.Value, 3);
+    }
+
+    [Fact]
+    public void EvolutionWaitsForThePhaseTimerAndFollowsTheFoodPoints()
+    {
+        ActiveTamagotchi pet = Pet(TamagotchiID.Mametchi);
+        pet.StartNewTamagotchi();
+        // Hatching takes the baby phase's 0.05 hours.
+        Assert.False(pet.Evolution.CanEvolve());
+        Assert.InRange(pet.Evolution.EvolutionRemainingTime, 170f, 180f);
+
+        pet.Evolution.CompleteEvolveTimer();
+        Assert.True(pet.Evolution.CanEvolve());
+        // Futabatchi earns 3 points per fruit, Puchitchi none.
+        pet.Evolution.AddPointsOnFoodGiven(FoodItem.Apple, 0.5f);
+        Assert.Equal(1.5f, pet.Evolution.TamagotchiEvolutionPoints[TamagotchiID.Futabatchi]);
+        TamagotchiID evolvedFrom = null;
+        Action<TamagotchiID, TamagotchiID> onEvolved = (from, to) => evolvedFrom = from;
+        Events.Game.Evolution.OnEvolved += onEvolved;
+        pet.Evolution.EvolveTo(pet.Evolution.GetTamagotchiWithMostPoints());
+        Events.Game.Evolution.OnEvolved -= onEvolved;
+
+        Assert.Equal(TamagotchiID.Egg, evolvedFrom);
+        Assert.Equal(TamagotchiID.Futabatchi, pet.TamagotchiID);
+        Assert.Empty(pet.Evolution.TamagotchiEvolutionPoints);
+        Assert.False(pet.Evolution.CanEvolve());
+    }
+
+    [Fact]
+    public void WithoutPointsThePhasesDefaultPetIsNext()
+    {
+        ActiveTamagotchi pet = Pet(TamagotchiID.Puchitchi);
+        pet.Evolution.CompleteEvolveTimer();
+
+        Assert.Equal(TamagotchiID.Hinatchi, pet.Evolution.GetTamagotchiWithMostPoints());
+    }
+
+    [Fact]
+    public void NightRechargesSleepinessAndARestedPetWakesUp()
+    {
+        ActiveTamagotchi pet = Pet(TamagotchiID.Mametchi);
+        DayNightSwitcher switcher = new GameObject("DayNight").AddComponent<DayNightSwitcher>();
+        SleepingService sleeping = new GameObject("Sleeping").AddComponent<SleepingService>();
+        ShowAtDayNight sun = new GameObject("Sun").AddComponent<ShowAtDayNight>();
+        switcher.SetToDayInstantly();
+        Engine.RunFrame();
+
+        StatType.Sleepiness.SetValue(0.1f);
+        Assert.True(sleeping.GoToSleep());
+        Assert.False(PlayerData.Instance.IsDay);
+        Assert.Equal(StatFillType.Recharging, pet.Stats[StatType.Sleepiness].FillType);
+        Run(1f);
+        // By night the sun has moved down out of view.
+        Assert.Equal(-2f, sun.transform.localPosition.y, 3);
+
+        pet.Stats[StatType.Sleepiness].GoForwardInTime(8 * 3600);
+        Run(1f);
+        Assert.True(PlayerData.Instance.IsDay);
+        Assert.Equal(0f, sun.transform.localPosition.y, 3);
+        UnityEngine.Object.Destroy(switcher.gameObject);
+        UnityEngine.Object.Destroy(sleeping.gameObject);
+    }
+
+    [Fact]
+    public void DroppingsShowWithUrgencyAndCleaningPaysCoins()
+    {
+        ActiveTamagotchi pet = Pet(TamagotchiID.Mametchi);
+        pet.Droppings.Clear();
+        StatType.Urgency.SetValue(1f);
+        Engine.RunFrame();
+        Assert.False(pet.Droppings.IsDroppingVisible(0));
+
+        // The shipped sheet shows dropping 0 below urgency 0.3 and dropping 1 below 0.15.
+        StatType.Urgency.SetValue(0.2f);
+        Engine.RunFrame();
+        Assert.True(pet.Droppings.IsDroppingVisible(0));
+        Assert.False(pet.Droppings.IsDroppingVisible(1));
+
+        int coins = Pelsara.MTF.Currencies.CurrencyID.Coins.PlayerAmount.Value;
+        pet.Droppings.ReportDroppingClicked(0);
+        Assert.True(Pelsara.MTF.Currencies.CurrencyID.Coins.PlayerAmount.Value > coins);
+        // A cleaned spot stays clean while its respawn timer runs.
+        Assert.False(pet.Droppings.IsDroppingVisible(0));
+    }
+
+    [Fact]
+    public void FoodDraggedOntoThePetIsEaten()
+    {
+        ActiveTamagotchiVisual visual = Visual();
+        UnityEngine.Camera camera = new GameObject("Camera").AddComponent<UnityEngine.Camera>();
+        camera.transform.position = new Vector3(0f, 0f, -5f);
+        Plate plate = new GameObject("Plate", typeof(BoxCollider)).AddComponent<Plate>();
+        plate.transform.SetParent(new GameObject("Table").transform);
+        plate.Initialize(new Plane(Vector3.back, Vector3.zero));
+        FoodItem.Apple.ItemInInventory.Add(1);
+        int owned = FoodItem.Apple.OwnedCount;
+        plate.AddFoodItem(FoodItem.Apple);
+        StatType.Hunger.SetValue(0.2f);
+        FoodItem eaten = null;
+        Action<FoodItem> onEaten = food => eaten = food;
+        Events.Game.Activities.Eating.OnEaten += onEaten;
+
+        PointerEventData pointer = new PointerEventData(null) { pressEventCamera = camera, position = camera.WorldToScreenPoint(visual.TamagotchiBehaviour.Collider.bounds.center) };
+        ((IBeginDragHandler)plate).OnBeginDrag(pointer);
+        ((IEndDragHandler)plate).OnEndDrag(pointer);
+        Events.Game.Activities.Eating.OnEaten -= onEaten;
+
+        Assert.Equal(FoodItem.Apple, eaten);
+        Assert.Equal(owned - 1, FoodItem.Apple.OwnedCount);
+        Assert.Equal(0.2f + FoodSheet.Instance[FoodItem.Apple].FillHunger, StatType.Hunger.Value, 3);
+        UnityEngine.Object.DestroyImmediate(camera.gameObject);
+        UnityEngine.Object.DestroyImmediate(visual.gameObject);
+    }
+
+    [Fact]
+    public void TappingAndRubbingThePetMakeItHappier()
+    {
+        ActiveTamagotchiVisual visual = Visual();
+        StatType.Happiness.SetValue(0.2f);
+        int taps = ActiveTamagotchiVisual.TapCount;
+        ((IPointerClickHandler)visual).OnPointerClick(new PointerEventData(null));
+        Assert.Equal(taps + 1, ActiveTamagotchiVisual.TapCount);
+        float tapped = 0.2f + GeneralSheet.Happiness.IncreasePerTap;
+        Assert.Equal(tapped, StatType.Happiness.Value, 3);
+
+        float rubEnd = -1f;
+        Action<float> onRubEnd = value => rubEnd = value;
+        Events.Game.Activities.Petting.OnRubEnd += onRubEnd;
+        PointerEventData drag = new PointerEventData(null) { delta = new Vector2(20f, 0f) };
+        ((IBeginDragHandler)visual).OnBeginDrag(drag);
+        for (int i = 0; i < 60; i++)
+        {
+            ((IDragHandler)visual).OnDrag(drag);
+            Engine.RunFrame();
+        }
+        ((IEndDragHandler)visual).OnEndDrag(drag);
+        Events.Game.Activities.Petting.OnRubEnd -= onRubEnd;
+
+        // About a second of rubbing at the sheet's rate per second.
+        Assert.InRange(StatType.Happiness.Value - tapped, 0.5f * GeneralSheet.Happiness.IncreasePerRubSecond, GeneralSheet.Happiness.IncreasePerRubSecond);
+        Assert.Equal(StatType.Happiness.Value, rubEnd);
+        UnityEngine.Object.DestroyImmediate(visual.gameObject);
+    }
+
+    [Fact]
+    public void ShowerHeadSpraysWhileDraggedWithinItsRange()
+    {
+        Pet(TamagotchiID.Mametchi);
+        GameObject cameraObject = new GameObject("GameCamera", typeof(UnityEngine.Camera));
+        cameraObject.transform.position = new Vector3(0f, 0f, -5f);
+        CameraController cameraController = new GameObject("CameraController").AddComponent<CameraController>();
+        Set(cameraController, "aspectCamera", cameraObject.AddComponent<AspectCamera>());
+        // The shower head wakes up with its scene data set, when shown.
+        GameObject shower = new GameObject("Shower", typeof(AudioPlayer));
+        shower.SetActive(false);
+        ParticleSystem water = new GameObject("Water").AddComponent<ParticleSystem>();
+        Rigidbody2D chainEnd = new GameObject("ChainEnd").AddComponent<Rigidbody2D>();
+        water.transform.SetParent(shower.transform);
+        chainEnd.transform.SetParent(shower.transform);
+        ShowerHead showerHead = shower.AddComponent<ShowerHead>();
+        Set(showerHead, "particleSystem", water);
+        Set(showerHead, "endChainRigidbody", chainEnd);
+        Set(showerHead, "targetTransform", chainEnd.transform);
+        Set(showerHead, "positionRange", new Vector3(0.5f, 0.5f, 0f));
+        Set(showerHead, "showShowerHeadRevealAudio", new AudioKeyReference());
+        Set(showerHead, "showShowerHeadRunningAudio", new AudioKeyReference());
+        int grabbed = 0, moved = 0, released = 0;
+        showerHead.Show(() => grabbed++, () => moved++, () => released++);
+        water.Play();
+        Assert.False(water.isEmitting);
+
+        UnityEngine.Camera camera = cameraObject.GetComponent<UnityEngine.Camera>();
+        PointerEventData pointer = new PointerEventData(null) { position = camera.WorldToScreenPoint(new Vector3(2f, 0.25f, 0f)) };
+        ((IBeginDragHandler)showerHead).OnBeginDrag(pointer);
+        ((IDragHandler)showerHead).OnDrag(pointer);
+        Assert.True(water.isEmitting);
+        Assert.True(showerHead.IsDragging);
+        // Pulled two units right, the head stops at its half unit of range.
+        Assert.Equal(0.5f, chainEnd.transform.position.x, 3);
+        Assert.Equal(0.25f, chainEnd.transform.position.y, 3);
+
+        ((IEndDragHandler)showerHead).OnEndDrag(pointer);
+        Assert.False(water.isEmitting);
+        Assert.Equal((1, 1, 1), (grabbed, moved, released));
+        UnityEngine.Object.Destroy(cameraController.gameObject);
+        UnityEngine.Object.Destroy(cameraObject);
+        UnityEngine.Object.Destroy(shower);
+    }
+
+    [Fact]
+    public void ASavedPetLoadsBackWithItsNeedsAndPoints()
+    {
+        ActiveTamagotchi pet = Pet(TamagotchiID.Futabatchi);
+        StatType.Hunger.SetValue(0.3f);
+        pet.Evolution.AddPointsOnFoodGiven(FoodItem.Apple, 1f);
+        ((ISaveListener)pet).OnBeforeSave();
+
+        ActiveTamagotchi loaded = new ActiveTamagotchi();
+        Pelsara.Framework.Services.Services.SaveFileService.GetObject("Tamagotchi", ref loaded);
+        Assert.Equal(TamagotchiID.Futabatchi, loaded.TamagotchiID);
+        Assert.Equal(0.3f, loaded.Stats[StatType.Hunger].Value, 3);
+        Assert.Equal(3f, loaded.Evolution.TamagotchiEvolutionPoints[TamagotchiID.Omututchi]);
+    }
+
+    [Fact]
+    public void FirstLaunchGivesMametchiAndSendingToTownStartsAnEgg()
+    {
+        ActiveTamagotchi pet = Pet(TamagotchiID.Mametchi);
+        Assert.True(PlayerData.Instance.GetUnlockedTamagotchi(TamagotchiID.Mametchi) != null);
+        StatType.Hunger.SetValue(0.2f);
+        pet.Evolution.AddPointsOnFoodGiven(FoodItem.Apple, 1f);
+
+        TamagotchiID sent = null;
+        Action<TamagotchiID> onSent = id => sent = id;
+        Events.Game.Tamagotchi.OnSentToTown += onSent;
+        pet.SendToTown();
+        Events.Game.Tamagotchi.OnSentToTown -= onSent;
+        Engine.RunFrame();
+
+        Assert.Equal(TamagotchiID.Mametchi, sent);
+        Assert.Equal(TamagotchiID.Egg, pet.TamagotchiID);
+        Assert.Equal(1f, StatType.Hunger.Value);
+        Assert.Empty(pet.Evolution.TamagotchiEvolutionPoints);
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.Framework.UserInterface;
+using Pelsara.MTF;
+using Pelsara.MTF.Player;
+using Pelsara.MTF.Player.Cloud;
+using Pelsara.MTF.UI.CloudSaving;
+using Pelsara.MTF.UI.Generic;
+using Pelsara.MTF.UI.WindowManager;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class SaveFileChoiceUITests
+{
+    static void Set(object target, string field, object value)
+    {
+        for (var type = target.GetType(); ; type = type.BaseType)
+        {
+            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (info != null) { info.SetValue(target, value); return; }
+        }
+    }
+
+    static Window AddWindow(GameObject root, WindowID id, string layer)
+    {
+        var go = new GameObject(id.Name);
+        go.transform.SetParent(root.transform, false);
+        var window = go.AddComponent<Window>();
+        Set(window, "id", id);
+        foreach (WindowLayer windowLayer in WindowLayer.Values)
+            if (windowLayer.Name == layer) Set(window, "layer", windowLayer);
+        return window;
+    }
+
+    static SaveFileGUI AddPanel(Window window, GameObject buttonPrefab)
+    {
+        var panel = new GameObject("Panel");
+        panel.transform.SetParent(window.transform, false);
+        var button = new GameObject("Select");
+        button.transform.SetParent(panel.transform, false);
+        var select = button.AddComponent<TextGenericButtonSubprefab>();
+        Set(select, "prefab", buttonPrefab);
+        var gui = panel.AddComponent<SaveFileGUI>();
+        Set(gui, "selectButton", select);
+        return gui;
+    }
+
+    [Fact]
+    public void ChoosingTheLocalSaveKeepsItLiftsTheFilterAndDropsTheCloudSave()
+    {
+        Engine.Reset();
+        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-choice-" + Guid.NewGuid().ToString("N"));
+        var save = new GameObject("SaveFile").AddComponent<SaveFileService>();
+        var cloud = new GameObject("Cloud").AddComponent<TamagotchiCloudService>();
+
+        var root = new GameObject("UI");
+        root.SetActive(false);
+        root.AddComponent<Canvas>();
+        var main = AddWindow(root, WindowID.RoomWindowIDs.MainRoom, "Default");
+        var choiceWindow = AddWindow(root, WindowID.SaveFileChoice, "Popup");
+        var buttonPrefab = new GameObject("ButtonPrefab");
+        buttonPrefab.AddComponent<TextGenericButton>();
+        var cloudPanel = AddPanel(choiceWindow, buttonPrefab);
+        var localPanel = AddPanel(choiceWindow, buttonPrefab);
+        var choice = choiceWindow.gameObject.AddComponent<SaveFileChoiceWindow>();
+        Set(choice, "cloudSaveFileGUI", cloudPanel);
+        Set(choice, "localSaveFileGUI", localPanel);
+        var manager = root.AddComponent<TamagotchiWindowManager>();
+        Set(manager, "windowPrefabs", new Window[0]);
+        Set(manager, "startupWindows", new WindowID[0]);
+        root.SetActive(true);
+        Engine.RunFrame();
+
+        // As while the choice shows (showing it needs the whole game): nothing else may open
+        // until a save is chosen.
+        manager.SetNavigationFilter(choice);
+        choiceWindow.gameObject.SetActive(true);
+        Assert.Null(manager.Open(main));
+
+        ExecuteEvents.Execute(localPanel.transform.GetChild(0).GetChild(0).gameObject, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
+        Assert.True(save.IsServiceReady);
+        Assert.False(cloud.IsCloudSaveRestorable);
+        Assert.Null(cloud.CloudSaveFileData);
+        Assert.Same(main, manager.Open(main));
+    }
+}
