@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Pelsara.Framework.TweakPanel;
+using Pelsara.MTF.General;
 using UnityEngine;
 
 namespace Pelsara.MTF.Timers
 {
   [TweakableClass("General")]
-  public class PersistentTimerService : MonoBehaviour
+  public class PersistentTimerService : AutoRegisterService<PersistentTimerService>
   {
     private List<PersistentTimer> activeTimers = new List<PersistentTimer>();
 

@@ -1,0 +1,87 @@
+// Runs once the store joins the normal build (it needs the player data, the windows and the services facade,
+// so the whole game): remove this #if then.
+#if STORE_IN_BUILD
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Pelsara.Framework.UserInterface;
+using Pelsara.MTF.Analytics;
+using Pelsara.MTF.Player;
+using Pelsara.MTF.Store;
+using Pelsara.MTF.UI.Alert;
+using Pelsara.MTF.UI.Generic;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class StoreTests
+{
+    static (StoreService, PlayerData) StartStore()
+    {
+        Engine.Reset();
+        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-store-" + Guid.NewGuid().ToString("N"));
+        PlayerData player = PlayerTests.ReadyPlayer(new GameObject("SaveFile").AddComponent<SaveFileService>());
+        new GameObject("Analytics").AddComponent<AnalyticsService>();
+
+        var alertObject = new GameObject("Alert");
+        var alert = alertObject.AddComponent<AlertWindowIconButtons>();
+        foreach (var field in new[] { "titleText", "messageText" })
+            Set(alert, field, new GameObject(field).AddComponent<StyledText>());
+        foreach (var field in new[] { "waitingIcon", "okButton", "yesButton", "noButton" })
+            Set(alert, field, new GameObject(field));
+        alert.OnWindowInitialized(alertObject.AddComponent<Window>());
+
+        var store = new GameObject("Store").AddComponent<StoreService>();
+        Engine.RunFrame();
+        Assert.True(store.IsAvailable);
+        return (store, player);
+    }
+
+    static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+
+    [Fact]
+    public void UnpaidAndUnverifiedPurchasesEndRefusedAndGrantNothing()
+    {
+        var (store, player) = StartStore();
+        CurrencyStoreItem pack = StoreItem.DiamondsPack20;
+        int diamonds = player.Currencies[pack.CurrencyID].Value;
+        var failures = new List<PurchaseFailureReason>();
+        bool granted = false;
+
+        pack.Purchase(() => granted = true, failures.Add);
+        // Even a purchase the store answers as paid carries an unsigned receipt, which the validator refuses.
+        UnityPurchasing.SetPaidForTest(pack.ProductID);
+        pack.Purchase(() => granted = true, failures.Add);
+        UnityPurchasing.SetPaidForTest(StoreItem.MySubscriptionForever.ProductID);
+        StoreItem.MySubscriptionForever.Purchase(() => granted = true, failures.Add);
+
+        Assert.Equal(new[] { PurchaseFailureReason.PaymentDeclined, PurchaseFailureReason.SignatureInvalid, PurchaseFailureReason.SignatureInvalid }, failures);
+        Assert.False(granted);
+        Assert.Equal(diamonds, player.Currencies[pack.CurrencyID].Value);
+        Assert.False(StoreItem.MySubscriptionForever.Subscribed);
+        Assert.False(player.HasPaidOffAds);
+        Assert.False(store.IsPurchasing);
+
+        var restored = RestorePurchasesResult.Failed;
+        store.RestorePurchases((result, count) => restored = result);
+        Assert.Equal(RestorePurchasesResult.NothingToRestore, restored);
+    }
+
+    [Fact]
+    public void OwningTheStarterPackCountsAsTheCoinDoublerAndEndsTheOffer()
+    {
+        var (store, player) = StartStore();
+        player.SetStarterPackFirstShowDateTime();
+        Assert.True(StarterPackStoreItem.CanShowStarterPackStoreItem());
+        Assert.False(StoreItem.CoinDoubler.IsOwned);
+
+        player.SetProductPurchased(StoreItem.StarterPack.ProductID);
+        Assert.True(StoreItem.CoinDoubler.IsOwned);
+        Assert.False(StarterPackStoreItem.CanShowStarterPackStoreItem());
+        Assert.Equal(TimeSpan.Zero, StarterPackStoreItem.GetStarterPackAvailableTime());
+    }
+}
+#endif
