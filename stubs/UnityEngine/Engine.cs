@@ -1,6 +1,7 @@
 // The engine stand-in's host entry (stands in for Unity's player loop; engine: not rebuilt). A host runs the
 // RuntimeInitializeOnLoadMethod hooks of an assembly and then frames: FixedUpdate, Start, Update, coroutines,
-// Invoke, LateUpdate, pending Destroy, end-of-frame coroutines.
+// Invoke, LateUpdate, pending Destroy, end-of-frame coroutines. As in the player, loaded assets live as long as the
+// process: Reset starts a new scene state (objects, run-time ScriptableObjects, time, input, scenes) and keeps them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,6 +24,7 @@ namespace UnityEngine
         internal static readonly List<ScriptableObject> ScriptableObjects = new List<ScriptableObject>();
         internal static readonly List<Invocation> Invokes = new List<Invocation>();
         static readonly List<(Object target, float due)> pendingDestroys = new List<(Object, float)>();
+        static readonly HashSet<string> loadedFolders = new HashSet<string>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         public static bool InFrame { get; private set; }
@@ -36,8 +38,11 @@ namespace UnityEngine
             foreach (var hook in hooks) hook.Invoke(null, null);
         }
 
-        /// Preloads every asset of the shipped data folder, as the player does at start.
-        public static void LoadAssets(string folder) => AssetStore.Load(folder);
+        /// Preloads every asset of the shipped data folder, as the player does at start; a folder loads once a process.
+        public static void LoadAssets(string folder)
+        {
+            if (loadedFolders.Add(System.IO.Path.GetFullPath(folder))) AssetStore.Load(folder);
+        }
 
         public static void RunFrame(float deltaTime = 1f / 60f)
         {
@@ -85,14 +90,13 @@ namespace UnityEngine
             foreach (var b in LiveBehaviours()) Send(b, "OnApplicationQuit");
         }
 
-        /// Destroys every object and sets time back to zero, as a new start of the player.
+        /// Destroys every scene object and run-time ScriptableObject and sets time back to zero; loaded assets stay.
         public static void Reset()
         {
             foreach (var go in GameObject.All.Where(g => g.transform.parent == null).ToList()) Object.DestroyImmediate(go);
             SceneManagement.SceneManager.Reset();
-            foreach (var so in ScriptableObjects.ToList()) Object.DestroyImmediate(so);
-            ScriptableObjects.Clear();
-            AssetStore.Clear();
+            foreach (var so in ScriptableObjects.Where(s => !AssetStore.IsLoaded(s)).ToList()) Object.DestroyImmediate(so);
+            ScriptableObjects.RemoveAll(s => !AssetStore.IsLoaded(s));
             Invokes.Clear();
             pendingDestroys.Clear();
             Time.time = Time.unscaledTime = Time.fixedTime = Time.realtimeSinceStartup = Time.deltaTime = 0f;

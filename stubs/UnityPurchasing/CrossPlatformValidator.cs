@@ -16,7 +16,7 @@ namespace UnityEngine.Purchasing.Security
         DateTime purchaseDate { get; }
     }
 
-    public enum GooglePurchaseState { Purchased, Cancelled, Refunded }
+    public enum GooglePurchaseState { Purchased, Cancelled }
 
     public class GooglePlayReceipt : IPurchaseReceipt
     {

@@ -8,9 +8,9 @@ namespace UnityEngine.Purchasing
 {
     public enum FakeStoreUIMode { Default, StandardUser }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum PurchaseFailureReason { ExistingPurchasePending, ProductUnavailable, SignatureInvalid, PaymentDeclined, DuplicateTransaction }
 
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
 

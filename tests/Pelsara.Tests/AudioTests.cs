@@ -51,13 +51,7 @@ public class AudioTests
     [Fact]
     public void AudioSettingsTurnTheMixerGroupsOnAndOff()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(System.AppContext.BaseDirectory, "Assets"));
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-audio-" + System.Guid.NewGuid().ToString("N"));
-        new GameObject("SaveFile").AddComponent<SaveFileService>().SetReady();
-        var player = PlayerData.Instance;
-        for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<PlayerData>(); i++)
-            Engine.RunFrame();
+        TestGame.Start();
         var mixer = new AudioMixer();
         typeof(AudioMixer).GetField("exposedParameters", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mixer,
             new[] { "GUIVolume", "CharacterSFXVolume", "VoiceVolume", "MusicVolume", "MinigameMusicVolume", "GameSFXVolume" });

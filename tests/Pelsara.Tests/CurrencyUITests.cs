@@ -26,13 +26,8 @@ public class CurrencyUITests
     [Fact]
     public void PlayerCurrencyGUICountsToTheNewAmountAndShortensMillions()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-currency-" + Guid.NewGuid().ToString("N"));
-        new GameObject("SaveFile").AddComponent<SaveFileService>().SetReady();
+        TestGame.Start();
         PlayerData player = PlayerData.Instance;
-        for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<PlayerData>(); i++)
-            Engine.RunFrame();
         var coins = player.Currencies[CurrencyID.Coins];
         coins.Add(1234 - coins.Value);
 

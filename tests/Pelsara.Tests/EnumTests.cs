@@ -1,37 +1,31 @@
 using System.IO;
 using FullSerializer;
 using Pelsara.Framework.Enums;
+using Pelsara.MTF.Gameplay;
 using UnityEngine;
 using Xunit;
 
 public class EnumTests
 {
-    public class Fruit : EnumItem { }
-    public class Fruits : Enum<Fruit> { }
-    public class Basket { [SerializeField] public Fruit fruit; }
+    public class Basket { [SerializeField] public TamagotchiID pet; }
 
     [Fact]
     public void EnumItemReferenceIsSavedByGuidAndReadBack()
     {
         Engine.Reset();
-        string folder = Path.Combine(Path.GetTempPath(), "pelsara-enum-test");
-        Directory.CreateDirectory(folder);
-        File.WriteAllText(Path.Combine(folder, "Fruits.json"), @"[
-{""type"":""Pelsara.Framework.Enums.EnumRegistry"",""name"":""EnumRegistry"",""guid"":""e0"",""enums"":[""f0""]},
-{""type"":""EnumTests+Fruits"",""name"":""Fruits"",""guid"":""f0"",""items"":[""f1"",""f2""]},
-{""type"":""EnumTests+Fruit"",""name"":""Apple"",""guid"":""f1"",""parentEnum"":""f0""},
-{""type"":""EnumTests+Fruit"",""name"":""Pear"",""guid"":""f2"",""parentEnum"":""f0""}]");
-        Engine.LoadAssets(folder);
-        var pear = (Fruit)EnumRegistry.GetEnum("f0").GetEnumItem("f2");
+        Engine.LoadAssets(Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+        var mametchi = (TamagotchiID)EnumRegistry.GetEnum("064a478a85ea2dc44b29eef852f3ac87").GetEnumItem("fb7f9d33ef026e043ab9b356706d8e3e");
+        Assert.Same(TamagotchiID.Mametchi, mametchi);
+        Assert.Same(TamagotchiID.Values, EnumRegistry.GetEnum(typeof(TamagotchiIDs)));
 
         var serializer = new fsSerializer();
         fsData data;
-        Assert.False(serializer.TrySerialize(new Basket { fruit = pear }, out data).Failed);
+        Assert.False(serializer.TrySerialize(new Basket { pet = mametchi }, out data).Failed);
         string json = fsJsonPrinter.CompressedJson(data);
-        Assert.Equal(@"{""fruit"":{""ParentEnum"":""f0"",""ItemGuid"":""f2"",""EnumItemName"":""Pear""}}", json);
+        Assert.Equal(@"{""pet"":{""ParentEnum"":""064a478a85ea2dc44b29eef852f3ac87"",""ItemGuid"":""fb7f9d33ef026e043ab9b356706d8e3e"",""EnumItemName"":""Mametchi""}}", json);
 
         Basket loaded = null;
         Assert.False(serializer.TryDeserialize(fsJsonParser.Parse(json), ref loaded).Failed);
-        Assert.Same(pear, loaded.fruit);
+        Assert.Same(mametchi, loaded.pet);
     }
 }

@@ -43,13 +43,10 @@ public class MemoryTests
         return component;
     }
 
-    static TexturePhotoService StartPhotos(string folder)
+    static TexturePhotoService StartPhotos()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), folder + Guid.NewGuid().ToString("N"));
+        TestGame.Start();
         Directory.CreateDirectory(Application.persistentDataPath);
-        new GameObject("SaveFile").AddComponent<SaveFileService>().SetReady();
         var view = new GameObject("View", typeof(Camera));
         view.GetComponent<Camera>().backgroundColor = new Color(1f, 0.5f, 0f, 1f);
         AddConfigured<CameraController>("Cameras", "aspectCamera", view.AddComponent<AspectCamera>());
@@ -68,9 +65,7 @@ public class MemoryTests
     [Fact]
     public void PhotoOfAMomentIsKeptCompletesTheMomentAndPaysItsReward()
     {
-        StartPhotos("pelsara-moment-");
-        for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<PlayerData>(); i++)
-            Engine.RunFrame();
+        StartPhotos();
         new GameObject("Locator").AddComponent<LocatorService>();
         var spot = new GameObject("FootballField01");
         spot.SetActive(false);
@@ -110,7 +105,7 @@ public class MemoryTests
     [Fact]
     public void PhotoOfTheScreenIsStoredOnDiskAndLoadsBackAsTheSameImage()
     {
-        var photos = StartPhotos("pelsara-photos-");
+        var photos = StartPhotos();
 
         Texture2D photo = photos.MakePhoto(new Rect(10f, 20f, 8f, 4f));
         byte[] image = photo.EncodeToPNG();

@@ -63,13 +63,8 @@ public class MinigameGameTests
     /// Data, a ready save file with its player, and an onboarding with no tutorial running.
     static void StartGameCore()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-minigame-" + Guid.NewGuid().ToString("N"));
-        new GameObject("SaveFile").AddComponent<SaveFileService>().SetReady();
+        TestGame.Start();
         new GameObject("Onboarding").AddComponent<OnboardingService>();
-        Assert.NotNull(PlayerData.Instance);
-        RunUntil(() => ServiceLocator.Instance.IsServiceReady<PlayerData>(), 1f);
     }
 
     /// Like a prefab asset: active itself, under an inactive holder so it takes no part in the scene.

@@ -1,5 +1,3 @@
-// Runs once the objectives, careers and items join the normal build (they need Events, the player data and the
-// pet, which need the rest of the game): remove this #if then.
 using System.Collections.Generic;
 using Pelsara.MTF;
 using Pelsara.MTF.CareerPaths;
@@ -12,8 +10,7 @@ public class ObjectiveTests
     [Fact]
     public void CareerObjectivesCountGameEventsUntilComplete()
     {
-        UnityEngine.Engine.Reset();
-        UnityEngine.Engine.LoadAssets(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+        TestGame.Start();
 
         // Starting the pirate career makes its objectives from the career paths sheet.
         var requirements = new List<Objective>();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.UserInterface;
@@ -18,13 +17,6 @@ using Services = Pelsara.Framework.Services.Services;
 
 public class OnboardingTests
 {
-    public OnboardingTests()
-    {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-onboarding-" + Guid.NewGuid().ToString("N"));
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
-    }
-
     static void Set(object target, string field, object value)
     {
         for (Type type = target.GetType(); type != null; type = type.BaseType)
@@ -35,17 +27,13 @@ public class OnboardingTests
         throw new ArgumentException(field);
     }
 
-    // EnumItem's == compares guids, so the static accessors (TutorialID.Arcade) may still hold an item of an
-    // earlier load with its own cached completion: tests act on the loaded item and read completion from the save.
-    static TutorialID Loaded(TutorialID item) => TutorialID.Values.GetEnumItem(item.EnumItemGuid);
     static bool Played(TutorialID item) => Services.SaveFileService.GetBool("TutorialID/Played/" + item.EnumItemGuid, false);
 
-    /// A fresh save (with the given tutorials complete in it), the windows and the onboarding service, as the core
-    /// scene holds them; prepare adds a window's components before the manager takes the windows up.
+    /// A first launch (with the given tutorials complete in its save), the windows and the onboarding service, as the
+    /// core scene holds them; prepare adds a window's components before the manager takes the windows up.
     static OnboardingService Boot(TutorialID[] played, Action<Window> prepare, params WindowID[] windows)
     {
-        SaveFileService save = new GameObject("Save").AddComponent<SaveFileService>();
-        save.SetReady();
+        SaveFileService save = TestGame.Start();
         foreach (TutorialID tutorial in played)
             save.SetBool("TutorialID/Played/" + tutorial.EnumItemGuid, true);
         GameObject root = new GameObject("UI");
@@ -81,7 +69,7 @@ public class OnboardingTests
         Assert.Null(onboarding.ActiveTutorial);
 
         // The arcade tutorial stands outside the sequence, so it starts with its window.
-        TutorialID arcade = Loaded(TutorialID.Arcade);
+        TutorialID arcade = TutorialID.Arcade;
         bool completed = false;
         arcade.OnCompleteEvent += () => completed = true;
         WindowID.Arcade.Window.Open();

@@ -30,23 +30,17 @@ public class PetTests
 {
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-    /// The save, the player and the pet are singletons made once per process: the first test boots them
-    /// on a fresh save folder, later tests go on with the same pet.
+    /// A first launch with the house scene's windows and onboarding; the pet, made once a process, goes on from the
+    /// test before.
     public PetTests()
     {
-        if (ActiveTamagotchi.Instance == null)
-        {
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-pets-" + Guid.NewGuid().ToString("N"));
-            Engine.Reset();
-            Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
-            new GameObject("Save").AddComponent<SaveFileService>().SetReady();
-            // Needs only decrease once onboarding (and the window manager it needs) is up.
-            new GameObject("Windows").AddComponent<WindowManager>();
-            new GameObject("Onboarding").AddComponent<OnboardingService>();
-            Assert.NotNull(Singleton<PlayerData>.Instance);
-            for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(); i++)
-                Engine.RunFrame();
-        }
+        TestGame.Start();
+        // Needs only decrease once onboarding (and the window manager it needs) is up.
+        new GameObject("Windows").AddComponent<WindowManager>();
+        new GameObject("Onboarding").AddComponent<OnboardingService>();
+        Assert.NotNull(ActiveTamagotchi.Instance);
+        for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(); i++)
+            Engine.RunFrame();
     }
 
     static ActiveTamagotchi Pet(TamagotchiID tamagotchiID)

@@ -1,5 +1,3 @@
-// Runs once the player data and the save file join the normal build (they need the pet, the items and the
-// rest of the game core): remove this #if then.
 using System;
 using System.IO;
 using Pelsara.Framework.CloudSaving;
@@ -113,10 +111,9 @@ public class SaveFileTests
     [Fact]
     public void ACloudSaveWithMorePlayTimeIsOfferedAndRestored()
     {
-        SaveFileService save = Start(NewFolder());
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+        SaveFileService save = TestGame.Start();
         save.SetInt("Coins", 5);
-        PlayerData player = PlayerTests.ReadyPlayer(save);
+        PlayerData player = PlayerData.Instance;
 
         var cloudData = new SaveFileData { LevelIndex = 6, TotalPlayDuration = player.TotalPlayDuration + TimeSpan.FromHours(5) };
         cloudData["Coins"] = 900;
@@ -139,6 +136,5 @@ public class SaveFileTests
         save.Save();
         Assert.Equal(900, (int)SaveFileData.FromJsonString(cloud.Stored)["Coins"]);
         ServiceLocator.Instance.Remove<ICloudSavingProvider>();
-        PlayerTests.ReleasePlayer(player);
     }
 }

@@ -86,18 +86,8 @@ public class ScreenTests
     /// Data, a ready save file with its player, and an onboarding with no tutorial running.
     static void StartGameCore()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-screens-" + Guid.NewGuid().ToString("N"));
-        new GameObject("SaveFile").AddComponent<SaveFileService>().SetReady();
+        TestGame.Start();
         new GameObject("Onboarding").AddComponent<OnboardingService>();
-        Assert.NotNull(PlayerData.Instance);
-        RunUntil(() => ServiceLocator.Instance.IsServiceReady<PlayerData>(), 1f);
-        // The player outlives the engine between tests: start each test as a new player.
-        var fresh = new PlayerData();
-        foreach (FieldInfo field in typeof(PlayerData).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
-            field.SetValue(PlayerData.Instance, field.GetValue(fresh));
-        typeof(PlayerData).GetMethod("InitializeData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(PlayerData.Instance, null);
         Assert.NotNull(ActiveTamagotchi.Instance);
         RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(), 1f);
         var audio = new GameObject("Audio");

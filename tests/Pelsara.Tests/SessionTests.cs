@@ -1,7 +1,4 @@
-// Runs once the session, the player data and the windows join the normal build (they need the rest of the game
-// core): remove this #if then.
 using System;
-using System.IO;
 using System.Reflection;
 using System.Threading;
 using Pelsara.Framework.Core.ServiceLocator;
@@ -18,10 +15,7 @@ public class SessionTests
     [Fact]
     public void SessionStartsAtSplashCloseAndAgainAfterTheBackgroundTimeout()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-session-" + Guid.NewGuid().ToString("N"));
-        new GameObject("SaveFile").AddComponent<SaveFileService>().SetReady();
+        TestGame.Start();
         new GameObject("Windows").AddComponent<WindowManager>();
         var player = PlayerData.Instance;
         Assert.NotNull(ActiveTamagotchi.Instance); // asked for as the scene's pet does; made once the player data is ready

@@ -1,11 +1,8 @@
-// Runs once the store joins the normal build (it needs the player data, the windows and the services facade,
-// so the whole game): remove this #if then.
-#if STORE_IN_BUILD
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using Pelsara.Framework.UserInterface;
+using Pelsara.MTF;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Store;
@@ -19,10 +16,8 @@ public class StoreTests
 {
     static (StoreService, PlayerData) StartStore()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-store-" + Guid.NewGuid().ToString("N"));
-        PlayerData player = PlayerTests.ReadyPlayer(new GameObject("SaveFile").AddComponent<SaveFileService>());
+        TestGame.Start();
+        PlayerData player = PlayerData.Instance;
         new GameObject("Analytics").AddComponent<AnalyticsService>();
 
         var alertObject = new GameObject("Alert");
@@ -84,4 +79,3 @@ public class StoreTests
         Assert.Equal(TimeSpan.Zero, StarterPackStoreItem.GetStarterPackAvailableTime());
     }
 }
-#endif
