@@ -60,10 +60,12 @@ public class MinigameGameTests
             Engine.RunFrame();
     }
 
-    /// Data, a ready save file with its player, and an onboarding with no tutorial running.
+    /// Data, a ready save file with its player, and an onboarding with no tutorial running. Boards and levels are
+    /// drawn at random (a refill may cascade up to the round's target): a fixed seed makes each run the same.
     static void StartGameCore()
     {
         TestGame.Start();
+        UnityEngine.Random.InitState(1);
         new GameObject("Onboarding").AddComponent<OnboardingService>();
     }
 

@@ -145,6 +145,13 @@ namespace Pelsara.MTF.General
                 return;
             }
 
+            // An async singleton is only made once its static members are used, so waiting on it
+            // starts it; its readiness is still awaited through the ServiceLocator.
+            if (type.GetInterfaces().Contains(typeof(ISingleton)))
+            {
+                WaitForSingleton(type, () => { });
+            }
+
             // Wait for the Type to register itself in the ServiceLocator.
             ServiceLocator.Instance.WaitForInstance(type, (service, instance) => { callback(); });
         }

@@ -5,7 +5,7 @@ using Pelsara.MTF.UI.AlertIcons;
 
 namespace Pelsara.MTF.Player {
   /// <summary>
-  /// Extends IAlertSource, so alert icons can show a pending career alert.
+  /// Extends IAlertSource, so it also raises ShowAlertEvent for alert icons.
   /// </summary>
   [Pelsara.Framework.Services.ServiceInterface]
   public interface ICareerPathService : IAlertSource {
