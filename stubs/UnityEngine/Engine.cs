@@ -24,7 +24,6 @@ namespace UnityEngine
         internal static readonly List<ScriptableObject> ScriptableObjects = new List<ScriptableObject>();
         internal static readonly List<Invocation> Invokes = new List<Invocation>();
         static readonly List<(Object target, float due)> pendingDestroys = new List<(Object, float)>();
-        static readonly HashSet<string> loadedFolders = new HashSet<string>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         public static bool InFrame { get; private set; }
@@ -38,11 +37,9 @@ namespace UnityEngine
             foreach (var hook in hooks) hook.Invoke(null, null);
         }
 
-        /// Preloads every asset of the shipped data folder, as the player does at start; a folder loads once a process.
-        public static void LoadAssets(string folder)
-        {
-            if (loadedFolders.Add(System.IO.Path.GetFullPath(folder))) AssetStore.Load(folder);
-        }
+        /// Preloads every asset of the shipped data folder, as the player does at start. Loading it again reads each asset
+        /// again into the same object: references to it stay valid and it is as at a new start.
+        public static void LoadAssets(string folder) => AssetStore.Load(folder);
 
         public static void RunFrame(float deltaTime = 1f / 60f)
         {

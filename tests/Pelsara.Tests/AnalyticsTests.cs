@@ -16,7 +16,7 @@ public class AnalyticsTests
     [Fact]
     public void EventsReachTheAnalyticsServiceWithTheirParameters()
     {
-        Engine.Reset();
+        TestGame.Load();
         DDNA.Instance.RecordedEvents.Clear();
         new GameObject("Analytics").AddComponent<AnalyticsService>();
 
@@ -39,7 +39,7 @@ public class AnalyticsTests
     [Fact]
     public void WithoutAnAnalyticsServiceEventsAreDropped()
     {
-        Engine.Reset();
+        TestGame.Load();
         DDNA.Instance.RecordedEvents.Clear();
 
         BuyFoodBuyAppleEvent.Send();

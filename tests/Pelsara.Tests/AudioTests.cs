@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Pelsara.Framework.Audio;
@@ -7,8 +6,6 @@ using Pelsara.Framework.Audio.Library;
 using Pelsara.MTF.Audio;
 using UnityEngine;
 using Xunit;
-using Pelsara.Framework.Core.ServiceLocator;
-using Pelsara.MTF;
 using Pelsara.MTF.Player;
 using UnityEngine.Audio;
 
@@ -16,8 +13,7 @@ public class AudioTests
 {
     static AudioManager LoadAudio()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+        TestGame.Load();
         var host = new GameObject("Audio");
         host.SetActive(false);
         var manager = host.AddComponent<AudioManager>();

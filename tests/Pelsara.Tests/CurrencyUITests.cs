@@ -1,9 +1,5 @@
-using System;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
-using Pelsara.Framework.Core.ServiceLocator;
-using Pelsara.MTF;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.UI.Currencies;

@@ -1,4 +1,3 @@
-using System.IO;
 using FullSerializer;
 using Pelsara.Framework.Enums;
 using Pelsara.MTF.Gameplay;
@@ -12,8 +11,7 @@ public class EnumTests
     [Fact]
     public void EnumItemReferenceIsSavedByGuidAndReadBack()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+        TestGame.Load();
         var mametchi = (TamagotchiID)EnumRegistry.GetEnum("064a478a85ea2dc44b29eef852f3ac87").GetEnumItem("fb7f9d33ef026e043ab9b356706d8e3e");
         Assert.Same(TamagotchiID.Mametchi, mametchi);
         Assert.Same(TamagotchiID.Values, EnumRegistry.GetEnum(typeof(TamagotchiIDs)));

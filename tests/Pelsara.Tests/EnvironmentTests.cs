@@ -1,7 +1,6 @@
 // Runs once the memories, snapshots and environments join the normal build (they need the player data, the
 // windows and the services facade, so the whole game): remove this #if then.
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using Pelsara.MTF.AssetBundles;
 using Pelsara.MTF.Environments;
@@ -15,8 +14,7 @@ public class EnvironmentTests
     [Fact]
     public void SwitchEnvironmentLoadsTheNewSceneOverTheCoreSceneAndUnloadsTheOld()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+        TestGame.Load();
         var core = new GameObject("Core");
         core.SetActive(false);
         typeof(SceneLoader).GetField("sceneNames", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(core.AddComponent<SceneLoader>(), new List<string>());

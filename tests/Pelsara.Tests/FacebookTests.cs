@@ -9,7 +9,7 @@ public class FacebookTests
     [Fact]
     public void LoginWithoutAccountFailsAndNothingIsLoadedOrSubmitted()
     {
-        Engine.Reset();
+        TestGame.Load();
         var facebook = new GameObject("Facebook").AddComponent<Facebook>();
         string loginError = null, submitError = null, friendsError = null;
         var succeeded = false;

@@ -55,7 +55,7 @@ public class FrameworkMiscTests
     [Fact]
     public void AudioKeyPlaysOnThePoolUntilTheClipEnds()
     {
-        Engine.Reset();
+        TestGame.Load();
         var clip = (AudioClip)Activator.CreateInstance(typeof(AudioClip), true);
         clip.length = 0.5f;
         var key = ScriptableObject.CreateInstance<AudioKey>();
@@ -84,7 +84,7 @@ public class FrameworkMiscTests
     [Fact]
     public void TimerSkipsPausedTimeAndCallsBackOnce()
     {
-        Engine.Reset();
+        TestGame.Load();
         int calls = 0;
         Timer timer = Timer.StartTimer(1f, true, () => calls++);
         Time.timeScale = 0f;

@@ -9,7 +9,7 @@ public class GameActivitiesTests
     [Fact]
     public void AutoLoginWithoutAccountFailsReportsNothingAndStopsAutoLogin()
     {
-        Engine.Reset();
+        TestGame.Load();
         PlayerPrefs.DeleteAll();
         var service = new GameObject("GameActivities").AddComponent<TamagotchiGameActivitiesService>();
 

@@ -36,7 +36,7 @@ public class GenericUITests
     [Fact]
     public void StyledTextPutsItsStyleAndOverridesOnTheTextComponent()
     {
-        Engine.Reset();
+        TestGame.Load();
         var label = CreateLabel(("overrideAlignment", true), ("textAlignment", TextAnchor.MiddleRight), ("alignToCapline", true));
         label.Alpha = 0.5f;
         label.Text = "Hello";
@@ -57,7 +57,7 @@ public class GenericUITests
     [Fact]
     public void DONumberCountsThroughTheFormatterAndDOKillStopsIt()
     {
-        Engine.Reset();
+        TestGame.Load();
         var label = CreateLabel();
         label.DONumber(0, 100, 1f, value => value + " coins");
         Assert.Equal("0 coins", label.Text);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Pelsara.Localizations;
 using Pelsara.Localizations.UI;
 using UnityEngine;
@@ -10,8 +9,7 @@ public class LocalizationTests
 {
     static void Load()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+        TestGame.Load();
         Localization.ChangeLanguage("english", true);
     }
 
@@ -73,6 +71,6 @@ public class LocalizationTests
         Assert.Equal(string.Empty, localization.TextComponent.text);
         localization.SetParametersHandler(() => new[] { "5" });
         Assert.Equal("Level 5", localization.TextComponent.text);
-        Engine.Reset();
+        TestGame.Load();
     }
 }

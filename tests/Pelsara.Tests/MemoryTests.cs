@@ -1,19 +1,15 @@
 // Runs once the memories, snapshots and environments join the normal build (they need the player data, the
 // windows and the services facade, so the whole game): remove this #if then.
-using System;
 using System.IO;
 using System.Reflection;
-using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.Framework.UserInterface;
-using Pelsara.MTF;
 using Pelsara.MTF.Camera;
 using Pelsara.MTF.Camera.Memories;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Gameplay.Locations;
 using Pelsara.MTF.Gameplay.Photos;
 using Pelsara.MTF.Memories;
-using Pelsara.MTF.Player;
 using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Memories;
 using Pelsara.MTF.UI.PhotoAlbum;

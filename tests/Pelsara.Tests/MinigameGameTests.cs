@@ -1,13 +1,10 @@
 // Runs once the minigame managers join the normal build (they need the onboarding, the player data and the
 // windows, so the whole game): remove this #if then.
 using System;
-using System.IO;
 using System.Reflection;
 using Pelsara.Framework.Audio.Library;
-using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.UserInterface;
 using Pelsara.LaneRacers.Graphics;
-using Pelsara.MTF;
 using Pelsara.MTF.Camera;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Gameplay.Locations;

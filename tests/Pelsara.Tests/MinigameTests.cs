@@ -35,7 +35,7 @@ public class MinigameTests
     [Fact]
     public void StackPlatformStoppedOffCentreIsCutToTheOverlapWithThePlatformBelow()
     {
-        Engine.Reset();
+        TestGame.Load();
         var cutoff = new GameObject("Cutoff");
         cutoff.SetActive(false);
         cutoff.AddComponent<MaterialProperties>();
@@ -62,7 +62,7 @@ public class MinigameTests
     [Fact]
     public void StackPlatformBesideThePlatformBelowMisses()
     {
-        Engine.Reset();
+        TestGame.Load();
         var below = Platform(new GameObject("Cutoff"), new GameObject("Particle"), Vector3.zero);
         var top = Platform(null, null, new Vector3(0f, 0.1f, 0f));
         top.InitializePlatform(below, 1.2f, 1f, null);
@@ -74,7 +74,7 @@ public class MinigameTests
     [Fact]
     public void ARSetupPlacesTheTownOnTheLargestPlaneUntilItIsFixated()
     {
-        Engine.Reset();
+        TestGame.Load();
         var device = UnityARSessionNativeInterface.GetARSessionNativeInterface();
         device.Reset();
         new GameObject("AR").AddComponent<ARService>();

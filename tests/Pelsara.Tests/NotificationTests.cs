@@ -24,7 +24,7 @@ public class NotificationTests
     [Fact]
     public void RemindersAreScheduledInTheBackgroundAndClearedOnReturn()
     {
-        Engine.Reset();
+        TestGame.Load();
         var reminders = new GameObject("Notifications").AddComponent<Reminders>();
 
         Engine.Pause(true);

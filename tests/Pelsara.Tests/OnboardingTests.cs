@@ -17,6 +17,11 @@ using Services = Pelsara.Framework.Services.Services;
 
 public class OnboardingTests
 {
+    public OnboardingTests()
+    {
+        TestGame.Start();
+    }
+
     static void Set(object target, string field, object value)
     {
         for (Type type = target.GetType(); type != null; type = type.BaseType)
@@ -29,13 +34,12 @@ public class OnboardingTests
 
     static bool Played(TutorialID item) => Services.SaveFileService.GetBool("TutorialID/Played/" + item.EnumItemGuid, false);
 
-    /// A first launch (with the given tutorials complete in its save), the windows and the onboarding service, as the
-    /// core scene holds them; prepare adds a window's components before the manager takes the windows up.
+    /// The given tutorials complete in the save, the windows and the onboarding service, as the core scene holds them;
+    /// prepare adds a window's components before the manager takes the windows up.
     static OnboardingService Boot(TutorialID[] played, Action<Window> prepare, params WindowID[] windows)
     {
-        SaveFileService save = TestGame.Start();
         foreach (TutorialID tutorial in played)
-            save.SetBool("TutorialID/Played/" + tutorial.EnumItemGuid, true);
+            Services.SaveFileService.SetBool("TutorialID/Played/" + tutorial.EnumItemGuid, true);
         GameObject root = new GameObject("UI");
         root.SetActive(false);
         root.AddComponent<Canvas>();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;

@@ -51,8 +51,7 @@ public class SaveFileChoiceUITests
     [Fact]
     public void ChoosingTheLocalSaveKeepsItLiftsTheFilterAndDropsTheCloudSave()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+        TestGame.Load();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-choice-" + Guid.NewGuid().ToString("N"));
         var save = new GameObject("SaveFile").AddComponent<SaveFileService>();
         var cloud = new GameObject("Cloud").AddComponent<TamagotchiCloudService>();

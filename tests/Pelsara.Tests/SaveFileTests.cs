@@ -37,7 +37,7 @@ public class SaveFileTests
 
     static SaveFileService Start(string folder)
     {
-        Engine.Reset();
+        TestGame.Load();
         Application.persistentDataPath = folder;
         return new GameObject("SaveFile").AddComponent<SaveFileService>();
     }

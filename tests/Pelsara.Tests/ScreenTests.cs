@@ -3,12 +3,10 @@
 // then it goes to tests/Pelsara.Tests/ScreenTests.cs as it is.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.SubPrefab;
 using Pelsara.Framework.UserInterface;
-using Pelsara.MTF;
 using Pelsara.MTF.AdGiftBoxes;
 using Pelsara.MTF.Ads;
 using Pelsara.MTF.Analytics;

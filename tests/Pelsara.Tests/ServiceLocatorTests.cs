@@ -62,7 +62,7 @@ public class ServiceLocatorTests
     [Fact]
     public void DestroyedBehaviourCountsAsRemoved()
     {
-        Engine.Reset();
+        TestGame.Load();
         var service = new GameObject("service").AddComponent<BehaviourService>();
         ServiceLocator.Instance.RegisterInstance(typeof(BehaviourService), service);
         Assert.True(ServiceLocator.Instance.HasService<BehaviourService>());

@@ -1,4 +1,3 @@
-using System;
 using System.Reflection;
 using System.Threading;
 using Pelsara.Framework.Core.ServiceLocator;

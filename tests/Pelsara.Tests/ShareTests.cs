@@ -7,7 +7,7 @@ public class ShareTests
     [Fact]
     public void ShareStartsTheChooserWithTextAndPhoto()
     {
-        Engine.Reset();
+        TestGame.Load();
         SharePlugin.Instance.Share("Share", "Look at my pet!", "My pet", "/photos/pet.png");
         Engine.RunFrame();
         Engine.RunFrame();

@@ -75,8 +75,7 @@ public class ShippedSheetTests
     [Fact]
     public void GeneralAndLevelSheetsReadTheShippedRecords()
     {
-        UnityEngine.Engine.Reset();
-        UnityEngine.Engine.LoadAssets(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+        TestGame.Load();
 
         Assert.Equal(5f, Pelsara.MTF.Sheets.GeneralSheet.Hints.ShowDuration);
         // The date text is read as UTC.

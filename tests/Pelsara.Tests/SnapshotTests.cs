@@ -1,6 +1,5 @@
 // Runs once the memories, snapshots and environments join the normal build (they need the player data, the
 // windows and the services facade, so the whole game): remove this #if then.
-using System.IO;
 using System.Reflection;
 using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.MTF.Camera;
@@ -34,8 +33,7 @@ public class SnapshotTests
     [Fact]
     public void SnapshotTextureRendersTheObjectAtTheCameraSpotAndPutsItBack()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(System.AppContext.BaseDirectory, "Assets"));
+        TestGame.Load();
         new GameObject("Locator").AddComponent<LocatorService>();
         new GameObject("Lighting").AddComponent<LightingController>();
         var pivot = new GameObject("Pivot");

@@ -1,10 +1,9 @@
-// J1: the game starts as examples/Player starts it, through the game's own start sequence.
+// J1: the game starts as examples/Player starts it, through the game's own start sequence. The sequence runs once a
+// process (its initializer and start events are static), so the player runs in a process of its own.
 using System;
+using System.Diagnostics;
 using System.IO;
-using Pelsara.Framework.Services;
-using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.Onboarding;
-using Pelsara.MTF.Sessions;
 using Xunit;
 
 public class StartTests
@@ -12,12 +11,18 @@ public class StartTests
     [Fact]
     public void OnAFreshSaveTheStartOpensTheFirstTutorialsWindow()
     {
-        var window = Player.Start(Path.Combine(Path.GetTempPath(), "pelsara-start-" + Guid.NewGuid().ToString("N")));
+        TestGame.Load();
+        var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
+        start.ArgumentList.Add(Path.Combine(Path.GetTempPath(), "pelsara-start-" + Guid.NewGuid().ToString("N")));
+        using Process player = Process.Start(start);
+        var warnings = player.StandardError.ReadToEndAsync();
+        string output = player.StandardOutput.ReadToEnd();
+        player.WaitForExit();
 
-        Assert.NotNull(window);
-        Assert.Equal(WindowState.Shown, window.State);
-        Assert.Same(TutorialID.Values[0].WindowID, window.ID);
-        Assert.True(Services.References.SaveFileService.IsReady);
-        Assert.True(Session.IsSessionStarted);
+        Assert.Equal(0, player.ExitCode);
+        // The session starts at the splash's close, once the save and the player data are ready.
+        Assert.Contains("Session started", warnings.Result);
+        Assert.EndsWith("First window open: " + TutorialID.Values[0].WindowID.Name, output.TrimEnd());
     }
 }

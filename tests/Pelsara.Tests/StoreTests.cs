@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Pelsara.Framework.UserInterface;
-using Pelsara.MTF;
 using Pelsara.MTF.Analytics;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Store;

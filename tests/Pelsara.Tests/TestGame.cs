@@ -1,36 +1,35 @@
-// The tests' start of the game. As in the player, the shipped assets are loaded once a process and live on, and so do
-// the game's singletons (the player data, the pet) and static shortcuts to assets; Engine.Reset only starts a new scene.
+// The tests' start of the game. The game's singletons (the player data, the pet), its service locator and the static
+// shortcuts to assets are made once a process, as in the player; the assets stay the same objects, read again per test.
 using System;
+using System.Collections;
 using System.IO;
 using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.MTF;
-using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using UnityEngine;
 using Xunit;
 
 static class TestGame
 {
-    /// A new scene over the shipped data.
+    /// A new scene over the shipped data as at a start. What the scene before left waiting in the service locator for a
+    /// service it never had (a window to open once a window service is ready, a service to start) goes with that scene.
     public static void Load()
     {
+        ((IList)typeof(ServiceLocator).GetField("waiting", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ServiceLocator.Instance)).Clear();
         Engine.Reset();
         Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
     }
 
     /// A first launch: a new scene, a ready save service on a new save file, and the player data holding a new
     /// player's profile. The player data is made once, so a later start reads a new profile into it through the
-    /// game's own load path; tutorials forget the completion they cached from an earlier save.
+    /// game's own load path.
     public static SaveFileService Start()
     {
         Load();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pelsara-" + Guid.NewGuid().ToString("N"));
         SaveFileService save = new GameObject("SaveFile").AddComponent<SaveFileService>();
         save.SetReady();
-        FieldInfo isComplete = typeof(TutorialID).GetField("isComplete", BindingFlags.Instance | BindingFlags.NonPublic);
-        foreach (TutorialID tutorial in TutorialID.Values)
-            isComplete.SetValue(tutorial, false);
         if (ServiceLocator.Instance.IsServiceReady<PlayerData>())
         {
             save.SetObject("PlayerData", new PlayerData());

@@ -24,7 +24,7 @@ public class TimerTests
     [Fact]
     public void SavedTimerKeepsItsUtcTimesAndCompletes()
     {
-        Engine.Reset();
+        TestGame.Load();
         ServiceLocator.Instance.RegisterInstance(new GameObject().AddComponent<PersistentTimerService>());
         var loaded = SaveAndLoad(new PersistentTimer(TimeSpan.FromSeconds(10)));
         var completions = 0;
@@ -41,7 +41,7 @@ public class TimerTests
     [Fact]
     public void PausedTimerWaitsAndKeepsItsDuration()
     {
-        Engine.Reset();
+        TestGame.Load();
         var timer = new PersistentTimer(TimeSpan.FromSeconds(10), InitialTimerState.Paused);
         var completions = 0;
         timer.OnCompletedEvent += t => completions++;

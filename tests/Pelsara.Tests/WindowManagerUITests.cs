@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.ResourceAssets.Loading;
@@ -68,8 +67,7 @@ public class WindowManagerUITests
 
     static GameObject CreateRoot()
     {
-        Engine.Reset();
-        Engine.LoadAssets(Path.Combine(AppContext.BaseDirectory, "Assets"));
+        TestGame.Load();
         var root = new GameObject("UI");
         root.SetActive(false);
         root.AddComponent<Canvas>();
