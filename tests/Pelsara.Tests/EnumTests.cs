@@ -26,4 +26,21 @@ public class EnumTests
         Assert.False(serializer.TryDeserialize(fsJsonParser.Parse(json), ref loaded).Failed);
         Assert.Same(mametchi, loaded.pet);
     }
+
+    [Fact]
+    public void RegistryFindsEnumsAndItemSetsKeepEachItemOnce()
+    {
+        TestGame.Load();
+        var pets = EnumRegistry.GetEnum("064a478a85ea2dc44b29eef852f3ac87");
+        Assert.Same(pets, EnumRegistry.GetEnum(typeof(TamagotchiIDs)));
+        Assert.Same(pets, Enum<TamagotchiID>.Values);
+        Assert.Contains(TamagotchiID.Mametchi, Enum<TamagotchiID>.Values);
+
+        var set = new EnumItemSet<TamagotchiID>();
+        set.Add(new[] { TamagotchiID.Mametchi, TamagotchiID.Egg, TamagotchiID.Mametchi });
+        Assert.Equal(2, set.Count);
+        Assert.True(set.IsSupersetOf(new[] { TamagotchiID.Egg }));
+        Assert.True(set.Remove(TamagotchiID.Egg));
+        Assert.DoesNotContain(TamagotchiID.Egg, set);
+    }
 }
