@@ -37,8 +37,8 @@ namespace UnityEngine
             foreach (var hook in hooks) hook.Invoke(null, null);
         }
 
-        /// Preloads every asset of the shipped data folder, as the player does at start. Loading it again reads each asset
-        /// again into the same object: references to it stay valid and it is as at a new start.
+        /// Preloads every asset of the shipped data folder, as the player does at start. Loading it again reads each
+        /// ScriptableObject again into the same object: references to it stay valid and it is as at a new start.
         public static void LoadAssets(string folder) => AssetStore.Load(folder);
 
         public static void RunFrame(float deltaTime = 1f / 60f)
