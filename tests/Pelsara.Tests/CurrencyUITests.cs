@@ -7,18 +7,10 @@ using Pelsara.MTF.UI.Generic;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class CurrencyUITests
 {
-    static void Set(object target, string field, object value)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) { info.SetValue(target, value); return; }
-        }
-    }
-
     [Fact]
     public void PlayerCurrencyGUICountsToTheNewAmountAndShortensMillions()
     {

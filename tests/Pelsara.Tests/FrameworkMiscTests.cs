@@ -7,6 +7,7 @@ using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.Framework.Time;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class FrameworkMiscTests
 {
@@ -19,12 +20,6 @@ public class FrameworkMiscTests
         public bool IsLoaded { get; private set; }
         public void Load() { IsLoaded = true; Log.Add("load " + Name); }
         public void Unload() { IsLoaded = false; Log.Add("unload " + Name); }
-    }
-
-    static T Set<T>(T target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        return target;
     }
 
     [Fact]

@@ -4,18 +4,10 @@ using Pelsara.MTF.UI.Generic;
 using TMPro;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class GenericUITests
 {
-    static void Set(object target, string field, object value)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) { info.SetValue(target, value); return; }
-        }
-    }
-
     static StyledText CreateLabel(params (string field, object value)[] settings)
     {
         var style = ScriptableObject.CreateInstance<TextStyle>();

@@ -16,20 +16,10 @@ using Pelsara.MTF.UI.PhotoAlbum;
 using UnityEngine.UI;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class MemoryTests
 {
-    static T Set<T>(T target, string field, object value)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info == null) continue;
-            info.SetValue(target, value);
-            return target;
-        }
-    }
-
     static T AddConfigured<T>(string name, string field, object value) where T : Component
     {
         var host = new GameObject(name);

@@ -27,36 +27,10 @@ using UnityEngine.Audio;
 using UnityEngine.EventSystems;
 using Xunit;
 using Object = UnityEngine.Object;
+using static TestGame;
 
 public class MinigameGameTests
 {
-    static T Set<T>(T target, string field, object value)
-    {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return target;
-            }
-        }
-        throw new ArgumentException(field);
-    }
-
-    static void RunUntil(Func<bool> done, float maxSeconds = 30f)
-    {
-        for (float t = 0f; t < maxSeconds && !done(); t += 1f / 60f)
-            Engine.RunFrame();
-        Assert.True(done(), "timed out");
-    }
-
-    static void Run(float seconds)
-    {
-        for (float t = 0f; t < seconds; t += 1f / 60f)
-            Engine.RunFrame();
-    }
-
     /// Data, a ready save file with its player, and an onboarding with no tutorial running. Boards and levels are
     /// drawn at random (a refill may cascade up to the round's target): a fixed seed makes each run the same.
     static void StartGameCore()

@@ -6,15 +6,10 @@ using Pelsara.MTF.Minigames.Stack;
 using UnityEngine;
 using UnityEngine.XR.iOS;
 using Xunit;
+using static TestGame;
 
 public class MinigameTests
 {
-    static T Set<T>(T target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        return target;
-    }
-
     /// A platform whose mesh is half a unit wide, as the stack prefabs: a scale of 2 makes it 1 wide.
     static StackPlatform Platform(GameObject cutoff, GameObject particle, Vector3 position)
     {

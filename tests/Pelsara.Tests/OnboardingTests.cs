@@ -14,22 +14,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Services = Pelsara.Framework.Services.Services;
+using static TestGame;
 
 public class OnboardingTests
 {
     public OnboardingTests()
     {
         TestGame.Start();
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) { info.SetValue(target, value); return; }
-        }
-        throw new ArgumentException(field);
     }
 
     static bool Played(TutorialID item) => Services.SaveFileService.GetBool("TutorialID/Played/" + item.EnumItemGuid, false);

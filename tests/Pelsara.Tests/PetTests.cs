@@ -24,6 +24,7 @@ using Pelsara.MTF.Sheets;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static TestGame;
 
 public class PetTests
 {
@@ -54,17 +55,6 @@ public class PetTests
         return pet;
     }
 
-    /// Sets a serialized field, as the scene or prefab data does.
-    static T Set<T>(T target, string field, object value)
-    {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, Fields);
-            if (info != null) { info.SetValue(target, value); return target; }
-        }
-        throw new ArgumentException(field);
-    }
-
     /// The house scene is loaded and Mametchi's art is a box with the pet's behaviour and animator.
     static ActiveTamagotchiVisual Visual()
     {
@@ -79,11 +69,6 @@ public class PetTests
             ServiceLocator.Instance.ReportInstanceReady(environment);
         }
         return ActiveTamagotchiVisual.Instance;
-    }
-
-    static void Run(float seconds)
-    {
-        for (float t = 0f; t < seconds; t += 0.1f) Engine.RunFrame(0.1f);
     }
 
     [Fact]

@@ -12,18 +12,10 @@ using Pelsara.MTF.UI.WindowManager;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static TestGame;
 
 public class SaveFileChoiceUITests
 {
-    static void Set(object target, string field, object value)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) { info.SetValue(target, value); return; }
-        }
-    }
-
     static Window AddWindow(GameObject root, WindowID id, string layer)
     {
         var go = new GameObject(id.Name);

@@ -45,39 +45,13 @@ using UnityEngine.Audio;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static TestGame;
 
 public class ScreenTests
 {
     // ---------------------------------------------------------------- building the screens
     // The screens are built as their prefabs hold them: each serialized reference gets an object
     // of its type (Fill), sub prefabs get prefabs of theirs, and scene services stand beside.
-
-    static T Set<T>(T target, string field, object value)
-    {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return target;
-            }
-        }
-        throw new ArgumentException(field);
-    }
-
-    static void RunUntil(Func<bool> done, float maxSeconds = 10f)
-    {
-        for (float t = 0f; t < maxSeconds && !done(); t += 1f / 60f)
-            Engine.RunFrame();
-        Assert.True(done(), "timed out");
-    }
-
-    static void Run(float seconds)
-    {
-        for (float t = 0f; t < seconds; t += 1f / 60f)
-            Engine.RunFrame();
-    }
 
     static Transform prefabs;
 

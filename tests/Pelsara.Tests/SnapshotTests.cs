@@ -9,6 +9,7 @@ using Pelsara.MTF.Snapshots.Camera;
 using Pelsara.MTF.Visuals.Lighting;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class SnapshotTests
 {
@@ -17,17 +18,6 @@ public class SnapshotTests
         public int LayerInShot = -1;
         public Transform ParentInShot;
         public void OnBeforeSnapshot() { LayerInShot = gameObject.layer; ParentInShot = transform.parent; }
-    }
-
-    static T Set<T>(T target, string field, object value)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info == null) continue;
-            info.SetValue(target, value);
-            return target;
-        }
     }
 
     [Fact]

@@ -10,6 +10,7 @@ using Pelsara.MTF.UI.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static TestGame;
 
 public class StoreTests
 {
@@ -32,9 +33,6 @@ public class StoreTests
         Assert.True(store.IsAvailable);
         return (store, player);
     }
-
-    static void Set(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
     [Fact]
     public void UnpaidAndUnverifiedPurchasesEndRefusedAndGrantNothing()

@@ -41,4 +41,32 @@ static class TestGame
         Assert.True(ServiceLocator.Instance.IsServiceReady<PlayerData>());
         return save;
     }
+
+    /// Sets a serialized field as the scene or prefab would.
+    public static T Set<T>(T target, string field, object value)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
+        {
+            FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+            if (info != null)
+            {
+                info.SetValue(target, value);
+                return target;
+            }
+        }
+        throw new ArgumentException(field);
+    }
+
+    public static void RunUntil(Func<bool> done, float maxSeconds = 30f)
+    {
+        for (float t = 0f; t < maxSeconds && !done(); t += 1f / 60f)
+            Engine.RunFrame();
+        Assert.True(done(), "timed out");
+    }
+
+    public static void Run(float seconds)
+    {
+        for (float t = 0f; t < seconds; t += 1f / 60f)
+            Engine.RunFrame();
+    }
 }

@@ -10,6 +10,7 @@ using Pelsara.MTF.UI.WindowManager;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static TestGame;
 
 public class WindowManagerUITests
 {
@@ -33,15 +34,6 @@ public class WindowManagerUITests
         public void OnGetLoadables(LoadBatch loadBatch) => loadBatch.Add(Picture);
         public void OnWindowLoaded() => Assert.True(Picture.IsLoaded);
         public void OnWindowShow() => LoadedOnShow = Picture.IsLoaded;
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) { info.SetValue(target, value); return; }
-        }
     }
 
     static Window AddWindow(GameObject root, WindowID id, string layer)

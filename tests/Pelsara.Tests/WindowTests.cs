@@ -6,6 +6,7 @@ using Pelsara.Framework.UserInterface;
 using Pelsara.Framework.UserInterface.Utilities;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class WindowTests
 {
@@ -23,15 +24,6 @@ public class WindowTests
     public WindowTests()
     {
         TestGame.Load();
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null) { info.SetValue(target, value); return; }
-        }
     }
 
     static WindowLayer Layer(string name)
