@@ -1,18 +1,38 @@
 // Runs once the memories, snapshots and environments join the normal build (they need the player data, the
 // windows and the services facade, so the whole game): remove this #if then.
+using System;
 using System.IO;
 using System.Reflection;
+using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.ResourceAssets.Loading;
+using Pelsara.Framework.Services;
 using Pelsara.Framework.UserInterface;
-using Pelsara.MTF.Camera;
+using Pelsara.MTF.Animations;
+using Pelsara.MTF.Audio;
 using Pelsara.MTF.Camera.Memories;
+using Pelsara.MTF.Camera;
 using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Environments.Buttons;
+using Pelsara.MTF.GameStateMachines;
+using Pelsara.MTF.Gameplay.Gifts;
 using Pelsara.MTF.Gameplay.Locations;
 using Pelsara.MTF.Gameplay.Photos;
+using Pelsara.MTF.Gameplay.TamagotchiVisuals;
+using Pelsara.MTF.Gameplay.Tamatown;
+using Pelsara.MTF.Gameplay;
+using Pelsara.MTF.Items.Costumes;
+using Pelsara.MTF.Items.Town;
 using Pelsara.MTF.Memories;
+using Pelsara.MTF.Onboarding;
+using Pelsara.MTF.Player;
+using Pelsara.MTF.Timelines;
 using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Memories;
 using Pelsara.MTF.UI.PhotoAlbum;
+using Pelsara.MTF.UI.Tamatown;
+using UnityEngine.Audio;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
 using UnityEngine.UI;
 using UnityEngine;
 using Xunit;
@@ -86,6 +106,88 @@ public class MemoryTests
         Assert.True(moment.IsComplete);
         Assert.True(moment.HasPhoto());
         Assert.Equal(coinsBefore + 50, coins.Value);
+    }
+
+    /// J35: a moment whose pet is unlocked and whose item is placed shows its pet at the item in town; a tap starts its photo.
+    [Fact]
+    public void PlacedMomentShowsInTownAndATapStartsItsPhoto()
+    {
+        StartPhotos();
+        new GameObject("Onboarding").AddComponent<OnboardingService>();
+        Assert.NotNull(ActiveTamagotchi.Instance);
+        RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(), 1f);
+        new GameObject("Gifts").AddComponent<GiftsService>();
+        var audio = new GameObject("Audio");
+        audio.SetActive(false);
+        Set(audio.AddComponent<TamagotchiAudioManager>(), "audioMixer", new AudioMixer());
+        audio.SetActive(true);
+        var locator = new GameObject("Locator").AddComponent<LocatorService>();
+        locator.RegisterLocation(LocationID.TamagotchiPositionTamaTown, new GameObject("PetPosition").AddComponent<ActiveTamagotchiPosition>());
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        GameObject Prefab(string name, params Type[] parts)
+        {
+            var prefab = new GameObject(name, parts);
+            prefab.transform.SetParent(prefabs.transform, false);
+            return prefab;
+        }
+        TownItem field = TownItem.FootballField;
+        Set(field, "prefab", Prefab("FootballField"));
+        PlayerData.TownItemPlacement.SetTownItem(field);
+        var visual = new GameObject("Playground").AddComponent<TownItemVisual>();
+        Set(visual, "townItemLocationID", field.TownLocationID);
+        locator.RegisterLocation(field.TownLocationID, visual);
+        var spot = new GameObject("FootballField01");
+        spot.SetActive(false);
+        var button = spot.AddComponent<EnvironmentButton>();
+        Set(Set(Set(spot.AddComponent<MemorableMomentLocation>(), "memorableMomentLocationID", LocationID.MemorableMomentLocationIDs.FootballField01), "camera", spot.AddComponent<MemorableMomentCamera>()), "environmentButton", button);
+        spot.SetActive(true);
+        var canvas = new GameObject("UI", typeof(Canvas));
+        canvas.SetActive(false);
+        AddWindow<TakePhotoWindow>(canvas, WindowID.TakePhoto, "photoFrame", canvas.AddComponent<RectTransform>());
+        AddWindow<TamatownWindow>(canvas, WindowID.NavigationWindowIDs.Tamatown, "canvasGroup", canvas.AddComponent<CanvasGroup>());
+        canvas.AddComponent<WindowManager>();
+        canvas.SetActive(true);
+        new GameObject("TakePhoto").AddComponent<TakePhotoService>();
+        // The moment's scene: a timeline with one slot for its pet; Mametchi's art is a box with the pet's behaviour.
+        var moment = (TamaTownMemorableMoment)MemorableMoment.MemorableMomentMametchi01;
+        var scene = Prefab("MomentScene", typeof(PlayableDirector), typeof(MemorableMomentSequenceController), typeof(TamagotchiInSequence));
+        scene.GetComponent<PlayableDirector>().playableAsset = ScriptableObject.CreateInstance<TimelineAsset>();
+        Set(moment, "sequencePrefab", scene);
+        Type targetType = typeof(CostumeItem).GetNestedType("TargetData", BindingFlags.NonPublic);
+        Array targets = Array.CreateInstance(targetType, 1);
+        targets.SetValue(Set(Set(Activator.CreateInstance(targetType, true), "tamagotchi", TamagotchiID.Mametchi), "prefab", Prefab("Mametchi", typeof(Animator), typeof(TamagotchiBehaviour), typeof(LinkingBoneTransforms))), 0);
+        Set(CostumeItem.None, "targetDatas", targets);
+        if (PlayerData.Instance.IsLocked(TamagotchiID.Mametchi))
+            PlayerData.Instance.UnlockTamagotchi(TamagotchiID.Mametchi);
+        var moments = new GameObject("Moments");
+        moments.SetActive(false);
+        Set(Set(moments.AddComponent<TamatownMemorableMomentService>(), "newMomentParticlePrefab", Prefab("New")), "momentClickParticlePrefab", Prefab("Click"));
+        var town = moments.AddComponent<TamatownTamagotchiService>();
+        Set(Set(town, "idleVisualsTransform", moments.transform), "walkingVisualsTransform", moments.transform);
+        moments.SetActive(true);
+        Engine.RunFrame();
+
+        // A new player's pet is Mametchi: its moment is kept for it, the pet hidden in the scene until the tap.
+        Services.TamatownMemorableMomentService.UpdateMoments();
+        Assert.Same(moment, field.CurrentMemorableMoment);
+        Assert.True(TamagotchiID.Mametchi.IsInMemorableMoment);
+        Assert.False(visual.TownItemInstance.activeSelf);
+        var shown = UnityEngine.Object.FindObjectOfType<MemorableMomentSequenceController>();
+        Assert.StartsWith("Mametchi", shown.GetComponent<TamagotchiInSequence>().BoundTamagotchiGO.name);
+        Assert.True(button.IsActive);
+
+        button.OnPointerClick(null);
+        RunUntil(() => WindowID.TakePhoto.Window.State == WindowState.Shown, 3f);
+        Assert.Same(moment.CameraPosition, Services.CameraController.CurrentPosition);
+        Assert.True(GameState.InSequence.IsInState);
+        Assert.False(button.IsActive);
+
+        // Leaving the photo without one gives the item and the pet back to the town.
+        TakePhotoWindow.Instance.OnCloseButtonClicked();
+        Assert.Null(field.CurrentMemorableMoment);
+        Assert.True(visual.TownItemInstance.activeSelf);
+        Assert.True(LocationID.TamagotchiPositionTamaTown.GameObject.activeSelf);
     }
 
     [Fact]

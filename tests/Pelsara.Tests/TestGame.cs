@@ -33,6 +33,8 @@ static class TestGame
         if (ServiceLocator.Instance.IsServiceReady<PlayerData>())
         {
             save.SetObject("PlayerData", new PlayerData());
+            // The game reads a profile once a process, so its lookup of unlocked pets is only ever added to.
+            ((IDictionary)typeof(PlayerData).GetField("tamagotchiIdToUnlockedTamagotchi", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PlayerData.Instance)).Clear();
             PlayerData.Instance.Initialize();
         }
         Assert.NotNull(PlayerData.Instance);

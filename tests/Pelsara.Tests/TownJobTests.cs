@@ -3,17 +3,28 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
+using Pelsara.Framework.Audio;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.UserInterface;
+using Pelsara.MTF.Analytics;
 using Pelsara.MTF.AssetBundles;
+using Pelsara.MTF.Audio;
+using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Environments;
 using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Gameplay.Gifts;
+using Pelsara.MTF.GameStateMachines;
 using Pelsara.MTF.Gameplay.Tamatown.Christmas2018;
 using Pelsara.MTF.Initialization.Scenes;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
+using Pelsara.MTF.UI.Generic;
+using Pelsara.MTF.UI.Gifts;
+using Pelsara.MTF.UI.Tamatown;
 using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class TownJobTests
@@ -56,6 +67,80 @@ public class TownJobTests
         Assert.NotEqual(TamagotchiID.Egg, giver);
         Assert.False(PlayerData.Instance.IsLocked(giver));
         Assert.Same(giver, gifts.GiftingTamagotchiID);
+    }
+
+    /// J32: a present waited for 1.25 gift intervals pays the second bracket after the tap and collect; the timer restarts.
+    [Fact]
+    public void DailyGift_TappedPresentPaysItsBracketAndRestartsTheTimer()
+    {
+        TestGame.Start();
+        GiftsService gifts = new GameObject("Gifts").AddComponent<GiftsService>();
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Bundles").AddComponent<AssetBundleService>());
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Scenes").AddComponent<SceneLoader>());
+        new GameObject("Onboarding").AddComponent<OnboardingService>();
+        new GameObject("Analytics").AddComponent<AnalyticsService>();
+        var audio = new GameObject("Audio");
+        audio.SetActive(false);
+        TestGame.Set(audio.AddComponent<TamagotchiAudioManager>(), "audioMixer", new AudioMixer());
+        audio.SetActive(true);
+        // The town window and the gift window, as their prefabs hold them.
+        var canvas = new GameObject("UI", typeof(Canvas));
+        canvas.SetActive(false);
+        var town = new GameObject("Tamatown", typeof(RectTransform));
+        town.transform.SetParent(canvas.transform, false);
+        town.AddComponent<Window>().ID = WindowID.NavigationWindowIDs.Tamatown;
+        CanvasGroup group = town.AddComponent<CanvasGroup>();
+        TestGame.Set(town.AddComponent<TamatownWindow>(), "canvasGroup", group);
+        var giftWindow = new GameObject("DailyGift", typeof(RectTransform));
+        giftWindow.transform.SetParent(canvas.transform, false);
+        giftWindow.AddComponent<Window>().ID = WindowID.DailyGift;
+        var collectPrefab = new GameObject("CollectButton");
+        collectPrefab.SetActive(false);
+        // The window shows while the gift holds the sequence state, so its button takes clicks then.
+        TestGame.Set(collectPrefab.AddComponent<GenericButton>(), "allowClickWhenSequenceIsQueued", true);
+        var collect = new GameObject("Collect").AddComponent<GenericButtonSubprefab>();
+        TestGame.Set(collect, "prefab", collectPrefab);
+        var daily = giftWindow.AddComponent<DailyGiftWindow>();
+        TestGame.Set(daily, "giverRawImage", new GameObject("Giver").AddComponent<RawImage>());
+        TestGame.Set(daily, "giverNameText", new GameObject("Name").AddComponent<StyledText>());
+        TestGame.Set(daily, "coinAmountText", new GameObject("Coins").AddComponent<StyledText>());
+        TestGame.Set(daily, "collectButton", collect);
+        canvas.AddComponent<WindowManager>();
+        canvas.SetActive(true);
+        // The present prefab, spawned on the giving pet in town.
+        var present = new GameObject("Present");
+        present.SetActive(false);
+        present.AddComponent<AudioPlayer>();
+        GiftBoxBehaviour box = present.AddComponent<GiftBoxBehaviour>();
+        TestGame.Set(box, "rotator", present.transform);
+        TestGame.Set(box, "particle", new GameObject("Particle"));
+        foreach (string curve in new[] { "shrinkCurve", "suspenseCurve", "explodeCurve" })
+            TestGame.Set(box, curve, AnimationCurve.EaseInOut(0f, 0f, 1f, 1f));
+        TestGame.Set(gifts, "presentPrefab", present);
+        Assert.NotNull(ActiveTamagotchi.Instance);
+        TestGame.RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>() && PlayerData.Instance.GiftTimer != null, 1f);
+        TamagotchiID friend = ActiveTamagotchi.Instance.TamagotchiID == TamagotchiID.Futabatchi ? TamagotchiID.Omututchi : TamagotchiID.Futabatchi;
+        if (PlayerData.Instance.IsLocked(friend))
+            PlayerData.Instance.UnlockTamagotchi(friend);
+
+        // Four hours between gifts (the shipped sheet), and five waited: 1.25 intervals.
+        PlayerData.Instance.GiftTimer.SetRemainingTime(-3600f);
+        gifts.SpawnVisual(new GameObject("Giver").transform);
+        int coins = CurrencyID.Coins.PlayerAmount.Value;
+        GiftBoxBehaviour spawned = UnityEngine.Object.FindObjectOfType<GiftBoxBehaviour>();
+        ((IPointerClickHandler)spawned).OnPointerClick(new PointerEventData(null));
+        Assert.True(GameState.InSequence.IsInState);
+        Assert.False(group.interactable);
+
+        TestGame.RunUntil(() => giftWindow.GetComponent<Window>().State == WindowState.Shown, 5f);
+        Assert.False(gifts.GiftAvailable);
+        ((GenericButton)collect.Instance).OnPointerClick(null);
+        TestGame.RunUntil(() => !GameState.InSequence.IsInState, 5f);
+        Assert.Equal(coins + 25, CurrencyID.Coins.PlayerAmount.Value);
+        Assert.True(group.interactable);
+        Assert.False(spawned.gameObject.activeSelf);
+        Assert.InRange(gifts.NextGiftRemainingTime, 4 * 3600f - 60f, 4 * 3600f);
     }
 
     /// Asks the tree to check the time, with a time server on this machine answering the given time.

@@ -189,10 +189,6 @@ namespace Pelsara.MTF.Gameplay.Gifts
 
         private void ResetTimer()
         {
-            // The reference is dropped without despawning; ClearVisual after the window closes
-            // then finds nothing to despawn.
-            spawnedPresentObject = null;
-
             Singleton<PlayerData>.Instance.ResetGiftTimer();
         }
 

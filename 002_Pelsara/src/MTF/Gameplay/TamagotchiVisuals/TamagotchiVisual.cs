@@ -33,7 +33,9 @@ namespace Pelsara.MTF.Gameplay.TamagotchiVisuals
 			if (keepSameInstance && currentInstance != null && prefab == currentPrefab)
 				return;
 
-			Clear();
+			// Only a shown instance is cleared: a subclass's Clear may need what its first Show makes.
+			if (currentInstance != null)
+				Clear();
 			currentTamagotchiID = tamagotchiWithCostume.TamagotchiID;
 			if (prefab == null)
 			{

@@ -1,0 +1,131 @@
+using System;
+using System.Linq;
+using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.Framework.Services;
+using Pelsara.Framework.UserInterface;
+using Pelsara.MTF.Camera;
+using Pelsara.MTF.Camera.Interaction;
+using Pelsara.MTF.Environments;
+using Pelsara.MTF.Gameplay;
+using Pelsara.MTF.Gameplay.Gifts;
+using Pelsara.MTF.Gameplay.Tamatown;
+using Pelsara.MTF.Gameplay.TamagotchiVisuals;
+using Pelsara.MTF.Items.Costumes;
+using Pelsara.MTF.Memories;
+using Pelsara.MTF.Onboarding;
+using Pelsara.MTF.Player;
+using Pelsara.MTF.Timelines;
+using Pelsara.Splines;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
+using Xunit;
+using static TestGame;
+
+public class TownPetTests
+{
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
+    /// A town visual whose sequence (a 2 second timeline binding the pet) loops when idle and plays once when walking.
+    static TamatownTamagotchiVisual Visual(Transform parent, GameObject prefabs, bool idle)
+    {
+        var sequence = Child(prefabs, "Sequence");
+        var director = sequence.AddComponent<PlayableDirector>();
+        var timeline = ScriptableObject.CreateInstance<TimelineAsset>();
+        timeline.fixedDuration = 2d;
+        director.playableAsset = timeline;
+        director.extrapolationMode = idle ? DirectorWrapMode.Loop : DirectorWrapMode.None;
+        sequence.AddComponent<TamaWalkInTownSequenceController>();
+        sequence.AddComponent<TamagotchiInSequence>();
+        var visual = Child(parent.gameObject, idle ? "Idle" : "Walking").AddComponent<TamatownTamagotchiVisual>();
+        return Set(Set(visual, "townSequencePrefab", sequence), "isIdle", idle);
+    }
+
+    /// J30: in town the active pet walks its path to the screen centre, and the other unlocked pets are dealt to the
+    /// town's idle and walking visuals, a walking visual taking the next pet when its walk ends.
+    [Fact]
+    public void ActivePetWalksItsPathAndTheTownDealsTheOtherPetsToItsVisuals()
+    {
+        TestGame.Start();
+        new GameObject("Windows").AddComponent<WindowManager>();
+        new GameObject("Onboarding").AddComponent<OnboardingService>();
+        Assert.NotNull(ActiveTamagotchi.Instance);
+        RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(), 1f);
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
+        new GameObject("Gifts").AddComponent<GiftsService>();
+        new GameObject("Moments").AddComponent<TamatownMemorableMomentService>();
+        TamagotchiID home = ActiveTamagotchi.Instance.TamagotchiID;
+        TamagotchiID[] friends = new[] { TamagotchiID.Lovelitchi, TamagotchiID.Kuromametchi, TamagotchiID.Gozarutchi }.Where(id => id != home).Take(2).ToArray();
+        foreach (TamagotchiID friend in friends)
+            PlayerData.Instance.UnlockTamagotchi(friend);
+        // The plain costume's art of the pets (and of the active pet): a bare pet behaviour.
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        Type targetType = typeof(CostumeItem).GetNestedType("TargetData", System.Reflection.BindingFlags.NonPublic);
+        Array targets = Array.CreateInstance(targetType, 3);
+        foreach (var (id, i) in friends.Append(home).Select((id, i) => (id, i)))
+            targets.SetValue(Set(Set(Activator.CreateInstance(targetType, true), "tamagotchi", id), "prefab", Child(prefabs, id.ToString()).AddComponent<TamagotchiBehaviour>().gameObject), i);
+        Set(CostumeItem.None, "targetDatas", targets);
+
+        var view = new GameObject("View", typeof(Camera));
+        view.transform.position = new Vector3(0f, 1f, -6f);
+        view.SetActive(false);
+        Set(view.AddComponent<CameraController>(), "aspectCamera", view.AddComponent<AspectCamera>());
+        view.SetActive(true);
+        new GameObject("Drag").AddComponent<DragCameraController>();
+        // The town: the active pet's path along the street in front of the camera, and the town pets' visuals.
+        var town = new GameObject("Town");
+        town.SetActive(false);
+        var street = Child(town, "Street").AddComponent<LinearSpline>();
+        street.IsLooping = false;
+        street.AddSegment();
+        for (int i = 0; i < 2; i++)
+            street.SetSplinePoint(i, new SplinePoint { position = new Vector3(20 * i - 10, 0, 0), rotation = Quaternion.identity, scale = Vector3.one });
+        var spot = Child(town, "PetPosition");
+        spot.transform.position = new Vector3(-5f, 0f, 0f);
+        var path = town.AddComponent<ActiveTamagotchiPath>();
+        var walker = Set(spot.AddComponent<WalkingController>(), "navMeshAgent", spot.AddComponent<NavMeshAgent>());
+        Set(Set(Set(path, "spline", street), "walkingController", walker), "activeTamagotchiPosition", spot.AddComponent<ActiveTamagotchiPosition>());
+        Set(path, "cameraPositionGroup", Child(town, "Cameras").AddComponent<CameraPositionGroup>());
+        var service = town.AddComponent<TamatownTamagotchiService>();
+        Set(Set(service, "idleVisualsTransform", Child(town, "IdleVisuals").transform), "walkingVisualsTransform", Child(town, "WalkingVisuals").transform);
+        TamatownTamagotchiVisual idle = Visual(service.IdleVisualsTransform, prefabs, true);
+        TamatownTamagotchiVisual walking = Visual(service.WalkingVisualsTransform, prefabs, false);
+        // The active pet's visual is there before the town, whose pet position takes it in.
+        Assert.NotNull(ActiveTamagotchiVisual.Instance);
+        town.SetActive(true);
+
+        // Entering the town: the moments are chosen, then the town pets are dealt; the active pet stands at the centre.
+        Services.TamatownMemorableMomentService.UpdateMoments();
+        Run(0.1f);
+        Assert.Equal(0f, spot.transform.position.x, 1);
+        Assert.Contains(idle.CurrentTamagotchiID, friends);
+        Assert.Contains(walking.CurrentTamagotchiID, friends);
+        Assert.NotSame(idle.CurrentTamagotchiID, walking.CurrentTamagotchiID);
+        GameObject walkingPet = walking.CurrentInstance, idlePet = idle.CurrentInstance;
+        PlayableDirector walk = walking.GetComponentInChildren<PlayableDirector>();
+        Assert.Equal(PlayState.Playing, walk.state);
+        Assert.Same(walkingPet, walk.GetComponent<TamagotchiInSequence>().BoundTamagotchiGO);
+
+        // The camera pans along the street: the active pet walks after it. The walk of 2 seconds ends and the walking
+        // visual walks again with the pet left; the idle pet stays.
+        view.transform.position = new Vector3(1.5f, 1f, -6f);
+        TamagotchiID walked = walking.CurrentTamagotchiID;
+        Run(0.5f);
+        Assert.True(walker.IsMoving);
+        Assert.InRange(spot.transform.position.x, 0.2f, 1f);
+        RunUntil(() => walkingPet == null, 2f);
+        Assert.Same(walked, walking.CurrentTamagotchiID);
+        Assert.NotNull(walking.CurrentInstance);
+        Assert.True(walk.state == PlayState.Playing && walk.time < 1d);
+        Assert.Same(idlePet, idle.CurrentInstance);
+        Assert.False(walker.IsMoving);
+        Assert.InRange(spot.transform.position.x, 1.4f, 1.6f);
+    }
+}

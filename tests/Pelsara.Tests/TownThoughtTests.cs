@@ -1,0 +1,213 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.Framework.Routines;
+using Pelsara.Framework.UserInterface;
+using Pelsara.MTF.Audio;
+using Pelsara.MTF.Camera;
+using Pelsara.MTF.Camera.Memories;
+using Pelsara.MTF.CareerPaths;
+using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Gameplay;
+using Pelsara.MTF.Gameplay.Locations;
+using Pelsara.MTF.Gameplay.TamagotchiVisuals;
+using Pelsara.MTF.Gameplay.Tamatown;
+using Pelsara.MTF.Items.Costumes;
+using Pelsara.MTF.Items.Town;
+using Pelsara.MTF.Memories;
+using Pelsara.MTF.Onboarding;
+using Pelsara.MTF.Player;
+using Pelsara.MTF.Timelines;
+using Pelsara.MTF.UI.Generic;
+using Pelsara.MTF.UI.Memories;
+using Pelsara.MTF.UI.Onboarding;
+using Pelsara.MTF.UI.Rewards;
+using Pelsara.MTF.UI.Tamatown;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.Events;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
+using UnityEngine.UI;
+using Xunit;
+using Services = Pelsara.Framework.Services.Services;
+using static TestGame;
+
+public class TownThoughtTests
+{
+    /// After a first launch: past the mandatory tutorials, with Mametchi at home and the given windows under one canvas.
+    static void Boot(System.Action<Window> prepare, params WindowID[] windows)
+    {
+        Services.SaveFileService.SetBool("TutorialID/Played/" + TutorialID.LastMandatoryTutorial.EnumItemGuid, true);
+        GameObject root = new GameObject("UI", typeof(Canvas));
+        root.SetActive(false);
+        foreach (WindowID id in windows)
+        {
+            GameObject go = new GameObject(id.Name);
+            go.transform.SetParent(root.transform, false);
+            Window window = go.AddComponent<Window>();
+            Set(window, "id", id);
+            foreach (WindowLayer layer in WindowLayer.Values)
+                if (layer.Name == (id == WindowID.ThinkingBubbleOverlay ? "Overlay" : "Default")) Set(window, "layer", layer);
+            prepare(window);
+        }
+        root.AddComponent<WindowManager>();
+        root.SetActive(true);
+        new GameObject("Onboarding").AddComponent<OnboardingService>();
+        Assert.NotNull(ActiveTamagotchi.Instance);
+        RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(), 1f);
+        if (ActiveTamagotchi.Instance.TamagotchiID != TamagotchiID.Mametchi)
+            ActiveTamagotchi.Instance.SetNewTamagotchi(TamagotchiID.Mametchi);
+    }
+
+    /// J31: in town the pet thinks of its unplaced town item after the sheet's delay; leaving town ends the thoughts.
+    [Fact]
+    public void InTownThePetThinksOfTheItemOfItsTownMomentUntilTheTownCloses()
+    {
+        RawImageOrImage picture = null;
+        TestGame.Start();
+        Boot(window =>
+        {
+            if (window.ID == WindowID.NavigationWindowIDs.Tamatown)
+            {
+                Set(window.gameObject.AddComponent<TamatownWindow>(), "canvasGroup", window.gameObject.AddComponent<CanvasGroup>());
+                // The town screen starts and stops the thoughts through its show and hide events.
+                var thoughts = new GameObject("Thoughts").AddComponent<TamatownThoughtsService>();
+                UnityEvent show = new UnityEvent(), hide = new UnityEvent();
+                show.AddListener(thoughts.ShowThoughts);
+                hide.AddListener(thoughts.HideThoughts);
+                Set(Set(window.gameObject.AddComponent<UnityEventWidget>(), "onShow", show), "onHide", hide);
+                return;
+            }
+            ThinkingBubbleOverlay bubble = window.gameObject.AddComponent<ThinkingBubbleOverlay>();
+            Set(bubble, "bubbles", new Image[0]);
+            picture = window.gameObject.AddComponent<RawImageOrImage>();
+            Set(picture, "image", new GameObject("Sprite").AddComponent<Image>());
+            Set(picture, "rawImage", new GameObject("Texture").AddComponent<RawImage>());
+            Set(bubble, "image", picture);
+            Set(bubble, "thinkingButton", new GameObject("ThoughtButton").AddComponent<Button>());
+            Set(bubble, "animation", window.gameObject.AddComponent<UnityEngine.Animation>());
+        }, WindowID.NavigationWindowIDs.Tamatown, WindowID.ThinkingBubbleOverlay);
+        // The town holds its pets and moments; the football field shows its icon.
+        GameObject town = new GameObject("Town");
+        Set(Set(town.AddComponent<TamatownTamagotchiService>(), "idleVisualsTransform", town.transform), "walkingVisualsTransform", town.transform);
+        town.AddComponent<TamatownMemorableMomentService>();
+        Sprite icon = new Sprite { name = "FootballFieldIcon" };
+        Set(Set(TownItem.FootballField, "icon", icon), "guiTexture", null);
+
+        // Mametchi's moment needs the field, which unlocks a level ahead: it is what Mametchi thinks of.
+        Window bubbleWindow = WindowID.ThinkingBubbleOverlay.Window;
+        WindowID.NavigationWindowIDs.Tamatown.Window.Open();
+        Run(4f);
+        Assert.NotEqual(WindowState.Shown, bubbleWindow.State);
+        RunUntil(() => bubbleWindow.State == WindowState.Shown, 3f);
+        Assert.Same(icon, picture.TextureOrSprite.sprite);
+
+        WindowID.NavigationWindowIDs.Tamatown.Window.Close();
+        Run(1f);
+        Assert.NotEqual(WindowState.Shown, bubbleWindow.State);
+        Run(30f);
+        Assert.NotEqual(WindowState.Shown, bubbleWindow.State);
+    }
+
+    /// A ceremony timeline of a second: binder 0 is the home pet's, three more take welcomers.
+    static GameObject Sequence(Transform prefabs, DirectorWrapMode wrapMode)
+    {
+        var go = new GameObject("Sequence" + wrapMode);
+        go.transform.SetParent(prefabs, false);
+        var director = go.AddComponent<PlayableDirector>();
+        var timeline = ScriptableObject.CreateInstance<TimelineAsset>();
+        timeline.fixedDuration = 1d;
+        director.playableAsset = timeline;
+        director.extrapolationMode = wrapMode;
+        director.playOnAwake = false;
+        go.AddComponent<TamagotchiWelcomeCeremonySequenceController>();
+        for (int i = 0; i < 4; i++)
+            go.AddComponent<TamagotchiInSequence>();
+        return go;
+    }
+
+    /// J31: a pet sent to town is welcomed by other town pets, gets the send-off coins once, then its career photo.
+    [Fact]
+    public void TheWelcomeCeremonyGathersOtherPetsPaysTheSendOffOnceAndEndsWithTheCareerPhoto()
+    {
+        TestGame.Start();
+        Boot(window =>
+        {
+            if (window.ID == WindowID.TakePhoto)
+            {
+                Set(window.gameObject.AddComponent<TakePhotoWindow>(), "photoFrame", window.gameObject.AddComponent<RectTransform>());
+                return;
+            }
+            var collectPrefab = new GameObject("CollectButton");
+            collectPrefab.SetActive(false);
+            collectPrefab.AddComponent<GenericButton>();
+            var collect = new GameObject("Collect").AddComponent<GenericButtonSubprefab>();
+            Set(collect, "prefab", collectPrefab);
+            var reward = window.gameObject.AddComponent<RewardWindow>();
+            Set(reward, "titleText", new GameObject("Title").AddComponent<StyledText>());
+            Set(reward, "descriptionText", new GameObject("Description").AddComponent<StyledText>());
+            Set(reward, "rewardImage", new GameObject("Image").AddComponent<RawImage>());
+            Set(reward, "collectButton", collect);
+        }, WindowID.Reward, WindowID.TakePhoto);
+        var scene = new GameObject("Scene");
+        scene.SetActive(false);
+        Set(scene.AddComponent<TamagotchiAudioManager>(), "audioMixer", new AudioMixer());
+        Set(scene.AddComponent<CameraController>(), "aspectCamera", new GameObject("View", typeof(Camera)).AddComponent<AspectCamera>());
+        scene.AddComponent<TakePhotoService>();
+        scene.AddComponent<LocatorService>();
+        scene.SetActive(true);
+        var photoSpot = new GameObject("CareerMoment01");
+        photoSpot.SetActive(false);
+        Set(Set(photoSpot.AddComponent<MemorableMomentLocation>(), "memorableMomentLocationID", LocationID.MemorableMomentLocationIDs.CareerMoment01), "camera", photoSpot.AddComponent<MemorableMomentCamera>());
+        photoSpot.SetActive(true);
+        // Mametchi is done with its pirate career; Kuchipatchi, unlocked before, lives in town (its art is a box).
+        ((CareerPathData)Services.CareerPathService).Reset();
+        Services.CareerPathService.StartCareerPath(CareerPath.MametchiPirate);
+        PlayerData.Instance.UnlockTamagotchi(TamagotchiID.Kuchipatchi);
+        FieldInfo targetsField = typeof(CostumeItem).GetField("targetDatas", BindingFlags.Instance | BindingFlags.NonPublic);
+        Array targets = (Array)targetsField.GetValue(CostumeItem.None), withKuchipatchi = Array.CreateInstance(targets.GetType().GetElementType(), targets.Length + 1);
+        targets.CopyTo(withKuchipatchi, 0);
+        object target = Activator.CreateInstance(targets.GetType().GetElementType(), true);
+        withKuchipatchi.SetValue(Set(Set(target, "tamagotchi", TamagotchiID.Kuchipatchi), "prefab", new GameObject("KuchipatchiArt", typeof(Animator), typeof(BoxCollider), typeof(TamagotchiBehaviour))), targets.Length);
+        targetsField.SetValue(CostumeItem.None, withKuchipatchi);
+
+        // The town's ceremony, as the scene holds it.
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        var host = new GameObject("WelcomeCeremony");
+        host.SetActive(false);
+        var ceremony = host.AddComponent<TamatownWelcomeCeremony>();
+        var confetti = new GameObject("Confetti");
+        confetti.transform.SetParent(host.transform, false);
+        confetti.AddComponent<ParticleSystem>();
+        var confettiController = confetti.AddComponent<ParticleSystemController>();
+        Set(ceremony, "confettiParticlesGO", confetti);
+        Set(ceremony, "cameraPosition", new GameObject("CeremonyCamera").AddComponent<CameraPositionComponent>());
+        Set(ceremony, "careerCeremonyIntroPrefab", Sequence(prefabs.transform, DirectorWrapMode.None));
+        Set(ceremony, "careerCeremonyLoopingPrefab", Sequence(prefabs.transform, DirectorWrapMode.Loop));
+        host.SetActive(true);
+
+        int coins = CurrencyID.Coins.PlayerAmount.Value;
+        bool done = false;
+        IEnumerator Play() { yield return ceremony.PlayEnumerator(); done = true; }
+        Routine.Start(Play());
+        RunUntil(() => WindowID.Reward.Window.State == WindowState.Shown, 5f);
+        // Only Kuchipatchi welcomes: the egg and the pet being welcomed stay out.
+        var binders = ceremony.GetComponentsInChildren<TamagotchiInSequence>();
+        Assert.Equal(4, binders.Length);
+        Assert.StartsWith("KuchipatchiArt", binders[1].BoundTamagotchiGO.name);
+        Assert.Null(binders[2].BoundTamagotchiGO);
+        Assert.True(confettiController.IsPlaying);
+        ((GenericButton)((GenericButtonSubprefab)typeof(RewardWindow).GetField("collectButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RewardWindow.Instance)).Instance).OnPointerClick(null);
+        Assert.Equal(coins + 50, CurrencyID.Coins.PlayerAmount.Value);
+        Assert.True(Services.CareerPathService.HasReceivedCoinsReward);
+
+        // The career photo follows; the ceremony ends once its flow closes.
+        RunUntil(() => WindowID.TakePhoto.Window.State == WindowState.Shown, 5f);
+        Assert.False(done);
+        TakePhotoWindow.Instance.OnCloseButtonClicked();
+        RunUntil(() => done, 2f);
+    }
+}
