@@ -43,7 +43,6 @@ public class AudioTests
         Assert.Equal(new[] { "step_left", "step_right", "step_left" }, steps.Take(3));
     }
 
-    // Runs once the audio service joins the normal build (it needs the player data): remove this #if then.
     [Fact]
     public void AudioSettingsTurnTheMixerGroupsOnAndOff()
     {

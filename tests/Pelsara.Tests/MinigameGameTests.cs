@@ -1,5 +1,3 @@
-// Runs once the minigame managers join the normal build (they need the onboarding, the player data and the
-// windows, so the whole game): remove this #if then.
 using System;
 using System.Reflection;
 using Pelsara.Framework.Audio.Library;

@@ -1,5 +1,3 @@
-// Runs once the memories, snapshots and environments join the normal build (they need the player data, the
-// windows and the services facade, so the whole game): remove this #if then.
 using System.Reflection;
 using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.MTF.Camera;
