@@ -18,7 +18,6 @@ using Pelsara.MTF.Gameplay.Photos;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
 using Pelsara.MTF.Gameplay.Tamatown;
 using Pelsara.MTF.Gameplay;
-using Pelsara.MTF.Items.Costumes;
 using Pelsara.MTF.Items.Town;
 using Pelsara.MTF.Memories;
 using Pelsara.MTF.Onboarding;
@@ -152,10 +151,7 @@ public class MemoryTests
         var scene = Prefab("MomentScene", typeof(PlayableDirector), typeof(MemorableMomentSequenceController), typeof(TamagotchiInSequence));
         scene.GetComponent<PlayableDirector>().playableAsset = ScriptableObject.CreateInstance<TimelineAsset>();
         Set(moment, "sequencePrefab", scene);
-        Type targetType = typeof(CostumeItem).GetNestedType("TargetData", BindingFlags.NonPublic);
-        Array targets = Array.CreateInstance(targetType, 1);
-        targets.SetValue(Set(Set(Activator.CreateInstance(targetType, true), "tamagotchi", TamagotchiID.Mametchi), "prefab", Prefab("Mametchi", typeof(Animator), typeof(TamagotchiBehaviour), typeof(LinkingBoneTransforms))), 0);
-        Set(CostumeItem.None, "targetDatas", targets);
+        SetPetArt((TamagotchiID.Mametchi, Prefab("Mametchi", typeof(Animator), typeof(TamagotchiBehaviour), typeof(LinkingBoneTransforms))));
         if (PlayerData.Instance.IsLocked(TamagotchiID.Mametchi))
             PlayerData.Instance.UnlockTamagotchi(TamagotchiID.Mametchi);
         var moments = new GameObject("Moments");

@@ -6,6 +6,8 @@ using System.IO;
 using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.MTF;
+using Pelsara.MTF.Gameplay;
+using Pelsara.MTF.Items.Costumes;
 using Pelsara.MTF.Player;
 using UnityEngine;
 using Xunit;
@@ -42,6 +44,16 @@ static class TestGame
             Engine.RunFrame();
         Assert.True(ServiceLocator.Instance.IsServiceReady<PlayerData>());
         return save;
+    }
+
+    /// Gives the pets their art in the plain costume, in place of the shipped list (art is blank: the test's prefabs).
+    public static void SetPetArt(params (TamagotchiID pet, GameObject prefab)[] arts)
+    {
+        Type targetType = typeof(CostumeItem).GetNestedType("TargetData", BindingFlags.NonPublic);
+        Array targets = Array.CreateInstance(targetType, arts.Length);
+        for (int i = 0; i < arts.Length; i++)
+            targets.SetValue(Set(Set(Activator.CreateInstance(targetType, true), "tamagotchi", arts[i].pet), "prefab", arts[i].prefab), i);
+        Set(CostumeItem.None, "targetDatas", targets);
     }
 
     /// Sets a serialized field as the scene or prefab would.

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.Services;
@@ -10,7 +9,6 @@ using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Gameplay.Gifts;
 using Pelsara.MTF.Gameplay.Tamatown;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
-using Pelsara.MTF.Items.Costumes;
 using Pelsara.MTF.Memories;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
@@ -67,11 +65,7 @@ public class TownPetTests
         // The plain costume's art of the pets (and of the active pet): a bare pet behaviour.
         var prefabs = new GameObject("Prefabs");
         prefabs.SetActive(false);
-        Type targetType = typeof(CostumeItem).GetNestedType("TargetData", System.Reflection.BindingFlags.NonPublic);
-        Array targets = Array.CreateInstance(targetType, 3);
-        foreach (var (id, i) in friends.Append(home).Select((id, i) => (id, i)))
-            targets.SetValue(Set(Set(Activator.CreateInstance(targetType, true), "tamagotchi", id), "prefab", Child(prefabs, id.ToString()).AddComponent<TamagotchiBehaviour>().gameObject), i);
-        Set(CostumeItem.None, "targetDatas", targets);
+        SetPetArt(friends.Append(home).Select(id => (id, Child(prefabs, id.ToString()).AddComponent<TamagotchiBehaviour>().gameObject)).ToArray());
 
         var view = new GameObject("View", typeof(Camera));
         view.transform.position = new Vector3(0f, 1f, -6f);

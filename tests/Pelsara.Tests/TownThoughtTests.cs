@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
@@ -13,7 +12,6 @@ using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Gameplay.Locations;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
 using Pelsara.MTF.Gameplay.Tamatown;
-using Pelsara.MTF.Items.Costumes;
 using Pelsara.MTF.Items.Town;
 using Pelsara.MTF.Memories;
 using Pelsara.MTF.Onboarding;
@@ -166,12 +164,7 @@ public class TownThoughtTests
         ((CareerPathData)Services.CareerPathService).Reset();
         Services.CareerPathService.StartCareerPath(CareerPath.MametchiPirate);
         PlayerData.Instance.UnlockTamagotchi(TamagotchiID.Kuchipatchi);
-        FieldInfo targetsField = typeof(CostumeItem).GetField("targetDatas", BindingFlags.Instance | BindingFlags.NonPublic);
-        Array targets = (Array)targetsField.GetValue(CostumeItem.None), withKuchipatchi = Array.CreateInstance(targets.GetType().GetElementType(), targets.Length + 1);
-        targets.CopyTo(withKuchipatchi, 0);
-        object target = Activator.CreateInstance(targets.GetType().GetElementType(), true);
-        withKuchipatchi.SetValue(Set(Set(target, "tamagotchi", TamagotchiID.Kuchipatchi), "prefab", new GameObject("KuchipatchiArt", typeof(Animator), typeof(BoxCollider), typeof(TamagotchiBehaviour))), targets.Length);
-        targetsField.SetValue(CostumeItem.None, withKuchipatchi);
+        SetPetArt((TamagotchiID.Kuchipatchi, new GameObject("KuchipatchiArt", typeof(Animator), typeof(BoxCollider), typeof(TamagotchiBehaviour))));
 
         // The town's ceremony, as the scene holds it.
         var prefabs = new GameObject("Prefabs");
