@@ -69,7 +69,7 @@ public class TownJobTests
         Assert.Same(giver, gifts.GiftingTamagotchiID);
     }
 
-    /// J32: a present waited for 1.25 gift intervals pays the second bracket after the tap and collect; the timer restarts.
+    /// J32: a present waited for 1.25 gift intervals pays the first bracket after the tap and collect; the timer restarts.
     [Fact]
     public void DailyGift_TappedPresentPaysItsBracketAndRestartsTheTimer()
     {
@@ -137,7 +137,7 @@ public class TownJobTests
         Assert.False(gifts.GiftAvailable);
         ((GenericButton)collect.Instance).OnPointerClick(null);
         TestGame.RunUntil(() => !GameState.InSequence.IsInState, 5f);
-        Assert.Equal(coins + 25, CurrencyID.Coins.PlayerAmount.Value);
+        Assert.Equal(coins + 10, CurrencyID.Coins.PlayerAmount.Value);
         Assert.True(group.interactable);
         Assert.False(spawned.gameObject.activeSelf);
         Assert.InRange(gifts.NextGiftRemainingTime, 4 * 3600f - 60f, 4 * 3600f);

@@ -139,9 +139,9 @@ namespace Pelsara.MTF.Gameplay.Gifts
             // 1.25.
             float quotient = (float)duration.TotalHours / GeneralSheet.Gift.TimeBetweenGiftsInHours;
 
-            // Rounding up and capping at 3: 1.25 pays bracket 2, 5.0 pays bracket 3; zero or less
-            // falls to bracket 1.
-            int bracket = Mathf.Min(Mathf.CeilToInt((float)quotient), 3);
+            // Rounding down and capping at 3: 1.25 pays bracket 1, 2.5 bracket 2, 5.0 bracket 3; zero or
+            // less falls to bracket 1.
+            int bracket = Mathf.Min(Mathf.FloorToInt((float)quotient), 3);
 
             int coinAmount = 0;
             switch(bracket)
