@@ -126,7 +126,8 @@ public class TownThoughtTests
         return go;
     }
 
-    /// J31: a pet sent to town is welcomed by other town pets, gets the send-off coins once, then its career photo.
+    /// J31: a pet sent to town is welcomed by other town pets, gets the send-off coins once, then its career photo; a
+    /// later ceremony is welcomed afresh.
     [Fact]
     public void TheWelcomeCeremonyGathersOtherPetsPaysTheSendOffOnceAndEndsWithTheCareerPhoto()
     {
@@ -202,5 +203,13 @@ public class TownThoughtTests
         Assert.False(done);
         TakePhotoWindow.Instance.OnCloseButtonClicked();
         RunUntil(() => done, 2f);
+
+        // A later ceremony, once this one is cleared, is welcomed by the same pet, once.
+        ceremony.Clear();
+        Routine.Start(ceremony.PlayEnumerator());
+        Run(1.5f);
+        binders = ceremony.GetComponentsInChildren<TamagotchiInSequence>();
+        Assert.StartsWith("KuchipatchiArt", binders[1].BoundTamagotchiGO.name);
+        Assert.Null(binders[2].BoundTamagotchiGO);
     }
 }

@@ -243,7 +243,6 @@ namespace Pelsara.MTF.Gameplay.Tamatown
 		{
 			StopSpawnParticlesRoutine();
 			
-			// The list is not emptied here, so a later Play adds to the old despawned entries.
 			DespawnWelcomeTamas();
 			
 			// Needs PlayEnumerator to have reached the looping sequence, or the controller is null
@@ -266,6 +265,7 @@ namespace Pelsara.MTF.Gameplay.Tamatown
 			{
 				Pooling.SimplePool.Despawn(welcomeTamagotchiGOs[i]);
 			}
+			welcomeTamagotchiGOs.Clear();
 		}
 		
 		public void OnPointerClick(PointerEventData eventData)
