@@ -394,12 +394,12 @@ public class ScreenTests
         locator.RegisterLocation(TownItemLocationID.Playground, visual);
         TownItem field = TownItem.FootballField;
         Set(field, "prefab", PetPrefab("FootballField"));
-        visual.Show(field);
         CreateUI((WindowID.TownItemShop, typeof(TownItemShopWindow)));
         var shop = WindowID.TownItemShop.Window.GetComponent<TownItemShopWindow>();
         var action = (LevelUnlockableItemActionButton)Get(shop, "actionButton");
 
-        // Below its level the field can only have its lock skipped.
+        // A new player's town has nothing placed: the shop shows the spot's first item, which below its level can only
+        // have its lock skipped.
         WindowID.TownItemShop.Window.Open();
         RunUntil(() => WindowID.TownItemShop.Window.State == WindowState.Shown);
         Assert.True(field.IsLocked);

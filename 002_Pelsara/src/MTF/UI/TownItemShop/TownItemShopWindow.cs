@@ -208,9 +208,9 @@ namespace Pelsara.MTF.UI.TownItemShop
 
             shownTownItem = townItemVisual.TownItem;
 
-            // A disabled placed item can't be browsed, so the first candidate is shown instead.
-            // The applied item still records the real placement.
-            if (shownTownItem.IsDisabled)
+            // An empty spot or a disabled placed item can't be browsed, so the first candidate is
+            // shown instead. The applied item still records the real placement.
+            if (shownTownItem == null || shownTownItem.IsDisabled)
             {
                 shownTownItem = elligibleTownItems.First();
             }
