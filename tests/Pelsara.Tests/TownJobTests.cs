@@ -11,6 +11,7 @@ using Pelsara.MTF.AssetBundles;
 using Pelsara.MTF.Audio;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Environments;
+using Pelsara.MTF.Environments.Buttons;
 using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Gameplay.Gifts;
 using Pelsara.MTF.GameStateMachines;
@@ -21,6 +22,8 @@ using Pelsara.MTF.Player;
 using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Gifts;
 using Pelsara.MTF.UI.Tamatown;
+using Pelsara.MTF.UI.WindowManager;
+using Pelsara.MTF.Timelines;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -146,6 +149,17 @@ public class TownJobTests
     /// Asks the tree to check the time, with a time server on this machine answering the given time.
     static void CheckTime(ChristmasTree2018Controller tree, DateTime time)
     {
+        ServeTime(time, () =>
+        {
+            // A fresh check each time, as after a reload of the tree.
+            typeof(ChristmasTree2018Controller).GetField("timeValid", Fields).SetValue(tree, false);
+            typeof(ChristmasTree2018Controller).GetMethod("CheckTime", Fields).Invoke(tree, null);
+        });
+    }
+
+    /// Does what asks for the time with a time server on this machine answering the given time once.
+    static void ServeTime(DateTime time, Action ask)
+    {
         int port = ObtainInternetDateTime.TimeServerPort;
         using (UdpClient server = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
         {
@@ -160,9 +174,7 @@ public class TownJobTests
                     reply[40 + i] = (byte)(seconds >> (24 - 8 * i));
                 await server.SendAsync(reply, reply.Length, request.RemoteEndPoint);
             });
-            // A fresh check each time, as after a reload of the tree.
-            typeof(ChristmasTree2018Controller).GetField("timeValid", Fields).SetValue(tree, false);
-            typeof(ChristmasTree2018Controller).GetMethod("CheckTime", Fields).Invoke(tree, null);
+            ask();
             served.Wait(5000);
         }
         ObtainInternetDateTime.TimeServerPort = port;
@@ -188,5 +200,66 @@ public class TownJobTests
         CheckTime(tree, new DateTime(2019, 1, 7, 12, 0, 1, DateTimeKind.Utc));
         Assert.False(tree.IsEventOngoing);
         Assert.Null(tree.TimeToNextGift(GiftTypes.Daily));
+    }
+
+    /// A gift box prefab as the tree's prefabs hold it: the box under its sub prefab, its button and openable effect.
+    static GameObject GiftBox<T>(GameObject prefabs) where T : ChristmasGift2018
+    {
+        var box = new GameObject(typeof(T).Name);
+        box.transform.SetParent(prefabs.transform, false);
+        var gift = box.AddComponent<T>();
+        TestGame.Set(gift, "environmentButton", box.AddComponent<EnvironmentButton>());
+        TestGame.Set(gift, "openableEffectPreFab", new GameObject("Openable"));
+        var holder = new GameObject("Giftbox" + typeof(T).Name);
+        holder.transform.SetParent(prefabs.transform, false);
+        var subPrefab = holder.AddComponent<ChristmasGift2018SubPrefab>();
+        TestGame.Set(subPrefab, "prefab", box);
+        TestGame.Set(subPrefab, "giftboxAnimator", box.AddComponent<Animator>());
+        return holder;
+    }
+
+    /// J33: opening the tree's window asks for the date behind the loading overlay; the day's gift can then be taken.
+    [Fact]
+    public void ChristmasTree_OpeningItsWindowAsksForTheDate()
+    {
+        TestGame.Start();
+        var canvas = new GameObject("UI", typeof(Canvas));
+        canvas.SetActive(false);
+        var window = new GameObject("ChristmasTree2018", typeof(RectTransform));
+        window.transform.SetParent(canvas.transform, false);
+        window.AddComponent<Window>().ID = WindowID.ChristmasTree2018;
+        canvas.AddComponent<WindowManager>();
+        canvas.SetActive(true);
+        var overlay = new GameObject("LoadingOverlay");
+        TestGame.Set(overlay.AddComponent<LoadingOverlay>(), "canvasGroup", overlay.AddComponent<CanvasGroup>());
+        // The tree with all its tree gifts opened: the daily and the subscriber box wait at their spots.
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        var host = new GameObject("Tree");
+        host.SetActive(false);
+        ChristmasTree2018Controller tree = host.AddComponent<ChristmasTree2018Controller>();
+        TestGame.Set(tree, "giftSpots", new Transform[0]);
+        var clubSpot = new GameObject("TamaClubGiftSpot");
+        clubSpot.transform.SetParent(new GameObject("TamaClub").transform, false);
+        TestGame.Set(tree, "tamaClubGiftSpot", clubSpot.transform);
+        TestGame.Set(tree, "dailyGiftSpot", new GameObject("DailyGiftSpot").transform);
+        TestGame.Set(tree, "giftboxDailyPrefab", GiftBox<ChristmasGift2018Daily>(prefabs));
+        TestGame.Set(tree, "giftboxSubscriberPrefab", GiftBox<ChristmasGift2018Subscriber>(prefabs));
+        foreach (string field in new[] { "environmentButton", "tamatownParticles", "treeLights" })
+            TestGame.Set(tree, field, new GameObject(field));
+        var treeButton = new GameObject("TreeGiftButton").AddComponent<EnvironmentButton>();
+        TestGame.Set(tree, "treeGiftEnvironmentButton", treeButton.gameObject);
+        var idle = new GameObject("Idle");
+        idle.transform.SetParent(prefabs.transform, false);
+        TestGame.Set(tree, "idleSequence", idle.AddComponent<SequenceController>());
+        host.SetActive(true);
+
+        ServeTime(new DateTime(2018, 12, 20, 10, 0, 0, DateTimeKind.Utc), () =>
+        {
+            WindowID.ChristmasTree2018.Window.Open();
+            TestGame.RunUntil(() => !LoadingOverlay.Instance.IsShowing && WindowID.ChristmasTree2018.Window.State == WindowState.Shown, 3f);
+        });
+        Assert.True(tree.TimeToNextGift(GiftTypes.Daily).Value < TimeSpan.Zero);
+        Assert.True(treeButton.IsActive);
     }
 }

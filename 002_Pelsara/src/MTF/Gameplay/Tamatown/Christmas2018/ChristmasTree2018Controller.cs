@@ -20,6 +20,7 @@ using Pelsara.MTF.Tools;
 using Pelsara.MTF.UI.AdGiftBoxes;
 using Pelsara.MTF.UI.Alert;
 using Pelsara.MTF.UI.Christmas2018;
+using Pelsara.MTF.UI.WindowManager;
 using Pelsara.MTF.Visuals;
 using UnityEngine;
 using UnityEngine.Serialization;
@@ -190,6 +191,7 @@ namespace Pelsara.MTF.Gameplay.Tamatown.Christmas2018
         {
             base.Awake();
 
+            WindowID.ChristmasTree2018.Window.OnShowEvent += OnWindowShow;
             WindowID.ChristmasTree2018.Window.OnHideEvent += OnWindowHide;
 
             LoadData();
@@ -202,6 +204,7 @@ namespace Pelsara.MTF.Gameplay.Tamatown.Christmas2018
         {
             base.OnDestroy();
 
+            WindowID.ChristmasTree2018.Window.OnShowEvent -= OnWindowShow;
             WindowID.ChristmasTree2018.Window.OnHideEvent -= OnWindowHide;
         }
 
@@ -934,6 +937,11 @@ namespace Pelsara.MTF.Gameplay.Tamatown.Christmas2018
             yield return scaleTween.WaitForCompletion();
 
             yield return new WaitForSeconds(2f);
+        }
+
+        private void OnWindowShow(Window window)
+        {
+            LoadingOverlay.Instance.ShowLoadHide(LoadingOverlay.LoadVisual.Overlay, LoadEnumerator(), null);
         }
 
         private void OnWindowHide(Window window)
