@@ -11,7 +11,7 @@ namespace Pelsara.MTF.Player
 {
     /// <summary>
     /// The player's progress toward each achievement of the achievements sheet, one objective an
-    /// achievement. Each step of progress is reported to the game activities platform in percent.
+    /// achievement. Each step of progress is reported to the game activities platform as a fraction.
     /// </summary>
     [Serializable]
     public class AchievementsData : ISerializationCallbackReceiver
@@ -78,7 +78,7 @@ namespace Pelsara.MTF.Player
 
             GameActivitiesService gameActivitiesService = ServiceLocator.Instance.GetInstance<GameActivitiesService>();
             if (gameActivitiesService != null)
-                gameActivitiesService.Provider.ReportAchievementProgress(AchievementsSheet.GetGPGSIDPelsara(achievement.AchievementID), objective.Progress * 100.0);
+                gameActivitiesService.Provider.ReportAchievementProgress(AchievementsSheet.GetGPGSIDPelsara(achievement.AchievementID), objective.Progress);
 
             Services.SaveFileService.SetDirty();
         }
