@@ -3,9 +3,12 @@ using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.UserInterface;
 using Pelsara.MTF;
+using Pelsara.MTF.CareerPaths;
+using Pelsara.MTF.Currencies;
 using Pelsara.MTF.GameStateMachines;
 using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.General;
+using Pelsara.MTF.Objectives;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.UI.Onboarding;
@@ -96,34 +99,42 @@ public class OnboardingTests
         Assert.Null(onboarding.GetWindowToOpen());
     }
 
-    [Fact]
-    public void TheMinigameHintShowsInTheMainRoomAndItsThoughtOpensTheArcade()
+    /// The main room holding the hints and the thought bubble overlay with no bubble art, only its picture and button;
+    /// the pet with no need. Returns the bubble's picture.
+    static Pelsara.MTF.UI.Generic.RawImageOrImage BootHints(Sprite minigameHintIcon, out Button button)
     {
-        // The main room holds the hints; the thought bubble overlay has no bubble art, only its picture and button.
-        Button button = null;
+        Button thoughtButton = null;
         Pelsara.MTF.UI.Generic.RawImageOrImage picture = null;
-        Sprite icon = new Sprite { name = "MinigameHint" };
         Boot(new[] { TutorialID.LastMandatoryTutorial, TutorialID.Arcade }, window =>
         {
             if (window.ID == WindowID.RoomWindowIDs.MainRoom)
-                Set(window.gameObject.AddComponent<HintsController>(), "minigameHintIcon", icon);
+                Set(window.gameObject.AddComponent<HintsController>(), "minigameHintIcon", minigameHintIcon);
             if (window.ID != WindowID.ThinkingBubbleOverlay)
                 return;
-            button = new GameObject("ThoughtButton").AddComponent<Button>();
+            thoughtButton = new GameObject("ThoughtButton").AddComponent<Button>();
             ThinkingBubbleOverlay bubble = window.gameObject.AddComponent<ThinkingBubbleOverlay>();
             Set(bubble, "bubbles", new Image[0]);
             picture = window.gameObject.AddComponent<Pelsara.MTF.UI.Generic.RawImageOrImage>();
             Set(picture, "image", new GameObject("Sprite").AddComponent<Image>());
             Set(picture, "rawImage", new GameObject("Texture").AddComponent<RawImage>());
             Set(bubble, "image", picture);
-            Set(bubble, "thinkingButton", button);
+            Set(bubble, "thinkingButton", thoughtButton);
             Set(bubble, "animation", window.gameObject.AddComponent<UnityEngine.Animation>());
         }, WindowID.RoomWindowIDs.MainRoom, WindowID.RoomWindowIDs.DinnerRoom, WindowID.Arcade, WindowID.ThinkingBubbleOverlay);
         Assert.NotNull(PlayerData.Instance);
         for (int i = 0; i < 10 && !ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(); i++)
             Engine.RunFrame();
-        // No need, no career: the minigame hint is the one that applies.
         Singleton<ActiveTamagotchi>.Instance.Stats.FillAll();
+        button = thoughtButton;
+        return picture;
+    }
+
+    [Fact]
+    public void TheMinigameHintShowsInTheMainRoomAndItsThoughtOpensTheArcade()
+    {
+        Sprite icon = new Sprite { name = "MinigameHint" };
+        var picture = BootHints(icon, out Button button);
+        // No need, no career: the minigame hint is the one that applies.
         ((CareerPathData)Services.CareerPathService).Reset();
 
         WindowID.RoomWindowIDs.MainRoom.Window.Open();
@@ -134,5 +145,22 @@ public class OnboardingTests
         button.onClick.Invoke();
         for (int i = 0; i < 40; i++) Engine.RunFrame(1f / 60f);
         Assert.Equal(WindowState.Shown, WindowID.Arcade.Window.State);
+    }
+
+    /// J44: with a career the pet thinks of one of its requirements, its line clears or its daily gifts, each with
+    /// its picture (a thought needs one).
+    [Fact]
+    public void TheCareerHintShowsTheMinigameOrDailyGiftRequirementWithItsPicture()
+    {
+        var picture = BootHints(new Sprite { name = "MinigameHint" }, out _);
+        Sprite lines = new Sprite { name = "LineClear" }, coins = new Sprite { name = "Coins" };
+        Set(Set(MinigameAction.MTLineClear, "icon", lines), "guiTexture", null);
+        Set(Set(CurrencyID.Coins, "icon", coins), "iconTexture", null);
+        ((CareerPathData)Services.CareerPathService).Reset();
+        Services.CareerPathService.StartCareerPath(CareerPath.MametchiPirate);
+
+        WindowID.RoomWindowIDs.MainRoom.Window.Open();
+        RunUntil(() => WindowID.ThinkingBubbleOverlay.Window.State == WindowState.Shown, 5f);
+        Assert.Contains(picture.TextureOrSprite.sprite, new[] { lines, coins });
     }
 }

@@ -1,3 +1,5 @@
+using Pelsara.Framework.ResourceAssets.Loading;
+using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Tools.TypesToEnums;
 
 namespace Pelsara.MTF.Objectives
@@ -12,6 +14,8 @@ namespace Pelsara.MTF.Objectives
 			: base(record)
 		{
 		}
+
+		public override ILoadableTexture GUITexture => CurrencyID.Coins.GUITexture;
 
 		protected override void SubscribeToEvents ()
 		{

@@ -1,4 +1,6 @@
+using System;
 using Pelsara.Framework.Enums;
+using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.MTF.Minigames;
 using UnityEngine;
 
@@ -10,6 +12,8 @@ namespace Pelsara.MTF.Objectives
     public class MinigameAction : EnumItem
     {
         [SerializeField] private MinigameID minigameID = default;
+        [SerializeField] private Sprite icon = default;
+        [NonSerialized] private PreloadedTexture guiTexture;
 
         #region  STATICS
 
@@ -432,5 +436,7 @@ namespace Pelsara.MTF.Objectives
                 return minigameID;
             }
         }
+
+        public ILoadableTexture GUITexture { get { return guiTexture ?? (guiTexture = new PreloadedTexture(icon)); } }
     }
 }

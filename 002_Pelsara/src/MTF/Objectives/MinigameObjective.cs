@@ -1,4 +1,5 @@
 using System;
+using Pelsara.Framework.ResourceAssets.Loading;
 using Pelsara.MTF.Minigames;
 using Pelsara.MTF.Tools.TypesToEnums;
 using UnityEngine;
@@ -55,6 +56,7 @@ namespace Pelsara.MTF.Objectives
 
 		public MinigameAction MinigameAction => minigameAction;
 		public MinigameID MinigameID => minigameAction.MinigameID;
+		public override ILoadableTexture GUITexture => minigameAction.GUITexture;
 
 		public override string AnalyticsName => nameof(MinigameObjective) + "-" + minigameAction.Name + "-" + RequiredCount;
 
