@@ -8,6 +8,7 @@ using Pelsara.MTF;
 using Pelsara.MTF.Activities.Bathing;
 using Pelsara.MTF.Activities.Eating.Visuals;
 using Pelsara.MTF.Activities.Sleeping;
+using Pelsara.MTF.Animations;
 using Pelsara.MTF.Camera;
 using Pelsara.MTF.Environments;
 using Pelsara.MTF.Gameplay;
@@ -21,6 +22,10 @@ using Pelsara.MTF.Items.Costumes;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
+using Pelsara.MTF.UI.Activities.Sleeping;
+using Pelsara.MTF.UI.DefaultWindows;
+using Pelsara.MTF.UI.HouseItemShop;
+using Pelsara.MTF.UI.Onboarding;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -137,30 +142,77 @@ public class PetTests
         Assert.Equal(TamagotchiID.Hinatchi, pet.Evolution.GetTamagotchiWithMostPoints());
     }
 
+    /// The bedroom's house slots, each holding an animated piece of furniture, as the house scene's locations hold them.
+    static Array BedroomSlots(params int[] slots)
+    {
+        Type locationType = typeof(HouseItemEnvironmentLocations).GetNestedType("Location", BindingFlags.NonPublic);
+        Type itemType = typeof(HouseItemEnvironmentLocations).GetNestedType("HouseItemPrefab", BindingFlags.NonPublic);
+        Array locations = Array.CreateInstance(locationType, slots.Length);
+        for (int i = 0; i < slots.Length; i++)
+        {
+            Array items = Array.CreateInstance(itemType, 1);
+            items.SetValue(Set(Activator.CreateInstance(itemType), "prefab", new GameObject("Furniture" + slots[i], typeof(Animator), typeof(AnimatorProvider))), 0);
+            object location = Set(Set(Activator.CreateInstance(locationType), "roomWindowID", WindowID.RoomWindowIDs.BedRoom), "slot", slots[i]);
+            locations.SetValue(Set(Set(location, "items", items), "anchor", new GameObject("Anchor" + slots[i]).transform), i);
+        }
+        return locations;
+    }
+
+    /// J24: by night sleepiness recharges; a rested pet wakes by itself, in the open bedroom too, which leaves its
+    /// night screen.
     [Fact]
     public void NightRechargesSleepinessAndARestedPetWakesUp()
     {
+        Visual();
         ActiveTamagotchi pet = Pet(TamagotchiID.Mametchi);
         DayNightSwitcher switcher = new GameObject("DayNight").AddComponent<DayNightSwitcher>();
         SleepingService sleeping = new GameObject("Sleeping").AddComponent<SleepingService>();
         ShowAtDayNight sun = new GameObject("Sun").AddComponent<ShowAtDayNight>();
         switcher.SetToDayInstantly();
+        // The bedroom's bed (slot 2) and nightstand (slot 3), its sleeping corner and dream bubble, and the hand overlay.
+        var house = new GameObject("House");
+        house.SetActive(false);
+        Set(house.AddComponent<HouseItemEnvironmentLocations>(), "locations", BedroomSlots(2, 3));
+        new GameObject("NightStand").transform.SetParent(house.transform, false);
+        house.transform.GetChild(0).gameObject.AddComponent<NightStand>();
+        house.AddComponent<SleepingArea>();
+        house.SetActive(true);
+        var root = new GameObject("UI", typeof(Canvas));
+        root.SetActive(false);
+        var bedroom = new GameObject("BedRoom");
+        bedroom.transform.SetParent(root.transform, false);
+        Set(bedroom.AddComponent<Window>(), "id", WindowID.RoomWindowIDs.BedRoom);
+        bedroom.AddComponent<ShowDefaultWindowsOnShow>();
+        var dream = new GameObject("Dream");
+        dream.SetActive(false);
+        Set(bedroom.AddComponent<SleepingWindow>(), "dreamBubble", dream.AddComponent<DreamBubble>());
+        var hand = new GameObject("Hand");
+        hand.transform.SetParent(root.transform, false);
+        Set(hand.AddComponent<Window>(), "id", WindowID.HandOverlay);
+        Set(Set(hand.AddComponent<HandOverlay>(), "normalHand", new GameObject("NormalHand")), "christmasHand", new GameObject("ChristmasHand"));
+        root.AddComponent<WindowManager>();
+        root.SetActive(true);
         Engine.RunFrame();
 
         StatType.Sleepiness.SetValue(0.1f);
         Assert.True(sleeping.GoToSleep());
         Assert.False(PlayerData.Instance.IsDay);
         Assert.Equal(StatFillType.Recharging, pet.Stats[StatType.Sleepiness].FillType);
+        WindowID.RoomWindowIDs.BedRoom.Window.Open();
         Run(1f);
-        // By night the sun has moved down out of view.
+        // By night the sun has moved down out of view, and the bed is open for sleeping.
         Assert.Equal(-2f, sun.transform.localPosition.y, 3);
+        Animator bed = HouseItemEnvironmentLocations.Instance.GetSpawnedItemAtLocation(WindowID.RoomWindowIDs.BedRoom, 2).GetComponent<Animator>();
+        Assert.Equal((int)BedState.OpenSleeping, bed.GetInteger("BedSequence"));
 
         pet.Stats[StatType.Sleepiness].GoForwardInTime(8 * 3600);
         Run(1f);
         Assert.True(PlayerData.Instance.IsDay);
         Assert.Equal(0f, sun.transform.localPosition.y, 3);
+        Assert.Equal((int)BedState.OpenSitting, bed.GetInteger("BedSequence"));
         UnityEngine.Object.Destroy(switcher.gameObject);
         UnityEngine.Object.Destroy(sleeping.gameObject);
+        UnityEngine.Object.Destroy(house);
     }
 
     [Fact]

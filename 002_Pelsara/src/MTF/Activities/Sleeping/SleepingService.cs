@@ -1,8 +1,10 @@
+using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.Animations;
 using Pelsara.MTF.Gameplay.DayNightSwitching;
 using Pelsara.MTF.Gameplay.Statistics;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
 using Pelsara.MTF.General;
+using Pelsara.MTF.UI.Activities.Sleeping;
 using UnityEngine;
 
 namespace Pelsara.MTF.Activities.Sleeping
@@ -46,6 +48,10 @@ namespace Pelsara.MTF.Activities.Sleeping
 				return;
 
 			bool rested = StatType.Sleepiness.Value >= 1f;
+			// An open bedroom wakes the pet on its screen as well (switching to day itself).
+			Window bedroom = WindowID.RoomWindowIDs.BedRoom.Window;
+			if (bedroom != null && bedroom.State == WindowState.Shown)
+				bedroom.GetComponent<SleepingWindow>().WakeUp();
 			DayNightSwitcher.Instance.SwitchToDay();
 			if (rested)
 				ActivityID.Sleeping.Perform(0f, ActivityPerformOptions.SkipCanPerformCheck | ActivityPerformOptions.IgnoreActualGain);
