@@ -9,11 +9,13 @@ using Pelsara.MTF.Animations;
 using Pelsara.MTF.Audio;
 using Pelsara.MTF.Camera.Memories;
 using Pelsara.MTF.Camera;
+using Pelsara.MTF.Camera.Interaction;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Environments.Buttons;
 using Pelsara.MTF.GameStateMachines;
 using Pelsara.MTF.Gameplay.Gifts;
 using Pelsara.MTF.Gameplay.Locations;
+using Pelsara.MTF.Gameplay.Locations.Camera;
 using Pelsara.MTF.Gameplay.Photos;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
 using Pelsara.MTF.Gameplay.Tamatown;
@@ -143,6 +145,9 @@ public class MemoryTests
         canvas.SetActive(false);
         AddWindow<TakePhotoWindow>(canvas, WindowID.TakePhoto, "photoFrame", canvas.AddComponent<RectTransform>());
         AddWindow<TamatownWindow>(canvas, WindowID.NavigationWindowIDs.Tamatown, "canvasGroup", canvas.AddComponent<CanvasGroup>());
+        // The town window's drag area pans the town's camera way.
+        Set(canvas.GetComponentInChildren<TamatownWindow>(true), "dragCameraController", new GameObject("Drag").AddComponent<DragCameraController>());
+        locator.RegisterLocation(CameraID.TownCameraIDs.OutsideHouse, new GameObject("TownCameras", typeof(CameraPositionGroup)).AddComponent<CameraPositionComponent>());
         canvas.AddComponent<WindowManager>();
         canvas.SetActive(true);
         new GameObject("TakePhoto").AddComponent<TakePhotoService>();

@@ -6,6 +6,8 @@ using Pelsara.MTF.Camera;
 using Pelsara.MTF.Camera.Interaction;
 using Pelsara.MTF.Environments;
 using Pelsara.MTF.Gameplay;
+using Pelsara.MTF.Gameplay.Locations;
+using Pelsara.MTF.Gameplay.Locations.Camera;
 using Pelsara.MTF.Gameplay.Gifts;
 using Pelsara.MTF.Gameplay.Tamatown;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
@@ -13,9 +15,11 @@ using Pelsara.MTF.Memories;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Timelines;
+using Pelsara.MTF.UI.Tamatown;
 using Pelsara.Splines;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.EventSystems;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
 using Xunit;
@@ -121,5 +125,41 @@ public class TownPetTests
         Assert.Same(idlePet, idle.CurrentInstance);
         Assert.False(walker.IsMoving);
         Assert.InRange(spot.transform.position.x, 1.4f, 1.6f);
+    }
+
+    /// J30: dragging the town screen pans the camera along the town's camera positions.
+    [Fact]
+    public void DraggingTheTownScreenPansTheCameraAlongTheTown()
+    {
+        TestGame.Start();
+        var view = new GameObject("View", typeof(Camera));
+        view.SetActive(false);
+        Set(view.AddComponent<CameraController>(), "aspectCamera", view.AddComponent<AspectCamera>());
+        view.SetActive(true);
+        // The town's camera positions, from the house along the street.
+        var street = new GameObject("TownCameras");
+        street.AddComponent<CameraPositionGroup>();
+        var house = Child(street, "OutsideHouse").AddComponent<CameraPositionComponent>();
+        Child(street, "OutsidePark").transform.localPosition = new Vector3(10f, 0f, 0f);
+        street.transform.GetChild(1).gameObject.AddComponent<CameraPositionComponent>();
+        new GameObject("Locator").AddComponent<LocatorService>().RegisterLocation(CameraID.TownCameraIDs.OutsideHouse, house);
+        CameraController.Instance.SetCameraPosition(house);
+        // The town window with its drag area, as its prefab holds them.
+        var ui = new GameObject("UI", typeof(Canvas));
+        ui.SetActive(false);
+        var town = Child(ui, "Tamatown");
+        town.AddComponent<Window>().ID = WindowID.NavigationWindowIDs.Tamatown;
+        var drag = Child(town, "Drag").AddComponent<DragCameraController>();
+        Set(Set(town.AddComponent<TamatownWindow>(), "canvasGroup", town.AddComponent<CanvasGroup>()), "dragCameraController", drag);
+        ui.AddComponent<WindowManager>();
+        ui.SetActive(true);
+        WindowID.NavigationWindowIDs.Tamatown.Window.Open();
+        RunUntil(() => WindowID.NavigationWindowIDs.Tamatown.Window.State == WindowState.Shown, 1f);
+
+        // A swipe to the left moves the camera to the right.
+        drag.OnBeginDrag(new PointerEventData(null));
+        drag.OnDrag(new PointerEventData(null) { delta = new Vector2(-100f, 0f) });
+        Engine.RunFrame();
+        Assert.True(view.transform.position.x > 0f);
     }
 }

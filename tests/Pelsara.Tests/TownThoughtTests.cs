@@ -5,11 +5,13 @@ using Pelsara.Framework.Routines;
 using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.Audio;
 using Pelsara.MTF.Camera;
+using Pelsara.MTF.Camera.Interaction;
 using Pelsara.MTF.Camera.Memories;
 using Pelsara.MTF.CareerPaths;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Gameplay.Locations;
+using Pelsara.MTF.Gameplay.Locations.Camera;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
 using Pelsara.MTF.Gameplay.Tamatown;
 using Pelsara.MTF.Items.Town;
@@ -70,6 +72,9 @@ public class TownThoughtTests
             if (window.ID == WindowID.NavigationWindowIDs.Tamatown)
             {
                 Set(window.gameObject.AddComponent<TamatownWindow>(), "canvasGroup", window.gameObject.AddComponent<CanvasGroup>());
+                // Its drag area pans the town's camera way.
+                Set(window.GetComponent<TamatownWindow>(), "dragCameraController", new GameObject("Drag").AddComponent<DragCameraController>());
+                new GameObject("Locator").AddComponent<LocatorService>().RegisterLocation(CameraID.TownCameraIDs.OutsideHouse, new GameObject("TownCameras", typeof(CameraPositionGroup)).AddComponent<CameraPositionComponent>());
                 // The town screen starts and stops the thoughts through its show and hide events.
                 var thoughts = new GameObject("Thoughts").AddComponent<TamatownThoughtsService>();
                 UnityEvent show = new UnityEvent(), hide = new UnityEvent();
