@@ -3,6 +3,7 @@ using System.Reflection;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.Framework.UserInterface;
 using Pelsara.LaneRacers.Graphics;
+using Pelsara.Localizations;
 using Pelsara.MTF.Camera;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Gameplay.Locations;
@@ -11,6 +12,7 @@ using Pelsara.MTF.Minigames;
 using Pelsara.MTF.Minigames.AR.HideAndSeek;
 using Pelsara.MTF.Minigames.DoodlePop;
 using Pelsara.MTF.Minigames.MatchThree;
+using Pelsara.MTF.Minigames.MatchThree.UI;
 using Pelsara.MTF.Minigames.PianoTiles;
 using Pelsara.MTF.Minigames.PlanetHop;
 using Pelsara.MTF.Minigames.PlanetHop.UI;
@@ -20,6 +22,7 @@ using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
 using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Minigames;
+using Pelsara.MTF.UI.WindowManager;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -154,6 +157,28 @@ public class MinigameGameTests
         Assert.Equal(MinigameState.Ended, manager.MinigameState);
         Assert.Equal(coins + manager.Score / 50, Coins);
         Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.MatchThree));
+    }
+
+    /// J37: the match three window opened on its loaded scene (its environment is switched to before it shows) starts
+    /// the first round at level 1 with the round's target.
+    [Fact]
+    public void MatchThreeWindowOpenedOnItsSceneShowsLevelOneAndTheTarget()
+    {
+        StartGameCore();
+        var manager = MatchThree();
+        var ui = SceneObject("UI");
+        ui.AddComponent<Canvas>();
+        var window = Child(ui, "MatchThree").AddComponent<MatchThreeWindow>();
+        var level = Child(window.gameObject, "Level").AddComponent<StyledText>();
+        var target = Child(window.gameObject, "Target").AddComponent<StyledText>();
+        ScreenTests.Fill(Set(Set(Set(window, "id", WindowID.MinigameWindowIDs.MatchThree), "currentGameLevelText", level), "startWindowTargetScoreText", target));
+        ui.AddComponent<TamagotchiWindowManager>();
+        ui.SetActive(true);
+        window.Open();
+        RunUntil(() => window.State == WindowState.Shown, 2f);
+
+        Assert.Equal(LocalizationKeys.MatchThreeLevel.FormatLocalized(1), level.Text);
+        Assert.Equal(LocalizationKeys.MatchThreeTargetScoreAmount.FormatLocalized(manager.CurrentTargetScore), target.Text);
     }
 
 
@@ -300,7 +325,7 @@ public class MinigameGameTests
         Set(window, "gameOverPanel", gameOverPanel);
         windowObject.SetActive(true);
         ((IOnWindowInitialized)window).OnWindowInitialized(window);
-        ((IOnWindowShown)window).OnWindowShown();
+        ((IOnWindowLoaded)window).OnWindowLoaded();
         PlanetHopPlayer hopper;
         var manager = PlanetHop(out hopper);
 

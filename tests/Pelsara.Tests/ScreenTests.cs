@@ -82,7 +82,7 @@ public class ScreenTests
 
     /// Gives every unset serialized reference of the behaviour a fresh child holding it; a sub
     /// prefab gets a prefab of its type, filled the same way.
-    static T Fill<T>(T behaviour, int depth = 0) where T : Component
+    internal static T Fill<T>(T behaviour, int depth = 0) where T : Component
     {
         for (Type type = behaviour.GetType(); type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
             foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))

@@ -9,6 +9,7 @@ using Pelsara.MTF.General;
 using Pelsara.MTF.Minigames;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
+using Pelsara.MTF.UI.WindowManager;
 using UnityEngine;
 
 namespace Pelsara.MTF.UI.Minigames
@@ -18,7 +19,7 @@ namespace Pelsara.MTF.UI.Minigames
     /// the pause panel, the continue offer (diamonds or an ad) and the game over panel. The buttons
     /// of the panels call the public methods.
     /// </summary>
-    public abstract class MinigameWindow<T> : Window, IOnWindowInitialized, IOnWindowShown, IOnWindowHide, IOnWindowBackPressed
+    public abstract class MinigameWindow<T> : Window, IOnWindowInitialized, IOnWindowLoaded, IOnWindowHide, IOnWindowBackPressed
         where T : MinigameManager<T>
     {
         private static readonly RewardedVideoPlacementID ContinuePlacement = new RewardedVideoPlacementID("MinigameContinue");
@@ -62,7 +63,10 @@ namespace Pelsara.MTF.UI.Minigames
                 introPopup.SetActive(false);
         }
 
-        void IOnWindowShown.OnWindowShown()
+        /// <summary>
+        /// Runs once the window's environment (the game's scene) is there, before the window shows.
+        /// </summary>
+        void IOnWindowLoaded.OnWindowLoaded()
         {
             isShown = true;
             SingletonBehaviour<T>.WaitFor(OnManagerReady);
