@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
@@ -6,6 +7,7 @@ using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.UserInterface;
 using Pelsara.MTF;
 using Pelsara.MTF.Activities.Bathing;
+using Pelsara.MTF.Activities.Eating;
 using Pelsara.MTF.Activities.Eating.Visuals;
 using Pelsara.MTF.Activities.Sleeping;
 using Pelsara.MTF.Camera;
@@ -21,6 +23,7 @@ using Pelsara.MTF.Items.Costumes;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
+using Pelsara.MTF.UI.Activities.Bathing;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -244,15 +247,9 @@ public class PetTests
         UnityEngine.Object.DestroyImmediate(visual.gameObject);
     }
 
-    [Fact]
-    public void ShowerHeadSpraysWhileDraggedWithinItsRange()
+    /// The shower head prefab, as the scene data sets it; it wakes up when shown.
+    static ShowerHead ShowerHeadPrefab()
     {
-        Pet(TamagotchiID.Mametchi);
-        GameObject cameraObject = new GameObject("GameCamera", typeof(UnityEngine.Camera));
-        cameraObject.transform.position = new Vector3(0f, 0f, -5f);
-        CameraController cameraController = new GameObject("CameraController").AddComponent<CameraController>();
-        Set(cameraController, "aspectCamera", cameraObject.AddComponent<AspectCamera>());
-        // The shower head wakes up with its scene data set, when shown.
         GameObject shower = new GameObject("Shower", typeof(AudioPlayer));
         shower.SetActive(false);
         ParticleSystem water = new GameObject("Water").AddComponent<ParticleSystem>();
@@ -266,6 +263,21 @@ public class PetTests
         Set(showerHead, "positionRange", new Vector3(0.5f, 0.5f, 0f));
         Set(showerHead, "showShowerHeadRevealAudio", new AudioKeyReference());
         Set(showerHead, "showShowerHeadRunningAudio", new AudioKeyReference());
+        return showerHead;
+    }
+
+    [Fact]
+    public void ShowerHeadSpraysWhileDraggedWithinItsRange()
+    {
+        Pet(TamagotchiID.Mametchi);
+        GameObject cameraObject = new GameObject("GameCamera", typeof(UnityEngine.Camera));
+        cameraObject.transform.position = new Vector3(0f, 0f, -5f);
+        CameraController cameraController = new GameObject("CameraController").AddComponent<CameraController>();
+        Set(cameraController, "aspectCamera", cameraObject.AddComponent<AspectCamera>());
+        ShowerHead showerHead = ShowerHeadPrefab();
+        GameObject shower = showerHead.gameObject;
+        ParticleSystem water = shower.GetComponentInChildren<ParticleSystem>(true);
+        Rigidbody2D chainEnd = shower.GetComponentInChildren<Rigidbody2D>(true);
         int grabbed = 0, moved = 0, released = 0;
         showerHead.Show(() => grabbed++, () => moved++, () => released++);
         water.Play();
@@ -287,6 +299,88 @@ public class PetTests
         UnityEngine.Object.Destroy(cameraController.gameObject);
         UnityEngine.Object.Destroy(cameraObject);
         UnityEngine.Object.Destroy(shower);
+    }
+
+    [Fact]
+    public void ABathFoamsRinsesAndCleansThePetInOrder()
+    {
+        ActiveTamagotchiVisual visual = Visual();
+        Vector3 pet = visual.TamagotchiBehaviour.Collider.bounds.center;
+        StatType.Dirty.SetValue(0f);
+        GameObject cameraObject = new GameObject("GameCamera", typeof(UnityEngine.Camera));
+        cameraObject.transform.position = pet + new Vector3(0f, 0f, -5f);
+        CameraController cameraController = new GameObject("CameraController").AddComponent<CameraController>();
+        Set(cameraController, "aspectCamera", cameraObject.AddComponent<AspectCamera>());
+        // The bathing window as its prefab holds it: the soap on its holder beside the pet, the shower head above it.
+        GameObject canvas = new GameObject("UI", typeof(Canvas));
+        canvas.SetActive(false);
+        GameObject bath = new GameObject("Bathing");
+        bath.transform.SetParent(canvas.transform, false);
+        bath.AddComponent<Window>().ID = WindowID.Bathing;
+        Transform soapHolder = new GameObject("SoapHolder").transform;
+        soapHolder.SetParent(bath.transform);
+        soapHolder.position = pet + new Vector3(1.5f, 0f, -1f);
+        Draggable soap = new GameObject("Soap", typeof(BoxCollider)).AddComponent<Draggable>();
+        soap.transform.SetParent(soapHolder, false);
+        GameObject showerHolder = new GameObject("ShowerHead");
+        showerHolder.transform.SetParent(bath.transform);
+        showerHolder.transform.position = pet + new Vector3(0f, 2f, 0f);
+        ShowerHeadSubPrefab showerHeadSubPrefab = Set(showerHolder.AddComponent<ShowerHeadSubPrefab>(), "prefab", ShowerHeadPrefab().gameObject);
+        BathingWindow bathingWindow = bath.AddComponent<BathingWindow>();
+        Set(bathingWindow, "soap", soap);
+        Set(bathingWindow, "showerHead", showerHeadSubPrefab);
+        canvas.AddComponent<WindowManager>();
+        canvas.SetActive(true);
+        var bathing = new List<string>();
+        Action<string> note = name => { if (bathing.Count == 0 || bathing[bathing.Count - 1] != name) bathing.Add(name); };
+        Action onGrabSoap = () => note("GrabSoap"), onReadyToRinse = () => note("ReadyToRinse"), onClean = () => note("Clean");
+        Action<float> onFoaming = progress => note("Foaming"), onDropSoap = progress => note("DropSoap " + progress);
+        Action<float> onRinsing = progress => note("Rinsing"), onReleaseShower = progress => note("ReleaseShower " + progress);
+        Events.Game.Activities.Bathing.OnGrabSoap += onGrabSoap;
+        Events.Game.Activities.Bathing.OnFoaming += onFoaming;
+        Events.Game.Activities.Bathing.OnDropSoap += onDropSoap;
+        Events.Game.Activities.Bathing.OnReadyToRinse += onReadyToRinse;
+        Events.Game.Activities.Bathing.OnRinsing += onRinsing;
+        Events.Game.Activities.Bathing.OnReleaseShower += onReleaseShower;
+        Events.Game.Activities.Bathing.OnClean += onClean;
+
+        WindowID.Bathing.Window.Open();
+        Engine.RunFrame();
+        Assert.False(showerHeadSubPrefab.Instance.gameObject.activeSelf);
+        // The soap rubbed to and fro over the pet, until its foam is full.
+        UnityEngine.Camera camera = cameraObject.GetComponent<UnityEngine.Camera>();
+        PointerEventData pointer = new PointerEventData(null) { pressEventCamera = camera, position = camera.WorldToScreenPoint(pet + new Vector3(0.2f, 0f, -1f)) };
+        ((IBeginDragHandler)soap).OnBeginDrag(pointer);
+        for (int i = 0; i < 120; i++)
+        {
+            pointer.position = camera.WorldToScreenPoint(pet + new Vector3(i % 2 == 0 ? 0.2f : -0.2f, 0f, -1f));
+            ((IDragHandler)soap).OnDrag(pointer);
+            Engine.RunFrame();
+        }
+        ((IEndDragHandler)soap).OnEndDrag(pointer);
+        Assert.True(showerHeadSubPrefab.Instance.gameObject.activeSelf);
+        // The shower head moved to and fro over the pet rinses one foam a move.
+        ((IBeginDragHandler)showerHeadSubPrefab.Instance).OnBeginDrag(pointer);
+        for (int i = 0; i < 60; i++)
+        {
+            pointer.position = camera.WorldToScreenPoint(pet + new Vector3(i % 2 == 0 ? 0.2f : -0.2f, 2f, 0f));
+            ((IDragHandler)showerHeadSubPrefab.Instance).OnDrag(pointer);
+        }
+        ((IEndDragHandler)showerHeadSubPrefab.Instance).OnEndDrag(pointer);
+        Events.Game.Activities.Bathing.OnGrabSoap -= onGrabSoap;
+        Events.Game.Activities.Bathing.OnFoaming -= onFoaming;
+        Events.Game.Activities.Bathing.OnDropSoap -= onDropSoap;
+        Events.Game.Activities.Bathing.OnReadyToRinse -= onReadyToRinse;
+        Events.Game.Activities.Bathing.OnRinsing -= onRinsing;
+        Events.Game.Activities.Bathing.OnReleaseShower -= onReleaseShower;
+        Events.Game.Activities.Bathing.OnClean -= onClean;
+
+        Assert.Equal(new[] { "GrabSoap", "Foaming", "DropSoap 1", "ReadyToRinse", "Rinsing", "ReleaseShower 1", "Clean" }, bathing);
+        Assert.Equal(1f, StatType.Dirty.Value);
+        UnityEngine.Object.Destroy(canvas);
+        UnityEngine.Object.Destroy(cameraController.gameObject);
+        UnityEngine.Object.Destroy(cameraObject);
+        UnityEngine.Object.DestroyImmediate(visual.gameObject);
     }
 
     [Fact]

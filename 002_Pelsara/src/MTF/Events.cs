@@ -1017,7 +1017,7 @@ namespace Pelsara.MTF
                     /// </summary>
                     public static Event<float> OnFoaming = new Event<float>();
                     /// <summary>
-                    /// params are timestamp
+                    /// params are percentage (from 0 to 1) of soap foam when dropped
                     /// </summary>
                     public static Event<float> OnDropSoap = new Event<float>();
                     public static Event OnReadyToRinse = new Event();
@@ -1027,7 +1027,7 @@ namespace Pelsara.MTF
                     /// </summary>
                     public static Event<float> OnRinsing = new Event<float>();
                     /// <summary>
-                    /// params are timestamp
+                    /// params are percentage (from 0 to 1) of rinsed foam when released
                     /// </summary>
                     public static Event<float> OnReleaseShower = new Event<float>();
                     public static Event OnClean = new Event();
