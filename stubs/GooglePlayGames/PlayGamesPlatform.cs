@@ -1,7 +1,9 @@
 // Stand-in for the Google Play Games plugin's GooglePlayGames.PlayGamesPlatform (sign-in service: not rebuilt): it
 // answers as a device with no Google account signed in would: sign-in fails, reports fail, no Play Games screen opens.
+// Only a test's own call to SetAuthenticatedForTest signs an account in (or out); saved games then keep their bytes.
 using System;
 using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
 
 namespace GooglePlayGames
@@ -15,11 +17,15 @@ namespace GooglePlayGames
 
         PlayGamesClientConfiguration configuration;
         public PlayGamesLocalUser localUser { get; } = new PlayGamesLocalUser();
+        public ISavedGameClient SavedGame { get; } = new SavedGameClient();
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration) => Instance.configuration = configuration;
         public static PlayGamesPlatform Activate() => Instance;
 
         public bool IsAuthenticated() => localUser.authenticated;
+
+        // Test hook only: signs an account in or out, as no sign-in flow on this device can.
+        public static void SetAuthenticatedForTest(bool authenticated) => Instance.localUser.authenticated = authenticated;
 
         public void ShowLeaderboardUI() => ShowLeaderboardUI(null);
         public void ShowLeaderboardUI(string leaderboardId) => RefuseUnauthenticated("ShowLeaderboardUI");
@@ -33,7 +39,7 @@ namespace GooglePlayGames
 
     public class PlayGamesLocalUser
     {
-        public bool authenticated { get; private set; }
+        public bool authenticated { get; internal set; }
 
         // No account on the device: the sign-in flow ends unauthenticated.
         public void Authenticate(Action<bool> callback)

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using GooglePlayGames;
 using Pelsara.Framework.CloudSaving;
 using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.Framework.GameActivities;
 using Pelsara.MTF;
+using Pelsara.MTF.GameActivities;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Player.Cloud;
 using UnityEngine;
@@ -14,18 +18,6 @@ public class SaveFileTests
     {
         public int Saves;
         public void OnBeforeSave() { Saves++; }
-    }
-
-    class Cloud : ICloudSavingProvider
-    {
-        public string Stored;
-        public event Action<CloudOperationResult> OnRetrieveDataEvent;
-        public event Action<CloudOperationResult> OnStoreDataEvent;
-        public string CachedData { get; set; }
-        public void RetrieveData() { OnRetrieveDataEvent(CloudOperationResult.Success); }
-        public void StoreData(string saveDataJson, TimeSpan totalPlayedTime) { Stored = saveDataJson; }
-        public void ClearData() { CachedData = null; }
-        public void ToggleAllowDataOverwriting(bool allowOverwrite) { }
     }
 
     static string NewFolder()
@@ -109,23 +101,39 @@ public class SaveFileTests
     }
 
     [Fact]
-    public void ACloudSaveWithMorePlayTimeIsOfferedAndRestored()
+    public void ACloudSaveWithMorePlayTimeIsOfferedAndRestoredOnceSignedIn()
     {
         SaveFileService save = TestGame.Start();
         save.SetInt("Coins", 5);
-        PlayerData player = PlayerData.Instance;
-
-        var cloudData = new SaveFileData { LevelIndex = 6, TotalPlayDuration = player.TotalPlayDuration + TimeSpan.FromHours(5) };
-        cloudData["Coins"] = 900;
-        var cloud = new Cloud { CachedData = cloudData.ToJsonString() };
-        ServiceLocator.Instance.RegisterInstance<ICloudSavingProvider>(cloud);
+        var activities = new GameObject("GameActivities");
+        activities.SetActive(false);
+        TestGame.Set(activities.AddComponent<TamagotchiGameActivitiesService>(), "configs",
+            new[] { new GameActivitiesConfig { RuntimePlatform = RuntimePlatform.Android, EnableCloudSaving = true } });
+        activities.SetActive(true);
+        ICloudSavingProvider cloud = ServiceLocator.Instance.GetInstance<ICloudSavingProvider>();
         var cloudService = new GameObject("Cloud").AddComponent<TamagotchiCloudService>();
-        bool offered = false;
+        bool offered = false, refused = false;
         cloudService.OnCloudSaveDataAvailableEvent += () => offered = true;
+        cloudService.OnCloudSaveDataFailureEvent += () => refused = true;
+        var results = new List<CloudOperationResult>();
+        cloud.OnRetrieveDataEvent += results.Add;
+        cloud.OnStoreDataEvent += results.Add;
 
+        // No account signed in: the cloud is refused and the local save stays.
+        cloudService.Initialize();
+        Assert.True(refused);
+        Assert.False(offered);
+        Assert.Equal(new[] { CloudOperationResult.NotAuthenticated }, results);
+
+        // Signed in, the saved game holds a save with more play time.
+        PlayGamesPlatform.SetAuthenticatedForTest(true);
+        var cloudData = new SaveFileData { LevelIndex = 6, TotalPlayDuration = PlayerData.Instance.TotalPlayDuration + TimeSpan.FromHours(5) };
+        cloudData["Coins"] = 900;
+        cloud.StoreData(cloudData.ToJsonString(), cloudData.TotalPlayDuration);
+        cloud.ToggleAllowDataOverwriting(true);
+        cloud.StoreData(cloudData.ToJsonString(), cloudData.TotalPlayDuration);
         cloudService.Initialize();
         Assert.True(offered);
-        Assert.True(cloudService.IsCloudSaveRestorable);
         Assert.Equal(6, cloudService.CloudSaveFileData.LevelIndex);
 
         cloudService.Restore();
@@ -133,8 +141,13 @@ public class SaveFileTests
         Assert.Equal(900, save.GetInt("Coins", 0));
 
         // Once chosen, every save goes to the cloud.
+        save.SetInt("Coins", 901);
         save.Save();
-        Assert.Equal(900, (int)SaveFileData.FromJsonString(cloud.Stored)["Coins"]);
+        cloud.RetrieveData();
+        Assert.Equal(901, (int)SaveFileData.FromJsonString(cloud.CachedData)["Coins"]);
+        Assert.Equal(new[] { CloudOperationResult.NotAuthenticated, CloudOperationResult.NotAllowedToOverwrite, CloudOperationResult.Success,
+            CloudOperationResult.Success, CloudOperationResult.Success, CloudOperationResult.Success }, results);
+        PlayGamesPlatform.SetAuthenticatedForTest(false);
         ServiceLocator.Instance.Remove<ICloudSavingProvider>();
     }
 }

@@ -1,3 +1,5 @@
+using Pelsara.Framework.CloudSaving;
+using Pelsara.Framework.Core.ServiceLocator;
 using UnityEngine;
 
 namespace Pelsara.Framework.GameActivities
@@ -27,7 +29,12 @@ namespace Pelsara.Framework.GameActivities
 #if UNITY_EDITOR
             cachedProvider = new EditorGameActivitiesProvider();
 #elif UNITY_ANDROID && !UNITY_EDITOR
-            cachedProvider = new AndroidGameActivitiesProvider(GetConfigByPlaftorm());
+            GameActivitiesConfig config = GetConfigByPlaftorm();
+            cachedProvider = new AndroidGameActivitiesProvider(config);
+            if (config.EnableCloudSaving)
+            {
+                ServiceLocator.Instance.RegisterInstance<ICloudSavingProvider>(new AndroidCloudSavingProvider());
+            }
 #endif
         }
 
