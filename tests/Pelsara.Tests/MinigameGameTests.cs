@@ -12,9 +12,11 @@ using Pelsara.MTF.Minigames.AR.HideAndSeek;
 using Pelsara.MTF.Minigames.DoodlePop;
 using Pelsara.MTF.Minigames.MatchThree;
 using Pelsara.MTF.Minigames.PianoTiles;
+using Pelsara.MTF.Minigames.PianoTiles.UI;
 using Pelsara.MTF.Minigames.PlanetHop;
 using Pelsara.MTF.Minigames.PlanetHop.UI;
 using Pelsara.MTF.Minigames.Stack;
+using Pelsara.MTF.Minigames.Stack.UI;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
@@ -71,6 +73,28 @@ public class MinigameGameTests
             audio[i] = new AudioKeyReference();
         return audio;
     }
+
+    /// A minigame window as its prefab holds it (the score texts, the continue and game over panels), shown before
+    /// its game's scene is there.
+    static T ShownWindow<T>() where T : Window
+    {
+        var windowObject = new GameObject(typeof(T).Name);
+        windowObject.SetActive(false);
+        var window = windowObject.AddComponent<T>();
+        var score = Child(windowObject, "Score").AddComponent<MinigameScoreGUI>();
+        Set(score, "scoreText", Child(score.gameObject, "Score").AddComponent<StyledText>());
+        Set(score, "coinsText", Child(score.gameObject, "Coins").AddComponent<StyledText>());
+        Set(score, "highScoreText", Child(score.gameObject, "HighScore").AddComponent<StyledText>());
+        Set(window, "minigameScore", score);
+        Set(window, "continuePanel", Child(windowObject, "Continue"));
+        Set(window, "gameOverPanel", Child(windowObject, "GameOver"));
+        windowObject.SetActive(true);
+        ((IOnWindowInitialized)window).OnWindowInitialized(window);
+        ((IOnWindowShown)window).OnWindowShown();
+        return window;
+    }
+
+    static GameObject Part(Component window, string path) => window.transform.Find(path).gameObject;
 
     static PointerEventData Pointer(Vector2 position) => new PointerEventData(null) { position = position };
 
@@ -159,10 +183,8 @@ public class MinigameGameTests
 
     // ---------------------------------------------------------------- piano tiles
 
-    [Fact]
-    public void PianoTilesTapScoresAWrongTileOffersTheContinueAndAMissedTileEndsTheRun()
+    static PianoTilesManager PianoTiles()
     {
-        StartGameCore();
         var tile = Prefab("Tile");
         tile.AddComponent<PianoTilesTile>();
         var go = SceneObject("PianoTiles");
@@ -175,6 +197,14 @@ public class MinigameGameTests
         Set(manager, "gridSize", new Point(4, 4));
         go.SetActive(true);
         Engine.RunFrame();
+        return manager;
+    }
+
+    [Fact]
+    public void PianoTilesTapScoresAWrongTileOffersTheContinueAndAMissedTileEndsTheRun()
+    {
+        StartGameCore();
+        var manager = PianoTiles();
 
         ExecuteEvents.Execute(manager.GetFirstTile().gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
         Assert.Equal(MinigameState.Playing, manager.MinigameState);
@@ -196,6 +226,34 @@ public class MinigameGameTests
         manager.OnGameEndedEvent += () => ended = true;
         RunUntil(() => ended, 60f);
         Assert.Equal(2, PlayerData.HighScores.GetHighScore(MinigameID.PianoTiles));
+    }
+
+    [Fact]
+    public void PianoTilesWindowAnswersAWrongTileWithTheContinueWhoseDeclineEndsTheGamePaysAndSavesTheHighScore()
+    {
+        StartGameCore();
+        var window = ShownWindow<PianoTilesWindow>();
+        var manager = PianoTiles();
+        int coins = Coins;
+
+        // Ten notes in turn are worth a coin; new rows come as the cleared ones scroll out.
+        while (manager.Score < 10)
+        {
+            manager.GetFirstUnclearedTile()?.Tap();
+            Engine.RunFrame();
+        }
+        RunUntil(() => manager.GetFirstUnclearedTile() != null);
+        PianoTilesTile next = manager.GetFirstUnclearedTile();
+        next.TileRow.Tiles[(next.Column + 1) % 4].Tap();
+        RunUntil(() => Part(window, "Continue").activeSelf);
+
+        window.DeclineContinue();
+        Assert.Equal(MinigameState.Ended, manager.MinigameState);
+        Assert.True(Part(window, "GameOver").activeSelf);
+        Assert.True(manager.TotalCoins >= 1);
+        Assert.Equal(coins + manager.TotalCoins, Coins);
+        Assert.Equal(10, PlayerData.HighScores.GetHighScore(MinigameID.PianoTiles));
+        Assert.Equal("10", Part(window, "Score/HighScore").GetComponent<StyledText>().Text);
     }
 
     // ---------------------------------------------------------------- planet hop
@@ -285,22 +343,11 @@ public class MinigameGameTests
     public void MinigameWindowTapPlaysPauseOnBackContinueForDiamondsAndExitEndsTheGame()
     {
         StartGameCore();
-        var windowObject = new GameObject("PlanetHopWindow");
-        windowObject.SetActive(false);
-        var window = windowObject.AddComponent<PlanetHopWindow>();
-        var score = Child(windowObject, "Score").AddComponent<MinigameScoreGUI>();
-        var scoreText = Child(score.gameObject, "Score").AddComponent<StyledText>();
-        Set(score, "scoreText", scoreText);
-        Set(score, "coinsText", Child(score.gameObject, "Coins").AddComponent<StyledText>());
-        Set(score, "highScoreText", Child(score.gameObject, "HighScore").AddComponent<StyledText>());
-        Set(window, "minigameScore", score);
-        var continuePanel = Child(windowObject, "Continue");
-        var gameOverPanel = Child(windowObject, "GameOver");
-        Set(window, "continuePanel", continuePanel);
-        Set(window, "gameOverPanel", gameOverPanel);
-        windowObject.SetActive(true);
-        ((IOnWindowInitialized)window).OnWindowInitialized(window);
-        ((IOnWindowShown)window).OnWindowShown();
+        var window = ShownWindow<PlanetHopWindow>();
+        var windowObject = window.gameObject;
+        var scoreText = Part(window, "Score/Score").GetComponent<StyledText>();
+        var continuePanel = Part(window, "Continue");
+        var gameOverPanel = Part(window, "GameOver");
         PlanetHopPlayer hopper;
         var manager = PlanetHop(out hopper);
 
@@ -344,10 +391,8 @@ public class MinigameGameTests
         return platform;
     }
 
-    [Fact]
-    public void StackTapsStackPlatformsUntilOneMissesWhichEndsTheGame()
+    static StackManager Stack()
     {
-        StartGameCore();
         var go = SceneObject("Stack");
         var manager = go.AddComponent<StackManager>();
         var perfect = new GameObject[4];
@@ -369,6 +414,14 @@ public class MinigameGameTests
         Set(manager, "maxPlatformDistanceFromCenter", 1.5f);
         go.SetActive(true);
         Engine.RunFrame();
+        return manager;
+    }
+
+    [Fact]
+    public void StackTapsStackPlatformsUntilOneMissesWhichEndsTheGame()
+    {
+        StartGameCore();
+        var manager = Stack();
 
         // The platform scales in, then sweeps from 1.5 to -1.5 in two seconds: a second later it is
         // about over the one below.
@@ -384,6 +437,37 @@ public class MinigameGameTests
         manager.DeclineContinue();
         RunUntil(() => manager.MinigameState == MinigameState.Ended, 10f);
         Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.Stack));
+    }
+
+    [Fact]
+    public void StackWindowTapsStackPlatformsAfterTheIntroAndADeclinedContinueEndsTheGamePaysAndSavesTheHighScore()
+    {
+        StartGameCore();
+        var window = ShownWindow<StackWindow>();
+        var manager = Stack();
+        int coins = Coins;
+        Action tap = () => ExecuteEvents.Execute(window.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
+
+        // After the intro the platform scales in, then sweeps its three units in two seconds: dropped a
+        // little before it is over the one below, each platform stacks, cut.
+        RunUntil(() => !window.IsGameIntroRunning);
+        Run(0.35f);
+        for (int i = 0; i < 6; i++)
+        {
+            Run(0.9f);
+            tap();
+        }
+        Assert.Equal(6 * MinigameSettingsSheet.Stack.BaseScore, manager.Score);
+
+        // The next platform starts at the far end of its path: dropped at once it misses.
+        tap();
+        RunUntil(() => Part(window, "Continue").activeSelf);
+        window.DeclineContinue();
+        RunUntil(() => Part(window, "GameOver").activeSelf, 10f);
+        Assert.True(manager.TotalCoins >= 1);
+        Assert.Equal(coins + manager.TotalCoins, Coins);
+        Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.Stack));
+        Assert.Equal(manager.Score.ToString(), Part(window, "Score/HighScore").GetComponent<StyledText>().Text);
     }
 
     // ---------------------------------------------------------------- doodle pop
