@@ -1,8 +1,4 @@
-using System.Collections.Generic;
-using System.Reflection;
-using Pelsara.MTF.AssetBundles;
 using Pelsara.MTF.Environments;
-using Pelsara.MTF.Initialization.Scenes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -13,15 +9,8 @@ public class EnvironmentTests
     public void SwitchEnvironmentLoadsTheNewSceneOverTheCoreSceneAndUnloadsTheOld()
     {
         TestGame.Load();
-        var core = new GameObject("Core");
-        core.SetActive(false);
-        typeof(SceneLoader).GetField("sceneNames", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(core.AddComponent<SceneLoader>(), new List<string>());
-        core.AddComponent<AssetBundleService>();
-        var service = core.AddComponent<EnvironmentService>();
-        core.SetActive(true);
-        for (int i = 0; i < 5; i++) Engine.RunFrame();
+        var service = TestGame.House();
         Assert.Same(EnvironmentScene.House, service.CurrentEnvironmentScene);
-        Assert.True(service.IsServiceReady);
 
         bool switched = false, beforeSwitch = false;
         service.OnBeforeSceneSwitchEvent += () => beforeSwitch = true;
@@ -33,7 +22,7 @@ public class EnvironmentTests
         Assert.Same(EnvironmentScene.Tamatown, service.CurrentEnvironmentScene);
         Assert.True(EnvironmentScene.Tamatown.Scene.isLoaded);
         Assert.False(EnvironmentScene.House.Scene.isLoaded);
-        Assert.True(core.scene.isLoaded);
+        Assert.True(service.gameObject.scene.isLoaded);
         Assert.Equal(2, SceneManager.sceneCount);
     }
 }

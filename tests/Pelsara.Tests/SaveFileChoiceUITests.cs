@@ -51,7 +51,8 @@ public class SaveFileChoiceUITests
         var root = new GameObject("UI");
         root.SetActive(false);
         root.AddComponent<Canvas>();
-        var main = AddWindow(root, WindowID.RoomWindowIDs.MainRoom, "Default");
+        // A window of no scene of its own (a room would load the House first).
+        var settings = AddWindow(root, WindowID.Settings, "Default");
         var choiceWindow = AddWindow(root, WindowID.SaveFileChoice, "Popup");
         var buttonPrefab = new GameObject("ButtonPrefab");
         buttonPrefab.AddComponent<TextGenericButton>();
@@ -70,12 +71,12 @@ public class SaveFileChoiceUITests
         // until a save is chosen.
         manager.SetNavigationFilter(choice);
         choiceWindow.gameObject.SetActive(true);
-        Assert.Null(manager.Open(main));
+        Assert.Null(manager.Open(settings));
 
         ExecuteEvents.Execute(localPanel.transform.GetChild(0).GetChild(0).gameObject, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
         Assert.True(save.IsServiceReady);
         Assert.False(cloud.IsCloudSaveRestorable);
         Assert.Null(cloud.CloudSaveFileData);
-        Assert.Same(main, manager.Open(main));
+        Assert.Same(settings, manager.Open(settings));
     }
 }

@@ -2,11 +2,15 @@
 // shortcuts to assets are made once a process, as in the player; the assets stay the same objects, read again per test.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.MTF;
+using Pelsara.MTF.AssetBundles;
+using Pelsara.MTF.Environments;
 using Pelsara.MTF.Gameplay;
+using Pelsara.MTF.Initialization.Scenes;
 using Pelsara.MTF.Items.Costumes;
 using Pelsara.MTF.Player;
 using UnityEngine;
@@ -44,6 +48,19 @@ static class TestGame
             Engine.RunFrame();
         Assert.True(ServiceLocator.Instance.IsServiceReady<PlayerData>());
         return save;
+    }
+
+    /// The core scene's environment service, started: it loads the House, where the rooms' windows belong.
+    public static EnvironmentService House()
+    {
+        var core = new GameObject("Core");
+        core.SetActive(false);
+        Set(core.AddComponent<SceneLoader>(), "sceneNames", new List<string>());
+        core.AddComponent<AssetBundleService>();
+        var service = core.AddComponent<EnvironmentService>();
+        core.SetActive(true);
+        RunUntil(() => service.IsServiceReady, 1f);
+        return service;
     }
 
     /// Gives the pets their art in the plain costume, in place of the shipped list (art is blank: the test's prefabs).

@@ -60,6 +60,7 @@ public class WindowManagerUITests
     static GameObject CreateRoot()
     {
         TestGame.Load();
+        House();
         var root = new GameObject("UI");
         root.SetActive(false);
         root.AddComponent<Canvas>();
