@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Pelsara.Framework.Audio;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.Framework.Core.ServiceLocator;
@@ -17,7 +16,6 @@ using Pelsara.MTF.Gameplay.Food;
 using Pelsara.MTF.Gameplay.Statistics;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
 using Pelsara.MTF.General;
-using Pelsara.MTF.Items.Costumes;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
@@ -28,8 +26,6 @@ using static TestGame;
 
 public class PetTests
 {
-    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
     /// A first launch with the house scene's windows and onboarding; the pet, made once a process, goes on from the
     /// test before.
     public PetTests()
@@ -63,8 +59,7 @@ public class PetTests
         {
             GameObject art = new GameObject("MametchiArt", typeof(Animator), typeof(BoxCollider), typeof(TamagotchiBehaviour));
             art.transform.position = Vector3.down * 1000f;
-            object[] targets = (object[])typeof(CostumeItem).GetField("targetDatas", Fields).GetValue(CostumeItem.None);
-            Set(targets[0], "prefab", art);
+            SetPetArt((TamagotchiID.Mametchi, art));
             EnvironmentService environment = new GameObject("Environment").AddComponent<EnvironmentService>();
             ServiceLocator.Instance.ReportInstanceReady(environment);
         }

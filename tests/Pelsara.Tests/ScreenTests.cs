@@ -277,7 +277,7 @@ public class ScreenTests
         CreateUI((WindowID.NavigationWindowIDs.ClothingShop, typeof(ClothingShopWindow)));
         var visual = new GameObject("ShopPet").AddComponent<TamagotchiVisual>();
         new GameObject("Locator").AddComponent<LocatorService>().RegisterLocation(LocationID.Tamatown.ClothingShopTamagotchiVisual, visual);
-        SetPrefab(CostumeItem.None, PetPrefab("Mametchi"));
+        SetPetArt((TamagotchiID.Mametchi, PetPrefab("Mametchi")));
         SetPrefab(CostumeItem.MametchiPirate, PetPrefab("MametchiPirate"));
         SetPrefab(CostumeItem.MametchiDetective, PetPrefab("MametchiDetective"));
 
@@ -309,7 +309,9 @@ public class ScreenTests
         Click(Get(action, "wearButton"));
         Assert.Equal(CostumeItem.None, PlayerData.Instance.GetUnlockedTamagotchi(TamagotchiID.Mametchi).CostumeItem);
 
-        // The locked detective offers its lock to be skipped for diamonds instead of a sale.
+        // Back past the superhero, the locked detective offers its lock to be skipped for diamonds instead of a sale.
+        Click(Get(shop, "prevButtonSubPrefab"));
+        Assert.Equal(CostumeItem.MametchiSuperhero, shop.CostumeItem);
         Click(Get(shop, "prevButtonSubPrefab"));
         Assert.Equal(CostumeItem.MametchiDetective, shop.CostumeItem);
         Assert.True(IsShown(Get(action, "unlockButton")));
