@@ -315,6 +315,10 @@ public class MinigameGameTests
         Run(1f);
         ExecuteEvents.Execute(windowObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
         RunUntil(() => continuePanel.activeSelf);
+        // With too few diamonds the continue is refused.
+        window.ContinueWithDiamonds();
+        Assert.True(continuePanel.activeSelf);
+        Assert.Equal(MinigameState.EndedAndWaitingToContinue, manager.MinigameState);
         PlayerData.Instance.Currencies[CurrencyID.Diamonds].Add(window.ContinuePrice.Amount);
         window.ContinueWithDiamonds();
         Assert.False(continuePanel.activeSelf);
