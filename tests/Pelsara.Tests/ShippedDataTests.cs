@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Pelsara.Framework.UserInterface;
+using Pelsara.Localizations;
+using Pelsara.MTF.CareerPaths;
+using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Environments;
+using Pelsara.MTF.Gameplay;
+using Pelsara.MTF.Gameplay.Evolution;
+using Pelsara.MTF.Gameplay.Food;
+using Pelsara.MTF.Gameplay.TamagotchiVisuals;
+using Pelsara.MTF.Items.Costumes;
+using Pelsara.MTF.Memories;
+using Pelsara.MTF.Objectives;
+using Pelsara.MTF.Sheets;
+using Pelsara.MTF.UI.Windows;
+using UnityEngine;
+using Xunit;
+
+public class ShippedDataTests
+{
+    static void Shown(string text)
+    {
+        Assert.False(string.IsNullOrEmpty(text));
+        Assert.DoesNotContain(Localization.NO_LOCALIZATION_FOUND_PREFIX, text);
+    }
+
+    [Fact]
+    public void WindowsNameTheirScenesAndTheCostumesPetModelsTextsAndPricesTheCodeReadsAreShipped()
+    {
+        TestGame.Load();
+        Localization.ChangeLanguage("english", true);
+
+        // Each window that a scene belongs to names it; the rooms show banners.
+        foreach (RoomWindowID room in WindowID.RoomWindowIDs.Values)
+        {
+            Assert.Same(EnvironmentScene.House, room.Environment);
+            Assert.True(room.CanShowBannerInWindow);
+        }
+        Assert.Same(EnvironmentScene.Tamatown, WindowID.NavigationWindowIDs.Tamatown.Environment);
+        Assert.Same(EnvironmentScene.LevelMap, WindowID.LevelMap.Environment);
+        Assert.Same(EnvironmentScene.TamatownAR, WindowID.ARSetup.Environment);
+        Assert.Same(EnvironmentScene.TamatownAR, WindowID.MinigameWindowIDs.HideAndSeek.Environment);
+        foreach (RoomWindowID game in WindowID.MinigameWindowIDs.Values)
+            if (game != WindowID.MinigameWindowIDs.HideAndSeek)
+                Assert.True(game.Environment != null && game.Environment.IsMinigame && game.Environment.Name == game.Name, game.Name);
+
+        // Every costume the code names is in the registry; the plain one has a model of every pet, with what the
+        // code looks up on it.
+        foreach (PropertyInfo costume in typeof(CostumeItem).GetProperties(BindingFlags.Public | BindingFlags.Static))
+            if (costume.PropertyType == typeof(CostumeItem))
+                Assert.True(costume.GetValue(null) != null, costume.Name);
+        foreach (TamagotchiID pet in TamagotchiID.Values)
+        {
+            GameObject model = CostumeItem.None.GetPrefab(pet);
+            Assert.True(model != null, pet.Name);
+            TamagotchiBehaviour behaviour = model.GetComponent<TamagotchiBehaviour>();
+            Assert.True(behaviour != null && behaviour.Animator != null && behaviour.Collider != null, pet.Name);
+
+            Shown(pet.DisplayName);
+            Shown(pet.BiographyDescription);
+            Shown(pet.EvolutionHint);
+            Assert.Same(CurrencyID.Diamonds, pet.HintPrice.CurrencyID);
+            Assert.True(pet.HintPrice.Amount > 0, pet.Name);
+        }
+
+        foreach (FoodItem food in FoodItem.Values)
+            Shown(food.DisplayName);
+        foreach (FoodCategory category in FoodCategory.Values)
+            Shown(category.DisplayName);
+        foreach (CurrencyID currency in CurrencyID.Values)
+            Shown(currency.GetLocalizedGainTextWithAmount(2));
+        foreach (MemorableMoment moment in MemorableMoment.Values)
+            Shown(moment.Description);
+        foreach (EvolutionPhaseID phase in EvolutionPhaseID.Values)
+        {
+            Shown(phase.DisplayName);
+            Shown(phase.SingularDisplayName);
+        }
+        var objectives = new List<Objective>();
+        foreach (CareerPath career in CareerPath.Values)
+        {
+            Shown(career.DisplayName);
+            career.GenerateRequirements(objectives);
+            foreach (Objective objective in objectives)
+                Shown(objective.Description);
+        }
+
+        Assert.True(GeneralSheet.Instance[0].MinigamesContinuePriceDiamonds > 0);
+        Assert.True(GeneralSheet.Instance[0].MinigamesSleepinessAdRefillLevel > 0f);
+    }
+}
