@@ -236,7 +236,6 @@ public class ScreenTests
         StartGameCore();
         CreateUI((WindowID.EvolutionTree, typeof(EvolutionTreeWindow)), (WindowID.TamagotchiInfo, typeof(TamagotchiInfoWindow)), (WindowID.NotEnoughDiamonds, null));
         TamagotchiID pet = TamagotchiID.Kuchipatchi;
-        Set(pet, "hintPrice", Price.Currency(CurrencyID.Diamonds, 5));
 
         WindowID.EvolutionTree.Window.Open();
         RunUntil(() => WindowID.EvolutionTree.Window.State == WindowState.Shown);
