@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using Newtonsoft.Json.Linq;
+using Pelsara.Framework.Sheets;
 using Pelsara.Framework.UserInterface;
 using Pelsara.Localizations;
 using Pelsara.MTF.CareerPaths;
@@ -88,5 +92,21 @@ public class ShippedDataTests
 
         Assert.True(GeneralSheet.Instance[0].MinigamesContinuePriceDiamonds > 0);
         Assert.True(GeneralSheet.Instance[0].MinigamesSleepinessAdRefillLevel > 0f);
+
+        // Each shipped sheet holds every column of its record type (a row may leave a cell empty).
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Assets", "Resources"), "*Sheet.json"))
+        {
+            JObject sheet = JObject.Parse(File.ReadAllText(file));
+            Type type = typeof(GeneralSheet).Assembly.GetType((string)sheet["type"]).BaseType;
+            if (!type.IsGenericType || type.GetGenericTypeDefinition() != typeof(Sheet<>))
+                continue;
+            var shipped = new HashSet<string>();
+            foreach (JObject record in sheet["records"])
+                foreach (JProperty cell in record.Properties())
+                    shipped.Add(cell.Name);
+            foreach (FieldInfo column in type.GetGenericArguments()[0].GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                if (column.GetCustomAttribute<ColumnAttribute>() != null)
+                    Assert.True(shipped.Contains(column.Name), Path.GetFileName(file) + ": " + column.Name);
+        }
     }
 }
