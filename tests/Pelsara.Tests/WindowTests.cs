@@ -139,4 +139,18 @@ public class WindowTests
         Assert.False(reward.gameObject.activeSelf);
         Assert.Equal(new[] { "Show", "Shown", "Focus", "Hide", "Unfocus", "Hidden" }, reward.GetComponent<Recorder>().Log);
     }
+
+    [Fact]
+    public void AWindowReopenedDuringItsHideAnimationIsShownOnce()
+    {
+        var service = CreateUI((WindowID.Reward, "Popup", 0.5f));
+        var reward = service.Open(WindowID.Reward);
+        Run(1f);
+        service.Close(WindowID.Reward);
+        Run(0.2f);
+        service.Open(WindowID.Reward);
+        Run(1f);
+        Assert.True(reward.gameObject.activeSelf);
+        Assert.Equal(new[] { "Show", "Shown", "Focus", "Hide", "Unfocus", "Show", "Shown", "Focus" }, reward.GetComponent<Recorder>().Log);
+    }
 }

@@ -51,7 +51,7 @@ namespace Pelsara.Framework.UserInterface
 			animation.Play();
 
 			// Completion is timed by clip length, not by the animation's own end.
-			StartCoroutine(AnimationRoutine(state.length));
+			routine = StartCoroutine(AnimationRoutine(state.length));
 		}
 		
 		/// <summary>

@@ -53,7 +53,7 @@ namespace Pelsara.Framework.UserInterface
 		{
 			animator.SetBool(isShownAnimatorParameter, false);
 			
-			StartCoroutine(WaitForStateRoutine(hiddenState));
+			routine = StartCoroutine(WaitForStateRoutine(hiddenState));
 		}
 
 		private void SetHiddenState()

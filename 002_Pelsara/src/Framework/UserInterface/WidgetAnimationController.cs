@@ -35,6 +35,7 @@ namespace Pelsara.Framework.UserInterface
 		private float totalHideDuration = 0.5f;
 		
 		private Action onCompleteCallback;
+		private Routine routine;
 		private bool inTransition;
 		private bool instant;
 		
@@ -57,13 +58,14 @@ namespace Pelsara.Framework.UserInterface
 		
 		private void StartShowAnimation()
 		{
+			inTransition = true;
 			if (runSequentially)
 			{
 				OpenWindowElement(0);
 			}
 			else
 			{
-				Routine.Start(OpenAllElements());
+				routine = Routine.Start(OpenAllElements());
 			}
 		}
 
@@ -173,6 +175,7 @@ namespace Pelsara.Framework.UserInterface
 		
 		private void StartHideAnimation()
 		{
+			inTransition = true;
 			// Instant hides always take the sequential path, so no delay is waited.
 			if (runSequentially || instant)
 			{
@@ -180,7 +183,7 @@ namespace Pelsara.Framework.UserInterface
 			}
 			else
 			{
-				Routine.Start(HideAllElements());
+				routine = Routine.Start(HideAllElements());
 			}
 		}
 		
@@ -239,6 +242,11 @@ namespace Pelsara.Framework.UserInterface
 
 		private void InvokeOnCompleteCallback()
 		{
+			inTransition = false;
+			if (routine != null)
+			{
+				routine.Stop();
+			}
 			if (onCompleteCallback != null)
 			{
 				onCompleteCallback();
