@@ -24,12 +24,15 @@ public class EnvironmentTests
         Assert.True(service.IsServiceReady);
 
         bool switched = false, beforeSwitch = false;
+        int unloads = 0;
         service.OnBeforeSceneSwitchEvent += () => beforeSwitch = true;
+        service.OnBeforeSceneUnloadEvent += scene => unloads++;
         service.SwitchEnvironment(EnvironmentScene.Tamatown, () => switched = true);
         Engine.RunFrame();
         Engine.RunFrame();
 
         Assert.True(beforeSwitch && switched);
+        Assert.Equal(1, unloads);
         Assert.Same(EnvironmentScene.Tamatown, service.CurrentEnvironmentScene);
         Assert.True(EnvironmentScene.Tamatown.Scene.isLoaded);
         Assert.False(EnvironmentScene.House.Scene.isLoaded);

@@ -298,7 +298,6 @@ namespace Pelsara.MTF.Environments
 			{
 				currentEnvironmentScene = null;
 			}
-			onBeforeSceneUnloadEvent.Dispatch(environmentScene);
 			
 			if (callback != null)
 			{
