@@ -119,7 +119,8 @@ namespace Pelsara.MTF.Notifications
 
         private void ScheduleStatNotification (StatType statType, LocalizationKey localizationKey, float threshold = 0f)
         {
-            var remainingTime = ActiveTamagotchi.Instance.Stats[statType].GetRemainingDrainTime(threshold);
+            var stat = ActiveTamagotchi.Instance.Stats[statType];
+            var remainingTime = stat.FillType == StatFillType.Recharging ? stat.GetRemainingRechargeTime() : stat.GetRemainingDrainTime(threshold);
 
             // NaN remaining time means the stat will not drain to the threshold, so nothing is
             // scheduled.
