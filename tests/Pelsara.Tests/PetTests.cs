@@ -92,6 +92,21 @@ public class PetTests
     }
 
     [Fact]
+    public void AStatReadFromTheSaveTellsOfItsNewValue()
+    {
+        ActiveTamagotchi pet = Pet(TamagotchiID.Mametchi);
+        Pelsara.Framework.Services.Services.SaveFileService.SetObject("Stat", pet.Stats[StatType.Hunger]);
+        Stat loaded = null;
+        Pelsara.Framework.Services.Services.SaveFileService.GetObject("Stat", ref loaded);
+        bool told = false;
+        loaded.OnValueSet += () => told = true;
+        loaded.SetValue(0.5f);
+
+        Assert.True(told);
+        Assert.Equal(0.5f, loaded.Value, 3);
+    }
+
+    [Fact]
     public void AnEggsNeedsDoNotDrain()
     {
         ActiveTamagotchi pet = Pet(TamagotchiID.Egg);

@@ -344,9 +344,17 @@ namespace Pelsara.MTF.Gameplay.Statistics
     
     #region Public Methods
 
-    public Stat(StatType statType)
+    /// <summary>
+    /// Also the constructor of a stat read from a save.
+    /// </summary>
+    Stat()
     {
       onValueSet = new Event(this);
+    }
+
+
+    public Stat(StatType statType) : this()
+    {
       this.statType = statType;
       this.lastSetValue = 1f;
       this.lastSetValueTimestamp = System.DateTime.UtcNow;
