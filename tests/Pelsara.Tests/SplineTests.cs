@@ -15,7 +15,9 @@ public class SplineTests
         spline.IsLooping = false;
         while (spline.PointCount < positions.Length) spline.AddSegment();
         for (int i = 0; i < positions.Length; i++)
-            spline.SetSplinePoint(i, new SplinePoint { position = positions[i], rotation = Quaternion.identity, scale = Vector3.one });
+            spline.SetSplinePointSimple(i, new SplinePoint { position = positions[i], rotation = Quaternion.identity, scale = Vector3.one });
+        // A point set where it is moves no handle and updates the spline.
+        spline.SetSplinePoint(0, spline.GetSplinePoint(0));
         return spline;
     }
 
@@ -58,6 +60,18 @@ public class SplineTests
         // Second segment at t = 0.5: weights 1/8, 3/8, 3/8, 1/8.
         Near(new Vector3(0.625f, 0, 4.375f), spline.GetFPoint(0.75f).position);
         Near(new Vector3(0, 0, 1.5f), spline.GetDPoint(1.5f).position);
+    }
+
+    [Fact]
+    public void MovingABezierAnchorCarriesItsControls()
+    {
+        Engine.Reset();
+        var spline = Build<BezierSpline>(Vector3.zero, new Vector3(0, 0, 1), new Vector3(0, 0, 2), new Vector3(0, 0, 3),
+            new Vector3(0, 0, 4), new Vector3(1, 0, 5), new Vector3(2, 0, 5));
+
+        spline.SetSplinePoint(3, new SplinePoint { position = new Vector3(1, 0, 3), rotation = Quaternion.identity, scale = Vector3.one });
+        Near(new Vector3(1, 0, 2), spline.GetSplinePoint(2).position);
+        Near(new Vector3(1, 0, 4), spline.GetSplinePoint(4).position);
     }
 
     [Fact]

@@ -261,7 +261,7 @@ namespace Pelsara.Splines
 		{
 			PointType pointType = GetPointType(index);
 
-			if (pointType == PointType.Point)
+			if (pointType == PointType.Point || pointType == PointType.Anchor)
 			{
 				TranslateHandles(index, newPoint, prevPoint);
 			}
@@ -275,16 +275,18 @@ namespace Pelsara.Splines
 		{
 			SplinePoint splinePoint;
 			Vector3 translation = newPoint.position - prevPoint.position;
+			PointType pointType = GetPointType(index);
 
-			// Handles next to a moved point follow it by the same translation.
-			if (index != 0 && GetPointType(index - 1) == PointType.Handle)
+			// Handles (points of another type: handles, Bezier controls, biarc tangent points)
+			// next to a moved point follow it by the same translation.
+			if (index != 0 && GetPointType(index - 1) != pointType)
 			{
 				splinePoint = points[index - 1];
 				splinePoint.position += translation;
 				points[index - 1] = splinePoint;
 			}
 
-			if (index != PointCount - 1 && GetPointType(index + 1) == PointType.Handle)
+			if (index != PointCount - 1 && GetPointType(index + 1) != pointType)
 			{
 				splinePoint = points[index + 1];
 				splinePoint.position += translation;
