@@ -74,6 +74,23 @@ public class PoolingTests
     }
 
     [Fact]
+    public void AnInstanceSpawnedAgainIsReturnedAfterItsFullSeconds()
+    {
+        Engine.Reset();
+        var prefab = new GameObject("Spark");
+        TestGame.Set(prefab.AddComponent<ReturnToPoolAfterSeconds>(), "seconds", 1f);
+        var spark = SimplePool.Spawn(prefab);
+        Engine.RunFrame(0.8f);
+        SimplePool.Despawn(spark);
+        Assert.Same(spark, SimplePool.Spawn(prefab));
+
+        Engine.RunFrame(0.4f);
+        Assert.True(spark.activeSelf);
+        Engine.RunFrame(0.7f);
+        Assert.False(spark.activeSelf);
+    }
+
+    [Fact]
     public void PoolControllerMapsEnumsToPreloadedPrefabs()
     {
         Engine.Reset();

@@ -6,11 +6,16 @@ namespace Pelsara.Pooling
     public class ReturnToPoolAfterSeconds : MonoBehaviour, IOnSpawn
     {
         /// <summary>
-        /// Runs on every spawn, so each reuse of the instance starts a fresh countdown.
+        /// Runs on every spawn, so each reuse of the instance starts a fresh countdown and stops
+        /// the one of an earlier spawn.
         /// </summary>
         void IOnSpawn.OnSpawn()
         {
-            Routine.WaitForSeconds( seconds, ReturnToPool );
+            if (routine != null)
+            {
+                routine.Stop();
+            }
+            routine = Routine.WaitForSeconds( seconds, ReturnToPool );
         }
 
         private void ReturnToPool()
@@ -20,5 +25,7 @@ namespace Pelsara.Pooling
 
         [SerializeField]
         private float seconds;
+
+        private Routine routine;
     }
 }
