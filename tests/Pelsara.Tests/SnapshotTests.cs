@@ -18,8 +18,9 @@ public class SnapshotTests
         public void OnBeforeSnapshot() { LayerInShot = gameObject.layer; ParentInShot = transform.parent; }
     }
 
-    [Fact]
-    public void SnapshotTextureRendersTheObjectAtTheCameraSpotAndPutsItBack()
+    /// The snapshot spot under its pivot (returned) and the snapshot system with its renderer template, as the core
+    /// scene holds them.
+    static Transform CreateSnapshotSystem()
     {
         TestGame.Load();
         new GameObject("Locator").AddComponent<LocatorService>();
@@ -44,6 +45,13 @@ public class SnapshotTests
         }
         Set(system.AddComponent<SnapshotSystem>(), "template", renderer);
         system.SetActive(true);
+        return pivot.transform;
+    }
+
+    [Fact]
+    public void SnapshotTextureRendersTheObjectAtTheCameraSpotAndPutsItBack()
+    {
+        var pivot = CreateSnapshotSystem();
 
         var pet = new GameObject("Pet");
         var probe = pet.AddComponent<Probe>();
@@ -53,12 +61,26 @@ public class SnapshotTests
         Assert.Equal(128, snapshot.Texture.texture.width);
         Assert.Equal(128, snapshot.Texture.texture.height);
         Assert.Equal(Layers.SNAPSHOT, probe.LayerInShot);
-        Assert.Same(pivot.transform, probe.ParentInShot);
+        Assert.Same(pivot, probe.ParentInShot);
         Assert.Null(pet.transform.parent);
         Assert.Equal(Layers.DEFAULT, pet.layer);
         Assert.True(pet.activeSelf);
 
         Loader.Unload(snapshot);
         Assert.False(snapshot.IsLoaded);
+    }
+
+    [Fact]
+    public void ARendererReleasedFromItsStreamStopsDrawing()
+    {
+        CreateSnapshotSystem();
+        IRendererInstance renderer = SnapshotSystem.Acquire();
+        renderer.StreamPrefab(new GameObject("Pet"), SnapshotCameraLocationID.Default, SnapshotSize.Small, new RenderTexture(128, 128, 16));
+        var camera = ((SnapshotRenderer)renderer).transform.Find("snapshotCamera").GetComponent<Camera>();
+        Assert.True(camera.enabled);
+
+        SnapshotSystem.Release(renderer);
+        Assert.Same(renderer, SnapshotSystem.Acquire());
+        Assert.False(camera.enabled);
     }
 }

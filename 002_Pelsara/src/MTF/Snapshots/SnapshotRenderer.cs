@@ -417,7 +417,7 @@ namespace Pelsara.MTF.Snapshots
             
             RemoveLocalStreamingRenderer();
             
-            snapshotCamera.enabled = false;
+            snapshotCamera.Camera.enabled = false;
         }
         
         void ISingletonSnapshotRenderer.CloseStream()
