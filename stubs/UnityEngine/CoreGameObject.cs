@@ -125,12 +125,13 @@ namespace UnityEngine
             return found.ToArray();
         }
 
+        /// The object itself always, as Unity searches the object it is called on; includeInactive decides for children.
         internal IEnumerable<GameObject> Hierarchy(bool includeInactive = true)
         {
-            if (!includeInactive && !activeInHierarchy) yield break;
             yield return this;
             foreach (var child in transform.children.ToArray())
-                foreach (var go in child.gameObject.Hierarchy(includeInactive)) yield return go;
+                if (includeInactive || child.gameObject.activeInHierarchy)
+                    foreach (var go in child.gameObject.Hierarchy(includeInactive)) yield return go;
         }
 
         internal void DestroyHierarchy()

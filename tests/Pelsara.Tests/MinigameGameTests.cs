@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Pelsara.Framework.Audio.Library;
 using Pelsara.Framework.UserInterface;
 using Pelsara.LaneRacers.Graphics;
 using Pelsara.MTF.Camera;
 using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Gameplay.Locations;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
 using Pelsara.MTF.Minigames;
@@ -18,11 +21,15 @@ using Pelsara.MTF.Minigames.Stack;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
+using Pelsara.MTF.Timelines;
 using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Minigames;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
 using Xunit;
 using Object = UnityEngine.Object;
 using static TestGame;
@@ -456,8 +463,9 @@ public class MinigameGameTests
         return go;
     }
 
-    [Fact]
-    public void HideAndSeekTapFindsWhatIsInViewTheClockRunsAndOneContinueGivesTimeBack()
+    /// The AR hide-and-seek scene: the camera, the main pet's start, five item spots in view (one behind a wall) and
+    /// the manager with its hint marks and prefabs.
+    static (HideAndSeekManager, HiddenItem[]) HideAndSeekScene()
     {
         StartGameCore();
         var cameraObject = SceneObject("Camera");
@@ -466,7 +474,7 @@ public class MinigameGameTests
         cameraObject.SetActive(true);
         var locator = new GameObject("Locator").AddComponent<LocatorService>();
         var mainTama = Child(new GameObject("MainTamaStart"), "MainTama");
-        mainTama.AddComponent<WalkingController>();
+        Set(mainTama.AddComponent<WalkingController>(), "navMeshAgent", mainTama.AddComponent<NavMeshAgent>());
         locator.RegisterLocation(LocationID.ARMainTamaInHideAndSeek, mainTama.transform);
         var items = new HiddenItem[5];
         for (int i = 0; i < items.Length; i++)
@@ -480,14 +488,22 @@ public class MinigameGameTests
 
         var go = SceneObject("HideAndSeek");
         var manager = go.AddComponent<HideAndSeekManager>();
-        Set(manager, "questionMark", Child(go, "?"));
-        Set(manager, "exclamationMark", Child(go, "!"));
+        // The hint marks animate themselves in and out.
+        Set(manager, "questionMark", Child(go, "?").AddComponent<Animator>().gameObject);
+        Set(manager, "exclamationMark", Child(go, "!").AddComponent<Animator>().gameObject);
         Set(manager, "coinPrefab", MeshPrefab("Coin"));
         Set(manager, "clockPrefab", MeshPrefab("Clock"));
         Set(manager, "coinFoundParticlesPrefab", Prefab("CoinParticles"));
         Set(manager, "clockFoundParticlesPrefab", Prefab("ClockParticles"));
         go.SetActive(true);
         Engine.RunFrame();
+        return (manager, items);
+    }
+
+    [Fact]
+    public void HideAndSeekTapFindsWhatIsInViewTheClockRunsAndOneContinueGivesTimeBack()
+    {
+        var (manager, items) = HideAndSeekScene();
         int found = 0;
         manager.OnFindableFoundEvent += findable => found++;
 
@@ -515,6 +531,39 @@ public class MinigameGameTests
 
         manager.TryToEndGame();
         Assert.Equal(MinigameState.Ended, manager.MinigameState);
+    }
+
+    [Fact]
+    public void HideAndSeekHintsLeadThePetToTheHiddenFriendUpToTheExclamationMark()
+    {
+        var (manager, _) = HideAndSeekScene();
+        // Two friends and their hide spots, each spot with its hint spots for 1 to 3 stars and its sequences.
+        var art = Prefab("Pet");
+        art.AddComponent<TamagotchiBehaviour>();
+        SetPetArt(Array.ConvertAll(TamagotchiID.Values.ToArray(), id => ((TamagotchiID)id, art)));
+        for (int i = 0; i < 2; i++)
+        {
+            var friend = new GameObject("Friend" + i).AddComponent<HidingTamagotchiBehaviour>();
+            Set(friend, "tamagotchiVisual", Child(friend.gameObject, "Visual").AddComponent<TamagotchiVisual>());
+            var spot = new GameObject("HideSpot" + i).AddComponent<ARHideSpot>();
+            var hints = new List<Transform>();
+            for (int stars = 1; stars <= 3; stars++)
+                hints.Add(Child(spot.gameObject, "Hint" + stars, new Vector3(i, 0f, 4f - stars)).transform);
+            Set(spot, "hintTransforms", hints);
+            var sequence = Prefab("Sequence");
+            sequence.AddComponent<PlayableDirector>().playableAsset = ScriptableObject.CreateInstance<TimelineAsset>();
+            sequence.AddComponent<HiddenTamagotchiSequenceController>();
+            sequence.AddComponent<TamagotchiInSequence>();
+            Set(Set(spot, "hiddenSequencePrefab", sequence), "foundSequencePrefab", sequence);
+        }
+        bool exclamation = false;
+        manager.OnMarkExclamationShowEvent += () => exclamation = true;
+
+        manager.InitializeGame();
+        manager.SetupStartOfNewLevel();
+        manager.StartLevel();
+        // A hint each TimeBeforeHint seconds: three stars, then "?" at two, then "!" at one.
+        RunUntil(() => exclamation, 3 * MinigameSettingsSheet.ARHideAndSeek.TimeBeforeHint);
     }
 
     static System.Collections.IEnumerator Wait(System.Collections.IEnumerator enumerator, Action done)
