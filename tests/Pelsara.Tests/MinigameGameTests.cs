@@ -1,31 +1,44 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Pelsara.Framework.Audio.Library;
+using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.UserInterface;
 using Pelsara.LaneRacers.Graphics;
 using Pelsara.Localizations;
+using Pelsara.MTF.AssetBundles;
 using Pelsara.MTF.Camera;
 using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Environments;
+using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Gameplay.Locations;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
+using Pelsara.MTF.Initialization.Scenes;
 using Pelsara.MTF.Minigames;
 using Pelsara.MTF.Minigames.AR.HideAndSeek;
 using Pelsara.MTF.Minigames.DoodlePop;
 using Pelsara.MTF.Minigames.MatchThree;
 using Pelsara.MTF.Minigames.MatchThree.UI;
 using Pelsara.MTF.Minigames.PianoTiles;
+using Pelsara.MTF.Minigames.PianoTiles.UI;
 using Pelsara.MTF.Minigames.PlanetHop;
 using Pelsara.MTF.Minigames.PlanetHop.UI;
 using Pelsara.MTF.Minigames.Stack;
+using Pelsara.MTF.Minigames.Stack.UI;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
+using Pelsara.MTF.Timelines;
 using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Minigames;
 using Pelsara.MTF.UI.WindowManager;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
+using UnityEngine.Playables;
+using UnityEngine.Timeline;
 using Xunit;
 using Object = UnityEngine.Object;
 using static TestGame;
@@ -74,6 +87,28 @@ public class MinigameGameTests
             audio[i] = new AudioKeyReference();
         return audio;
     }
+
+    /// A minigame window as its prefab holds it (the score texts, the continue and game over panels), shown before
+    /// its game's scene is there.
+    static T ShownWindow<T>() where T : Window
+    {
+        var windowObject = new GameObject(typeof(T).Name);
+        windowObject.SetActive(false);
+        var window = windowObject.AddComponent<T>();
+        var score = Child(windowObject, "Score").AddComponent<MinigameScoreGUI>();
+        Set(score, "scoreText", Child(score.gameObject, "Score").AddComponent<StyledText>());
+        Set(score, "coinsText", Child(score.gameObject, "Coins").AddComponent<StyledText>());
+        Set(score, "highScoreText", Child(score.gameObject, "HighScore").AddComponent<StyledText>());
+        Set(window, "minigameScore", score);
+        Set(window, "continuePanel", Child(windowObject, "Continue"));
+        Set(window, "gameOverPanel", Child(windowObject, "GameOver"));
+        windowObject.SetActive(true);
+        ((IOnWindowInitialized)window).OnWindowInitialized(window);
+        ((IOnWindowLoaded)window).OnWindowLoaded();
+        return window;
+    }
+
+    static GameObject Part(Component window, string path) => window.transform.Find(path).gameObject;
 
     static PointerEventData Pointer(Vector2 position) => new PointerEventData(null) { position = position };
 
@@ -166,6 +201,12 @@ public class MinigameGameTests
     {
         StartGameCore();
         var manager = MatchThree();
+        // The game's environment (its scene, whose manager is the one above) loads behind the loading overlay.
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Bundles").AddComponent<AssetBundleService>());
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Scenes").AddComponent<SceneLoader>());
+        var overlay = new GameObject("LoadingOverlay");
+        Set(overlay.AddComponent<LoadingOverlay>(), "canvasGroup", overlay.AddComponent<CanvasGroup>());
         var ui = SceneObject("UI");
         ui.AddComponent<Canvas>();
         var window = Child(ui, "MatchThree").AddComponent<MatchThreeWindow>();
@@ -175,7 +216,8 @@ public class MinigameGameTests
         ui.AddComponent<TamagotchiWindowManager>();
         ui.SetActive(true);
         window.Open();
-        RunUntil(() => window.State == WindowState.Shown, 2f);
+        RunUntil(() => window.State == WindowState.Shown, 5f);
+        Assert.True(WindowID.MinigameWindowIDs.MatchThree.Environment.IsActive);
 
         Assert.Equal(LocalizationKeys.MatchThreeLevel.FormatLocalized(1), level.Text);
         Assert.Equal(LocalizationKeys.MatchThreeTargetScoreAmount.FormatLocalized(manager.CurrentTargetScore), target.Text);
@@ -184,10 +226,8 @@ public class MinigameGameTests
 
     // ---------------------------------------------------------------- piano tiles
 
-    [Fact]
-    public void PianoTilesTapScoresAWrongTileOffersTheContinueAndAMissedTileEndsTheRun()
+    static PianoTilesManager PianoTiles()
     {
-        StartGameCore();
         var tile = Prefab("Tile");
         tile.AddComponent<PianoTilesTile>();
         var go = SceneObject("PianoTiles");
@@ -200,6 +240,14 @@ public class MinigameGameTests
         Set(manager, "gridSize", new Point(4, 4));
         go.SetActive(true);
         Engine.RunFrame();
+        return manager;
+    }
+
+    [Fact]
+    public void PianoTilesTapScoresAWrongTileOffersTheContinueAndAMissedTileEndsTheRun()
+    {
+        StartGameCore();
+        var manager = PianoTiles();
 
         ExecuteEvents.Execute(manager.GetFirstTile().gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
         Assert.Equal(MinigameState.Playing, manager.MinigameState);
@@ -221,6 +269,34 @@ public class MinigameGameTests
         manager.OnGameEndedEvent += () => ended = true;
         RunUntil(() => ended, 60f);
         Assert.Equal(2, PlayerData.HighScores.GetHighScore(MinigameID.PianoTiles));
+    }
+
+    [Fact]
+    public void PianoTilesWindowAnswersAWrongTileWithTheContinueWhoseDeclineEndsTheGamePaysAndSavesTheHighScore()
+    {
+        StartGameCore();
+        var window = ShownWindow<PianoTilesWindow>();
+        var manager = PianoTiles();
+        int coins = Coins;
+
+        // Ten notes in turn are worth a coin; new rows come as the cleared ones scroll out.
+        while (manager.Score < 10)
+        {
+            manager.GetFirstUnclearedTile()?.Tap();
+            Engine.RunFrame();
+        }
+        RunUntil(() => manager.GetFirstUnclearedTile() != null);
+        PianoTilesTile next = manager.GetFirstUnclearedTile();
+        next.TileRow.Tiles[(next.Column + 1) % 4].Tap();
+        RunUntil(() => Part(window, "Continue").activeSelf);
+
+        window.DeclineContinue();
+        Assert.Equal(MinigameState.Ended, manager.MinigameState);
+        Assert.True(Part(window, "GameOver").activeSelf);
+        Assert.True(manager.TotalCoins >= 1);
+        Assert.Equal(coins + manager.TotalCoins, Coins);
+        Assert.Equal(10, PlayerData.HighScores.GetHighScore(MinigameID.PianoTiles));
+        Assert.Equal("10", Part(window, "Score/HighScore").GetComponent<StyledText>().Text);
     }
 
     // ---------------------------------------------------------------- planet hop
@@ -310,22 +386,11 @@ public class MinigameGameTests
     public void MinigameWindowTapPlaysPauseOnBackContinueForDiamondsAndExitEndsTheGame()
     {
         StartGameCore();
-        var windowObject = new GameObject("PlanetHopWindow");
-        windowObject.SetActive(false);
-        var window = windowObject.AddComponent<PlanetHopWindow>();
-        var score = Child(windowObject, "Score").AddComponent<MinigameScoreGUI>();
-        var scoreText = Child(score.gameObject, "Score").AddComponent<StyledText>();
-        Set(score, "scoreText", scoreText);
-        Set(score, "coinsText", Child(score.gameObject, "Coins").AddComponent<StyledText>());
-        Set(score, "highScoreText", Child(score.gameObject, "HighScore").AddComponent<StyledText>());
-        Set(window, "minigameScore", score);
-        var continuePanel = Child(windowObject, "Continue");
-        var gameOverPanel = Child(windowObject, "GameOver");
-        Set(window, "continuePanel", continuePanel);
-        Set(window, "gameOverPanel", gameOverPanel);
-        windowObject.SetActive(true);
-        ((IOnWindowInitialized)window).OnWindowInitialized(window);
-        ((IOnWindowLoaded)window).OnWindowLoaded();
+        var window = ShownWindow<PlanetHopWindow>();
+        var windowObject = window.gameObject;
+        var scoreText = Part(window, "Score/Score").GetComponent<StyledText>();
+        var continuePanel = Part(window, "Continue");
+        var gameOverPanel = Part(window, "GameOver");
         PlanetHopPlayer hopper;
         var manager = PlanetHop(out hopper);
 
@@ -340,6 +405,10 @@ public class MinigameGameTests
         Run(1f);
         ExecuteEvents.Execute(windowObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
         RunUntil(() => continuePanel.activeSelf);
+        // With too few diamonds the continue is refused.
+        window.ContinueWithDiamonds();
+        Assert.True(continuePanel.activeSelf);
+        Assert.Equal(MinigameState.EndedAndWaitingToContinue, manager.MinigameState);
         PlayerData.Instance.Currencies[CurrencyID.Diamonds].Add(window.ContinuePrice.Amount);
         window.ContinueWithDiamonds();
         Assert.False(continuePanel.activeSelf);
@@ -369,10 +438,8 @@ public class MinigameGameTests
         return platform;
     }
 
-    [Fact]
-    public void StackTapsStackPlatformsUntilOneMissesWhichEndsTheGame()
+    static StackManager Stack()
     {
-        StartGameCore();
         var go = SceneObject("Stack");
         var manager = go.AddComponent<StackManager>();
         var perfect = new GameObject[4];
@@ -394,6 +461,14 @@ public class MinigameGameTests
         Set(manager, "maxPlatformDistanceFromCenter", 1.5f);
         go.SetActive(true);
         Engine.RunFrame();
+        return manager;
+    }
+
+    [Fact]
+    public void StackTapsStackPlatformsUntilOneMissesWhichEndsTheGame()
+    {
+        StartGameCore();
+        var manager = Stack();
 
         // The platform scales in, then sweeps from 1.5 to -1.5 in two seconds: a second later it is
         // about over the one below.
@@ -409,6 +484,37 @@ public class MinigameGameTests
         manager.DeclineContinue();
         RunUntil(() => manager.MinigameState == MinigameState.Ended, 10f);
         Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.Stack));
+    }
+
+    [Fact]
+    public void StackWindowTapsStackPlatformsAfterTheIntroAndADeclinedContinueEndsTheGamePaysAndSavesTheHighScore()
+    {
+        StartGameCore();
+        var window = ShownWindow<StackWindow>();
+        var manager = Stack();
+        int coins = Coins;
+        Action tap = () => ExecuteEvents.Execute(window.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
+
+        // After the intro the platform scales in, then sweeps its three units in two seconds: dropped a
+        // little before it is over the one below, each platform stacks, cut.
+        RunUntil(() => !window.IsGameIntroRunning);
+        Run(0.35f);
+        for (int i = 0; i < 6; i++)
+        {
+            Run(0.9f);
+            tap();
+        }
+        Assert.Equal(6 * MinigameSettingsSheet.Stack.BaseScore, manager.Score);
+
+        // The next platform starts at the far end of its path: dropped at once it misses.
+        tap();
+        RunUntil(() => Part(window, "Continue").activeSelf);
+        window.DeclineContinue();
+        RunUntil(() => Part(window, "GameOver").activeSelf, 10f);
+        Assert.True(manager.TotalCoins >= 1);
+        Assert.Equal(coins + manager.TotalCoins, Coins);
+        Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.Stack));
+        Assert.Equal(manager.Score.ToString(), Part(window, "Score/HighScore").GetComponent<StyledText>().Text);
     }
 
     // ---------------------------------------------------------------- doodle pop
@@ -481,8 +587,9 @@ public class MinigameGameTests
         return go;
     }
 
-    [Fact]
-    public void HideAndSeekTapFindsWhatIsInViewTheClockRunsAndOneContinueGivesTimeBack()
+    /// The AR hide-and-seek scene: the camera, the main pet's start, five item spots in view (one behind a wall) and
+    /// the manager with its hint marks and prefabs.
+    static (HideAndSeekManager, HiddenItem[]) HideAndSeekScene()
     {
         StartGameCore();
         var cameraObject = SceneObject("Camera");
@@ -491,7 +598,7 @@ public class MinigameGameTests
         cameraObject.SetActive(true);
         var locator = new GameObject("Locator").AddComponent<LocatorService>();
         var mainTama = Child(new GameObject("MainTamaStart"), "MainTama");
-        mainTama.AddComponent<WalkingController>();
+        Set(mainTama.AddComponent<WalkingController>(), "navMeshAgent", mainTama.AddComponent<NavMeshAgent>());
         locator.RegisterLocation(LocationID.ARMainTamaInHideAndSeek, mainTama.transform);
         var items = new HiddenItem[5];
         for (int i = 0; i < items.Length; i++)
@@ -505,14 +612,22 @@ public class MinigameGameTests
 
         var go = SceneObject("HideAndSeek");
         var manager = go.AddComponent<HideAndSeekManager>();
-        Set(manager, "questionMark", Child(go, "?"));
-        Set(manager, "exclamationMark", Child(go, "!"));
+        // The hint marks animate themselves in and out.
+        Set(manager, "questionMark", Child(go, "?").AddComponent<Animator>().gameObject);
+        Set(manager, "exclamationMark", Child(go, "!").AddComponent<Animator>().gameObject);
         Set(manager, "coinPrefab", MeshPrefab("Coin"));
         Set(manager, "clockPrefab", MeshPrefab("Clock"));
         Set(manager, "coinFoundParticlesPrefab", Prefab("CoinParticles"));
         Set(manager, "clockFoundParticlesPrefab", Prefab("ClockParticles"));
         go.SetActive(true);
         Engine.RunFrame();
+        return (manager, items);
+    }
+
+    [Fact]
+    public void HideAndSeekTapFindsWhatIsInViewTheClockRunsAndOneContinueGivesTimeBack()
+    {
+        var (manager, items) = HideAndSeekScene();
         int found = 0;
         manager.OnFindableFoundEvent += findable => found++;
 
@@ -540,6 +655,39 @@ public class MinigameGameTests
 
         manager.TryToEndGame();
         Assert.Equal(MinigameState.Ended, manager.MinigameState);
+    }
+
+    [Fact]
+    public void HideAndSeekHintsLeadThePetToTheHiddenFriendUpToTheExclamationMark()
+    {
+        var (manager, _) = HideAndSeekScene();
+        // Two friends and their hide spots, each spot with its hint spots for 1 to 3 stars and its sequences.
+        var art = Prefab("Pet");
+        art.AddComponent<TamagotchiBehaviour>();
+        SetPetArt(Array.ConvertAll(TamagotchiID.Values.ToArray(), id => ((TamagotchiID)id, art)));
+        for (int i = 0; i < 2; i++)
+        {
+            var friend = new GameObject("Friend" + i).AddComponent<HidingTamagotchiBehaviour>();
+            Set(friend, "tamagotchiVisual", Child(friend.gameObject, "Visual").AddComponent<TamagotchiVisual>());
+            var spot = new GameObject("HideSpot" + i).AddComponent<ARHideSpot>();
+            var hints = new List<Transform>();
+            for (int stars = 1; stars <= 3; stars++)
+                hints.Add(Child(spot.gameObject, "Hint" + stars, new Vector3(i, 0f, 4f - stars)).transform);
+            Set(spot, "hintTransforms", hints);
+            var sequence = Prefab("Sequence");
+            sequence.AddComponent<PlayableDirector>().playableAsset = ScriptableObject.CreateInstance<TimelineAsset>();
+            sequence.AddComponent<HiddenTamagotchiSequenceController>();
+            sequence.AddComponent<TamagotchiInSequence>();
+            Set(Set(spot, "hiddenSequencePrefab", sequence), "foundSequencePrefab", sequence);
+        }
+        bool exclamation = false;
+        manager.OnMarkExclamationShowEvent += () => exclamation = true;
+
+        manager.InitializeGame();
+        manager.SetupStartOfNewLevel();
+        manager.StartLevel();
+        // A hint each TimeBeforeHint seconds: three stars, then "?" at two, then "!" at one.
+        RunUntil(() => exclamation, 3 * MinigameSettingsSheet.ARHideAndSeek.TimeBeforeHint);
     }
 
     static System.Collections.IEnumerator Wait(System.Collections.IEnumerator enumerator, Action done)
