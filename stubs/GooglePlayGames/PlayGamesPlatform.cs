@@ -1,7 +1,9 @@
 // Stand-in for the Google Play Games plugin's GooglePlayGames.PlayGamesPlatform (sign-in service: not rebuilt): it
 // answers as a device with no Google account signed in would: sign-in fails, reports fail, no Play Games screen opens.
-// Only a test's own call to SetAuthenticatedForTest signs an account in (or out); saved games then keep their bytes.
+// Only a test's own call to SetAuthenticatedForTest signs an account in (or out); saved games and achievement
+// progress are then kept.
 using System;
+using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
@@ -32,7 +34,14 @@ namespace GooglePlayGames
         public void ShowAchievementsUI() => RefuseUnauthenticated("ShowAchievementsUI");
 
         public void ReportScore(long score, string leaderboardId, Action<bool> callback) => callback?.Invoke(false);
-        public void ReportProgress(string achievementId, double progress, Action<bool> callback) => callback?.Invoke(false);
+        // Achievement progress in percent, kept by id while an account is signed in.
+        public readonly Dictionary<string, double> achievementProgress = new Dictionary<string, double>();
+
+        public void ReportProgress(string achievementId, double progress, Action<bool> callback)
+        {
+            if (IsAuthenticated()) achievementProgress[achievementId] = progress;
+            callback?.Invoke(IsAuthenticated());
+        }
 
         void RefuseUnauthenticated(string call) => Debug.LogError(call + " can only be called after authentication.");
     }

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using GooglePlayGames;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.GameActivities;
 using Pelsara.MTF;
@@ -27,38 +27,21 @@ public class GameActivitiesTests
         Object.Destroy(service.gameObject);
     }
 
-    /// The platform's side as the provider sees it: what progress it is handed.
-    class Platform : IGameActivitiesProvider
-    {
-        public readonly List<double> Reports = new List<double>();
-        public bool IsLoggedIn => true;
-        public string LeaderboardID => "";
-        public event System.Action<bool> OnLoginEvent { add { } remove { } }
-        public void Login(System.Action<bool> callback = null) { }
-        public void ShowLeaderboard(string leaderboardID = "") { }
-        public void ShowAchievements() { }
-        public void SubmitScore(long score) { }
-        public void SubmitScore(long score, System.Action<bool> callback) { }
-        public void SubmitScore(string leaderboardID, long score) { }
-        public void SubmitScore(string leaderboardID, long score, System.Action<bool> callback) { }
-        public void ReportAchievementProgress(string achievementID, double progress) => Reports.Add(progress);
-        public void ReportAchievementProgress(string achievementID, double progress, System.Action<bool> callback) => Reports.Add(progress);
-    }
-
-    /// J7: 3 of the 7 daily gifts of the achievement reach the provider as the fraction 3/7, which it turns into percent.
+    /// J7: 3 of the 7 daily gifts of the achievement reach Play Games, through the Android provider, as 3/7 in percent.
     [Fact]
-    public void AchievementProgressReachesTheProviderAsAFraction()
+    public void AchievementProgressReachesPlayGamesInPercent()
     {
         TestGame.Start();
         var service = new GameObject("GameActivities").AddComponent<TamagotchiGameActivitiesService>();
-        var platform = new Platform();
-        TestGame.Set(service, "cachedProvider", platform);
+        PlayGamesPlatform.SetAuthenticatedForTest(true);
+        PlayGamesPlatform.Instance.achievementProgress.Clear();
 
         for (int i = 0; i < 3; i++)
             Events.Game.DailyGifts.OnObtained.Dispatch();
-        // (Objectives of the profiles of earlier tests in this process may report too.)
-        Assert.Contains(platform.Reports, progress => System.Math.Abs(progress - 3.0 / 7.0) < 1e-4);
-        Assert.All(platform.Reports, progress => Assert.InRange(progress, 0.0, 1.0));
+        PlayGamesPlatform.SetAuthenticatedForTest(false);
         Object.Destroy(service.gameObject);
+        // (Objectives of the profiles of earlier tests in this process may report too.)
+        Assert.Contains(PlayGamesPlatform.Instance.achievementProgress.Values, percent => System.Math.Abs(percent - 300.0 / 7.0) < 1e-2);
+        Assert.All(PlayGamesPlatform.Instance.achievementProgress.Values, percent => Assert.InRange(percent, 0.0, 100.0));
     }
 }
