@@ -30,6 +30,7 @@ using Pelsara.MTF.UI.Memories;
 using Pelsara.MTF.UI.PhotoAlbum;
 using Pelsara.MTF.UI.Tamatown;
 using UnityEngine.Audio;
+using UnityEngine.EventSystems;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
 using UnityEngine.UI;
@@ -105,6 +106,40 @@ public class MemoryTests
         Assert.True(moment.IsComplete);
         Assert.True(moment.HasPhoto());
         Assert.Equal(coinsBefore + 50, coins.Value);
+    }
+
+    /// J36: on the album's page a completed moment's share button shares its photo, and the moment keeps that it was shared.
+    [Fact]
+    public void AlbumShareButtonSharesACompletedMomentsPhoto()
+    {
+        StartPhotos();
+        new GameObject("Analytics").AddComponent<Pelsara.MTF.Analytics.AnalyticsService>();
+        // The core scene's share card, with the render texture the scene gives its camera.
+        var card = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("CoreScene").transform.Find("PhotoSharingService").gameObject);
+        Set(card.GetComponent<PhotoSharingService>(), "renderTexture", new RenderTexture(64, 64, 24));
+        var canvas = new GameObject("UI", typeof(Canvas));
+        canvas.SetActive(false);
+        AddWindow<PhotoAlbumPagesWindow>(canvas, WindowID.PhotoAlbumPages, null, null);
+        var album = canvas.GetComponentInChildren<PhotoAlbumPagesWindow>(true);
+        // The page's first slot with its share button.
+        var slot = new GameObject("Slot", typeof(RawImage));
+        slot.transform.SetParent(album.transform, false);
+        Set(album, "momentImages", new[] { slot.GetComponent<RawImage>() });
+        var share = new GameObject("Share").AddComponent<Button>();
+        share.transform.SetParent(slot.transform, false);
+        share.onClick.AddListener(() => album.OnShareButtonClicked(0));
+        canvas.AddComponent<WindowManager>();
+        canvas.SetActive(true);
+        Engine.RunFrame();
+        var moment = MemorableMoment.MemorableMomentMametchi01;
+        Assert.True(moment.StorePhoto(new Texture2D(8, 8)));
+        moment.SetComplete();
+
+        PhotoAlbumPagesWindow.Instance.Open(TamagotchiID.Mametchi);
+        RunUntil(() => WindowID.PhotoAlbumPages.Window.State == WindowState.Shown, 1f);
+        share.OnPointerClick(new PointerEventData(null));
+
+        Assert.True(PlayerData.MemorableMomentsCollectionData.GetDataForMoment(moment).HasShared);
     }
 
     /// J35: a moment whose pet is unlocked and whose item is placed shows its pet at the item in town; a tap starts its photo.

@@ -20,6 +20,7 @@ namespace Pelsara.MTF.UI.PhotoAlbum
         private RawImage[] momentImages = new RawImage[0];
 
         private readonly List<ILoadableTexture> shownTextures = new List<ILoadableTexture>();
+        private List<MemorableMoment> moments;
         private Action onNewMomentShown;
 
         public bool IsShowingNewMoment { get; private set; }
@@ -54,10 +55,18 @@ namespace Pelsara.MTF.UI.PhotoAlbum
             }
         }
 
+        /// <summary>
+        /// The share button's click of a slot showing a completed moment with its photo.
+        /// </summary>
+        public void OnShareButtonClicked(int slot)
+        {
+            moments[slot].Share();
+        }
+
         private void ShowPage(TamagotchiID tamagotchiID)
         {
             ClearPage();
-            List<MemorableMoment> moments = MemorableMoments.GetMemorableMomentsFor<MemorableMoment>(tamagotchiID);
+            moments = MemorableMoments.GetMemorableMomentsFor<MemorableMoment>(tamagotchiID);
             for (int i = 0; i < momentImages.Length; i++)
             {
                 momentImages[i].gameObject.SetActive(i < moments.Count);
