@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.UserInterface;
+using Pelsara.Framework.UserInterface.Utilities;
 using Pelsara.MTF;
 using Pelsara.MTF.CareerPaths;
 using Pelsara.MTF.Currencies;
@@ -14,6 +15,7 @@ using Pelsara.MTF.Player;
 using Pelsara.MTF.UI.Onboarding;
 using Pelsara.MTF.UI.Onboarding.Hints;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Services = Pelsara.Framework.Services.Services;
@@ -97,6 +99,47 @@ public class OnboardingTests
         Assert.False(Played(TutorialID.Arcade));
         // Nothing mandatory is left to open; the tutorials outside the sequence start only with their windows.
         Assert.Null(onboarding.GetWindowToOpen());
+    }
+
+    /// The gender and age windows the onboarding opens in turn save the player's choices (the gender also for analytics);
+    /// their tutorials complete as the windows close, so the onboarding goes on.
+    [Fact]
+    public void TheGenderAndAgeWindowsSaveThePlayersChoices()
+    {
+        var choices = new System.Collections.Generic.Dictionary<WindowID, GameObject>();
+        OnboardingService onboarding = Boot(new[] { TutorialID.TermsOfServiceGDPR }, window =>
+        {
+            // A choice button of the prefab, which also closes its window; the window completes its tutorial on hide.
+            Button button = new GameObject("Choice").AddComponent<Button>();
+            button.transform.SetParent(window.transform, false);
+            Set(button.gameObject.AddComponent<CloseWindowOnClick>(), "targetWindowId", window.ID);
+            bool gender = window.ID == WindowID.SelectGender;
+            Set(window.gameObject.AddComponent<CompleteTutorialOnHide>(), "tutorialID", gender ? TutorialID.SelectGender : TutorialID.SelectAge);
+            if (gender)
+            {
+                SelectGenderWindow content = window.gameObject.AddComponent<SelectGenderWindow>();
+                button.onClick.AddListener(() => content.OnGenderButtonClicked((int)UnityEngine.Analytics.Gender.Female));
+            }
+            else
+            {
+                SelectAgeWindow content = window.gameObject.AddComponent<SelectAgeWindow>();
+                button.onClick.AddListener(() => content.OnBirthYearButtonClicked(2010));
+            }
+            choices[window.ID] = button.gameObject;
+        }, WindowID.SelectGender, WindowID.SelectAge);
+
+        foreach (WindowID choice in new[] { WindowID.SelectGender, WindowID.SelectAge })
+        {
+            Assert.Same(choice, onboarding.GetWindowToOpen());
+            choice.Window.Open();
+            Engine.RunFrame();
+            ExecuteEvents.Execute(choices[choice], new PointerEventData(null), ExecuteEvents.pointerClickHandler);
+            Engine.RunFrame();
+        }
+        Assert.True(Played(TutorialID.SelectAge));
+        Assert.Equal(UnityEngine.Analytics.Gender.Female, PlayerData.Instance.Gender);
+        Assert.Equal(UnityEngine.Analytics.Gender.Female, UnityEngine.Analytics.Analytics.UserGender);
+        Assert.Equal(2010, PlayerData.Instance.BirthYear);
     }
 
     /// The main room holding the hints and the thought bubble overlay with no bubble art, only its picture and button;
