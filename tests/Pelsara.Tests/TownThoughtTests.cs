@@ -3,27 +3,33 @@ using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.Routines;
 using Pelsara.Framework.UserInterface;
+using Pelsara.Framework.UserInterface.Utilities;
+using Pelsara.MTF.AssetBundles;
 using Pelsara.MTF.Audio;
 using Pelsara.MTF.Camera;
 using Pelsara.MTF.Camera.Interaction;
 using Pelsara.MTF.Camera.Memories;
 using Pelsara.MTF.CareerPaths;
 using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Environments;
 using Pelsara.MTF.Gameplay;
 using Pelsara.MTF.Gameplay.Locations;
 using Pelsara.MTF.Gameplay.Locations.Camera;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
 using Pelsara.MTF.Gameplay.Tamatown;
+using Pelsara.MTF.Initialization.Scenes;
 using Pelsara.MTF.Items.Town;
 using Pelsara.MTF.Memories;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Timelines;
+using Pelsara.MTF.UI.CareerProgress;
 using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Memories;
 using Pelsara.MTF.UI.Onboarding;
 using Pelsara.MTF.UI.Rewards;
 using Pelsara.MTF.UI.Tamatown;
+using Pelsara.MTF.UI.WindowManager;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.Events;
@@ -37,7 +43,9 @@ using static TestGame;
 public class TownThoughtTests
 {
     /// After a first launch: past the mandatory tutorials, with Mametchi at home and the given windows under one canvas.
-    static void Boot(System.Action<Window> prepare, params WindowID[] windows)
+    static void Boot(System.Action<Window> prepare, params WindowID[] windows) => Boot<WindowManager>(prepare, windows);
+
+    static void Boot<TManager>(System.Action<Window> prepare, params WindowID[] windows) where TManager : WindowManager
     {
         Services.SaveFileService.SetBool("TutorialID/Played/" + TutorialID.LastMandatoryTutorial.EnumItemGuid, true);
         GameObject root = new GameObject("UI", typeof(Canvas));
@@ -52,7 +60,7 @@ public class TownThoughtTests
                 if (layer.Name == (id == WindowID.ThinkingBubbleOverlay ? "Overlay" : "Default")) Set(window, "layer", layer);
             prepare(window);
         }
-        root.AddComponent<WindowManager>();
+        root.AddComponent<TManager>();
         root.SetActive(true);
         new GameObject("Onboarding").AddComponent<OnboardingService>();
         Assert.NotNull(ActiveTamagotchi.Instance);
@@ -131,6 +139,39 @@ public class TownThoughtTests
         return go;
     }
 
+    /// The scene's camera, audio and photo services with the career photo spot, and the town's ceremony as the scene
+    /// holds it.
+    static TamatownWelcomeCeremony Ceremony(out ParticleSystemController confettiController)
+    {
+        var scene = new GameObject("Scene");
+        scene.SetActive(false);
+        Set(scene.AddComponent<TamagotchiAudioManager>(), "audioMixer", new AudioMixer());
+        Set(scene.AddComponent<CameraController>(), "aspectCamera", new GameObject("View", typeof(Camera)).AddComponent<AspectCamera>());
+        scene.AddComponent<TakePhotoService>();
+        scene.AddComponent<LocatorService>();
+        scene.SetActive(true);
+        var photoSpot = new GameObject("CareerMoment01");
+        photoSpot.SetActive(false);
+        Set(Set(photoSpot.AddComponent<MemorableMomentLocation>(), "memorableMomentLocationID", LocationID.MemorableMomentLocationIDs.CareerMoment01), "camera", photoSpot.AddComponent<MemorableMomentCamera>());
+        photoSpot.SetActive(true);
+
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        var host = new GameObject("WelcomeCeremony");
+        host.SetActive(false);
+        var ceremony = host.AddComponent<TamatownWelcomeCeremony>();
+        var confetti = new GameObject("Confetti");
+        confetti.transform.SetParent(host.transform, false);
+        confetti.AddComponent<ParticleSystem>();
+        confettiController = confetti.AddComponent<ParticleSystemController>();
+        Set(ceremony, "confettiParticlesGO", confetti);
+        Set(ceremony, "cameraPosition", new GameObject("CeremonyCamera").AddComponent<CameraPositionComponent>());
+        Set(ceremony, "careerCeremonyIntroPrefab", Sequence(prefabs.transform, DirectorWrapMode.None));
+        Set(ceremony, "careerCeremonyLoopingPrefab", Sequence(prefabs.transform, DirectorWrapMode.Loop));
+        host.SetActive(true);
+        return ceremony;
+    }
+
     /// J31: a pet sent to town is welcomed by other town pets, gets the send-off coins once, then its career photo; a
     /// later ceremony is welcomed afresh.
     [Fact]
@@ -155,38 +196,12 @@ public class TownThoughtTests
             Set(reward, "rewardImage", new GameObject("Image").AddComponent<RawImage>());
             Set(reward, "collectButton", collect);
         }, WindowID.Reward, WindowID.TakePhoto);
-        var scene = new GameObject("Scene");
-        scene.SetActive(false);
-        Set(scene.AddComponent<TamagotchiAudioManager>(), "audioMixer", new AudioMixer());
-        Set(scene.AddComponent<CameraController>(), "aspectCamera", new GameObject("View", typeof(Camera)).AddComponent<AspectCamera>());
-        scene.AddComponent<TakePhotoService>();
-        scene.AddComponent<LocatorService>();
-        scene.SetActive(true);
-        var photoSpot = new GameObject("CareerMoment01");
-        photoSpot.SetActive(false);
-        Set(Set(photoSpot.AddComponent<MemorableMomentLocation>(), "memorableMomentLocationID", LocationID.MemorableMomentLocationIDs.CareerMoment01), "camera", photoSpot.AddComponent<MemorableMomentCamera>());
-        photoSpot.SetActive(true);
+        var ceremony = Ceremony(out ParticleSystemController confettiController);
         // Mametchi is done with its pirate career; Kuchipatchi, unlocked before, lives in town (its art is a box).
         ((CareerPathData)Services.CareerPathService).Reset();
         Services.CareerPathService.StartCareerPath(CareerPath.MametchiPirate);
         PlayerData.Instance.UnlockTamagotchi(TamagotchiID.Kuchipatchi);
         SetPetArt((TamagotchiID.Kuchipatchi, new GameObject("KuchipatchiArt", typeof(Animator), typeof(BoxCollider), typeof(TamagotchiBehaviour))));
-
-        // The town's ceremony, as the scene holds it.
-        var prefabs = new GameObject("Prefabs");
-        prefabs.SetActive(false);
-        var host = new GameObject("WelcomeCeremony");
-        host.SetActive(false);
-        var ceremony = host.AddComponent<TamatownWelcomeCeremony>();
-        var confetti = new GameObject("Confetti");
-        confetti.transform.SetParent(host.transform, false);
-        confetti.AddComponent<ParticleSystem>();
-        var confettiController = confetti.AddComponent<ParticleSystemController>();
-        Set(ceremony, "confettiParticlesGO", confetti);
-        Set(ceremony, "cameraPosition", new GameObject("CeremonyCamera").AddComponent<CameraPositionComponent>());
-        Set(ceremony, "careerCeremonyIntroPrefab", Sequence(prefabs.transform, DirectorWrapMode.None));
-        Set(ceremony, "careerCeremonyLoopingPrefab", Sequence(prefabs.transform, DirectorWrapMode.Loop));
-        host.SetActive(true);
 
         int coins = CurrencyID.Coins.PlayerAmount.Value;
         bool done = false;
@@ -216,5 +231,48 @@ public class TownThoughtTests
         binders = ceremony.GetComponentsInChildren<TamagotchiInSequence>();
         Assert.StartsWith("KuchipatchiArt", binders[1].BoundTamagotchiGO.name);
         Assert.Null(binders[2].BoundTamagotchiGO);
+    }
+
+    /// J29, J31: from the careers window of a completed career the player reaches the ceremony in town, which plays while its
+    /// window shows; leaving it sends the pet to town and opens the new egg behind the loading overlay.
+    [Fact]
+    public void ACompletedCareersCeremonyPlaysInTownAndLeavingItSendsThePetToTownForANewEgg()
+    {
+        TestGame.Start();
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Bundles").AddComponent<AssetBundleService>());
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Scenes").AddComponent<SceneLoader>());
+        var overlay = new GameObject("LoadingOverlay");
+        Set(overlay.AddComponent<LoadingOverlay>(), "canvasGroup", overlay.AddComponent<CanvasGroup>());
+        OpenWindowOnClick toCeremony = null;
+        Boot<TamagotchiWindowManager>(window =>
+        {
+            if (window.ID == WindowID.TamatownCareerCeremony)
+                window.gameObject.AddComponent<TamatownCareerCeremonyWindow>();
+            if (window.ID != WindowID.Careers)
+                return;
+            // The completed career's button opens the ceremony.
+            ScreenTests.Fill(window.gameObject.AddComponent<CareersWindow>());
+            toCeremony = window.transform.Find("completedObject").gameObject.AddComponent<OpenWindowOnClick>();
+            Set(toCeremony, "targetWindowId", WindowID.TamatownCareerCeremony);
+        }, WindowID.Careers, WindowID.TamatownCareerCeremony, WindowID.EggOpening);
+        var ceremony = Ceremony(out ParticleSystemController confetti);
+        ((CareerPathData)Services.CareerPathService).Reset();
+        Services.CareerPathService.StartCareerPath(CareerPath.MametchiPirate);
+        ((CareerPathData)Services.CareerPathService).CheatCompletion();
+
+        WindowID.Careers.Window.Open();
+        RunUntil(() => WindowID.Careers.Window.State == WindowState.Shown, 1f);
+        Assert.True(toCeremony.isActiveAndEnabled);
+        toCeremony.OnPointerClick(null);
+        RunUntil(() => !LoadingOverlay.Instance.IsShowing && WindowID.TamatownCareerCeremony.Window.State == WindowState.Shown, 5f);
+        Assert.True(WindowID.TamatownCareerCeremony.Environment.IsActive);
+        RunUntil(() => confetti.IsPlaying, 2f);
+
+        WindowID.TamatownCareerCeremony.Window.GetComponent<TamatownCareerCeremonyWindow>().Leave();
+        RunUntil(() => !LoadingOverlay.Instance.IsShowing && WindowID.EggOpening.Window.State == WindowState.Shown, 5f);
+        Assert.Equal(TamagotchiID.Egg, ActiveTamagotchi.Instance.TamagotchiID);
+        Assert.NotEqual(WindowState.Shown, WindowID.TamatownCareerCeremony.Window.State);
+        Assert.Empty(ceremony.GetComponentsInChildren<TamagotchiWelcomeCeremonySequenceController>());
     }
 }
