@@ -20,6 +20,7 @@ using Pelsara.MTF.Sheets;
 using Pelsara.MTF.UI.Windows;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class ShippedDataTests
 {
@@ -108,5 +109,33 @@ public class ShippedDataTests
                 if (column.GetCustomAttribute<ColumnAttribute>() != null)
                     Assert.True(shipped.Contains(column.Name), Path.GetFileName(file) + ": " + column.Name);
         }
+    }
+
+    /// The core scene's shipped part, as examples/Player puts it into the core scene; its windows are given their
+    /// content first, as their prefabs would.
+    static void CoreScene(Action<Window[]> content = null)
+    {
+        TestGame.Load();
+        var core = new GameObject("Core");
+        core.SetActive(false);
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("CoreScene"), core.transform);
+        content?.Invoke(core.GetComponentsInChildren<Window>(true));
+        core.SetActive(true);
+        Engine.RunFrame();
+    }
+
+    [Fact]
+    public void TheOverlaysShowTogether()
+    {
+        CoreScene();
+        // A tutorial shows its dialog, the hand and the wait for a tap at once; the progress overlays show over them.
+        WindowID[] overlays = { WindowID.SpeechDialogOverlay, WindowID.HandOverlay, WindowID.SpeechBubbleOverlay, WindowID.ThinkingBubbleOverlay,
+            WindowID.WaitForTap, WindowID.Floater, WindowID.StartupCareerProgressOverlay, WindowID.CareerObjectiveProgressOverlay,
+            WindowID.StartupDailyChallengeProgressOverlay, WindowID.ObjectiveProgress };
+        foreach (WindowID overlay in overlays)
+            overlay.Window.Open();
+        Run(0.5f);
+        foreach (WindowID overlay in overlays)
+            Assert.True(overlay.Window.State == WindowState.Shown, overlay.Name);
     }
 }
