@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
 using Pelsara.Framework.Sheets;
 using Pelsara.Framework.UserInterface;
 using Pelsara.Localizations;
+using Pelsara.MTF.AdGiftBoxes;
 using Pelsara.MTF.CareerPaths;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Environments;
@@ -17,6 +19,9 @@ using Pelsara.MTF.Items.Costumes;
 using Pelsara.MTF.Memories;
 using Pelsara.MTF.Objectives;
 using Pelsara.MTF.Sheets;
+using Pelsara.MTF.UI.AdGiftBoxes;
+using Pelsara.MTF.UI.Ads;
+using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Windows;
 using UnityEngine;
 using Xunit;
@@ -137,5 +142,29 @@ public class ShippedDataTests
         Run(0.5f);
         foreach (WindowID overlay in overlays)
             Assert.True(overlay.Window.State == WindowState.Shown, overlay.Name);
+    }
+
+    [Fact]
+    public void ThePrizeWheelStaysShownUnderItsConfirmation()
+    {
+        CoreScene(windows =>
+        {
+            windows.First(window => window.ID == WindowID.VideoGift).gameObject.AddComponent<VideoGiftWindow>();
+            var spinPrefab = new GameObject("SpinButton", typeof(GenericButton));
+            spinPrefab.SetActive(false);
+            var spin = Set(new GameObject("Spin").AddComponent<GenericButtonSubprefab>(), "prefab", spinPrefab);
+            spin.Instantiate();
+            Set(windows.First(window => window.ID == WindowID.AdGiftBoxConfirmation).gameObject.AddComponent<AdGiftBoxConfirmationWindow>(), "spinButton", spin);
+        });
+        // The house's gift box, as the room holds it.
+        var area = new GameObject("AdGiftBoxArea");
+        area.SetActive(false);
+        Set(Set(area.AddComponent<AdGiftBoxArea>(), "giftBox", new GameObject("GiftBox")), "waitForSpinObject", new GameObject("WaitForSpin"));
+        area.SetActive(true);
+
+        // The wheel's sequence opens the confirmation over the wheel, which it closes only at its end.
+        VideoGiftWindow.Instance.StartGiftBoxSequence();
+        RunUntil(() => WindowID.AdGiftBoxConfirmation.Window.State == WindowState.Shown, 2f);
+        Assert.Equal(WindowState.Shown, WindowID.VideoGift.Window.State);
     }
 }
