@@ -24,6 +24,7 @@ using Pelsara.MTF.UI.Ads;
 using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Windows;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static TestGame;
 
@@ -166,5 +167,21 @@ public class ShippedDataTests
         VideoGiftWindow.Instance.StartGiftBoxSequence();
         RunUntil(() => WindowID.AdGiftBoxConfirmation.Window.State == WindowState.Shown, 2f);
         Assert.Equal(WindowState.Shown, WindowID.VideoGift.Window.State);
+    }
+
+    [Fact]
+    public void TheFullScreenFadeShowsFromItsFadeInUntilItsFadeOutEnds()
+    {
+        CoreScene();
+        FullScreenFade fade = FullScreenFade.Instance;
+        Assert.False(fade.isActiveAndEnabled);
+
+        fade.FadeIn(0.5f);
+        Run(0.6f);
+        Assert.True(fade.isActiveAndEnabled);
+        Assert.True(fade.GetComponent<Image>().isActiveAndEnabled);
+        fade.FadeOut(0.5f);
+        Run(0.6f);
+        Assert.False(fade.isActiveAndEnabled);
     }
 }
