@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Pelsara.Framework.UserInterface;
 using Pelsara.MTF.Analytics;
+using Pelsara.MTF.Currencies;
+using Pelsara.MTF.Gameplay.Food;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Store;
 using Pelsara.MTF.UI.Alert;
@@ -74,5 +77,25 @@ public class StoreTests
         Assert.True(StoreItem.CoinDoubler.IsOwned);
         Assert.False(StarterPackStoreItem.CanShowStarterPackStoreItem());
         Assert.Equal(TimeSpan.Zero, StarterPackStoreItem.GetStarterPackAvailableTime());
+    }
+
+    [Fact]
+    public void PaidPacksGrantTheirCoinsDiamondsFoodAndCostume()
+    {
+        var (_, player) = StartStore();
+        int coins = player.Currencies[CurrencyID.Coins].Value, diamonds = player.Currencies[CurrencyID.Diamonds].Value;
+        int food = FoodItem.Values.Sum(item => item.OwnedCount);
+
+        // The stand-in store's receipts are unsigned and the validator refuses them, so the test pays itself: the
+        // store's grant of a validated purchase.
+        StoreItem.StarterPack.OnPurchaseSuccessful();
+        Assert.True(player.Currencies[CurrencyID.Coins].Value > coins);
+        Assert.True(player.Currencies[CurrencyID.Diamonds].Value > diamonds);
+        Assert.True(FoodItem.Values.Sum(item => item.OwnedCount) > food);
+
+        coins = player.Currencies[CurrencyID.Coins].Value;
+        StoreItem.Christmas2018Bundle.OnPurchaseSuccessful();
+        Assert.True(player.Currencies[CurrencyID.Coins].Value > coins);
+        Assert.True(((ICostumeFromStoreItem)StoreItem.Christmas2018Bundle).CostumeItem.IsOwned);
     }
 }
