@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
 using Pelsara.Framework.Sheets;
 using Pelsara.Framework.UserInterface;
 using Pelsara.Localizations;
+using Pelsara.MTF.AdGiftBoxes;
 using Pelsara.MTF.CareerPaths;
 using Pelsara.MTF.Currencies;
 using Pelsara.MTF.Environments;
@@ -17,9 +19,14 @@ using Pelsara.MTF.Items.Costumes;
 using Pelsara.MTF.Memories;
 using Pelsara.MTF.Objectives;
 using Pelsara.MTF.Sheets;
+using Pelsara.MTF.UI.AdGiftBoxes;
+using Pelsara.MTF.UI.Ads;
+using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Windows;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 public class ShippedDataTests
 {
@@ -108,5 +115,73 @@ public class ShippedDataTests
                 if (column.GetCustomAttribute<ColumnAttribute>() != null)
                     Assert.True(shipped.Contains(column.Name), Path.GetFileName(file) + ": " + column.Name);
         }
+    }
+
+    /// The core scene's shipped part, as examples/Player puts it into the core scene; its windows are given their
+    /// content first, as their prefabs would.
+    static void CoreScene(Action<Window[]> content = null)
+    {
+        TestGame.Load();
+        var core = new GameObject("Core");
+        core.SetActive(false);
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("CoreScene"), core.transform);
+        content?.Invoke(core.GetComponentsInChildren<Window>(true));
+        core.SetActive(true);
+        Engine.RunFrame();
+    }
+
+    [Fact]
+    public void TheOverlaysShowTogether()
+    {
+        CoreScene();
+        // A tutorial shows its dialog, the hand and the wait for a tap at once; the progress overlays show over them.
+        WindowID[] overlays = { WindowID.SpeechDialogOverlay, WindowID.HandOverlay, WindowID.SpeechBubbleOverlay, WindowID.ThinkingBubbleOverlay,
+            WindowID.WaitForTap, WindowID.Floater, WindowID.StartupCareerProgressOverlay, WindowID.CareerObjectiveProgressOverlay,
+            WindowID.StartupDailyChallengeProgressOverlay, WindowID.ObjectiveProgress };
+        foreach (WindowID overlay in overlays)
+            overlay.Window.Open();
+        Run(0.5f);
+        foreach (WindowID overlay in overlays)
+            Assert.True(overlay.Window.State == WindowState.Shown, overlay.Name);
+    }
+
+    [Fact]
+    public void ThePrizeWheelStaysShownUnderItsConfirmation()
+    {
+        CoreScene(windows =>
+        {
+            windows.First(window => window.ID == WindowID.VideoGift).gameObject.AddComponent<VideoGiftWindow>();
+            var spinPrefab = new GameObject("SpinButton", typeof(GenericButton));
+            spinPrefab.SetActive(false);
+            var spin = Set(new GameObject("Spin").AddComponent<GenericButtonSubprefab>(), "prefab", spinPrefab);
+            spin.Instantiate();
+            Set(windows.First(window => window.ID == WindowID.AdGiftBoxConfirmation).gameObject.AddComponent<AdGiftBoxConfirmationWindow>(), "spinButton", spin);
+        });
+        // The house's gift box, as the room holds it.
+        var area = new GameObject("AdGiftBoxArea");
+        area.SetActive(false);
+        Set(Set(area.AddComponent<AdGiftBoxArea>(), "giftBox", new GameObject("GiftBox")), "waitForSpinObject", new GameObject("WaitForSpin"));
+        area.SetActive(true);
+
+        // The wheel's sequence opens the confirmation over the wheel, which it closes only at its end.
+        VideoGiftWindow.Instance.StartGiftBoxSequence();
+        RunUntil(() => WindowID.AdGiftBoxConfirmation.Window.State == WindowState.Shown, 2f);
+        Assert.Equal(WindowState.Shown, WindowID.VideoGift.Window.State);
+    }
+
+    [Fact]
+    public void TheFullScreenFadeShowsFromItsFadeInUntilItsFadeOutEnds()
+    {
+        CoreScene();
+        FullScreenFade fade = FullScreenFade.Instance;
+        Assert.False(fade.isActiveAndEnabled);
+
+        fade.FadeIn(0.5f);
+        Run(0.6f);
+        Assert.True(fade.isActiveAndEnabled);
+        Assert.True(fade.GetComponent<Image>().isActiveAndEnabled);
+        fade.FadeOut(0.5f);
+        Run(0.6f);
+        Assert.False(fade.isActiveAndEnabled);
     }
 }
