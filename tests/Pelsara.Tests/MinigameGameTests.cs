@@ -88,23 +88,32 @@ public class MinigameGameTests
         return audio;
     }
 
-    /// A minigame window as its prefab holds it (the score texts, the continue and game over panels), shown before
-    /// its game's scene is there.
-    static T ShownWindow<T>() where T : Window
+    /// A minigame window as its prefab holds it (the score texts, the continue and game over panels, the rest filled in)
+    /// in the UI, opened through the window manager once its game's scene is there: its environment loads behind the
+    /// loading overlay, then the window takes up the scene and shows.
+    static T OpenedWindow<T>(WindowID id) where T : Window
     {
-        var windowObject = new GameObject(typeof(T).Name);
-        windowObject.SetActive(false);
-        var window = windowObject.AddComponent<T>();
-        var score = Child(windowObject, "Score").AddComponent<MinigameScoreGUI>();
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Bundles").AddComponent<AssetBundleService>());
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Scenes").AddComponent<SceneLoader>());
+        var overlay = new GameObject("LoadingOverlay");
+        Set(overlay.AddComponent<LoadingOverlay>(), "canvasGroup", overlay.AddComponent<CanvasGroup>());
+        var ui = SceneObject("UI");
+        ui.AddComponent<Canvas>();
+        var window = Child(ui, typeof(T).Name).AddComponent<T>();
+        var score = Child(window.gameObject, "Score").AddComponent<MinigameScoreGUI>();
         Set(score, "scoreText", Child(score.gameObject, "Score").AddComponent<StyledText>());
         Set(score, "coinsText", Child(score.gameObject, "Coins").AddComponent<StyledText>());
         Set(score, "highScoreText", Child(score.gameObject, "HighScore").AddComponent<StyledText>());
         Set(window, "minigameScore", score);
-        Set(window, "continuePanel", Child(windowObject, "Continue"));
-        Set(window, "gameOverPanel", Child(windowObject, "GameOver"));
-        windowObject.SetActive(true);
-        ((IOnWindowInitialized)window).OnWindowInitialized(window);
-        ((IOnWindowLoaded)window).OnWindowLoaded();
+        Set(window, "continuePanel", Child(window.gameObject, "Continue"));
+        Set(window, "gameOverPanel", Child(window.gameObject, "GameOver"));
+        ScreenTests.Fill(Set(window, "id", id));
+        ui.AddComponent<TamagotchiWindowManager>();
+        ui.SetActive(true);
+        window.Open();
+        RunUntil(() => window.State == WindowState.Shown, 5f);
+        Assert.True(id.Environment.IsActive);
         return window;
     }
 
@@ -201,23 +210,9 @@ public class MinigameGameTests
     {
         StartGameCore();
         var manager = MatchThree();
-        // The game's environment (its scene, whose manager is the one above) loads behind the loading overlay.
-        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
-        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Bundles").AddComponent<AssetBundleService>());
-        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Scenes").AddComponent<SceneLoader>());
-        var overlay = new GameObject("LoadingOverlay");
-        Set(overlay.AddComponent<LoadingOverlay>(), "canvasGroup", overlay.AddComponent<CanvasGroup>());
-        var ui = SceneObject("UI");
-        ui.AddComponent<Canvas>();
-        var window = Child(ui, "MatchThree").AddComponent<MatchThreeWindow>();
-        var level = Child(window.gameObject, "Level").AddComponent<StyledText>();
-        var target = Child(window.gameObject, "Target").AddComponent<StyledText>();
-        ScreenTests.Fill(Set(Set(Set(window, "id", WindowID.MinigameWindowIDs.MatchThree), "currentGameLevelText", level), "startWindowTargetScoreText", target));
-        ui.AddComponent<TamagotchiWindowManager>();
-        ui.SetActive(true);
-        window.Open();
-        RunUntil(() => window.State == WindowState.Shown, 5f);
-        Assert.True(WindowID.MinigameWindowIDs.MatchThree.Environment.IsActive);
+        var window = OpenedWindow<MatchThreeWindow>(WindowID.MinigameWindowIDs.MatchThree);
+        var level = Part(window, "currentGameLevelText").GetComponent<StyledText>();
+        var target = Part(window, "startWindowTargetScoreText").GetComponent<StyledText>();
 
         Assert.Equal(LocalizationKeys.MatchThreeLevel.FormatLocalized(1), level.Text);
         Assert.Equal(LocalizationKeys.MatchThreeTargetScoreAmount.FormatLocalized(manager.CurrentTargetScore), target.Text);
@@ -275,8 +270,8 @@ public class MinigameGameTests
     public void PianoTilesWindowAnswersAWrongTileWithTheContinueWhoseDeclineEndsTheGamePaysAndSavesTheHighScore()
     {
         StartGameCore();
-        var window = ShownWindow<PianoTilesWindow>();
         var manager = PianoTiles();
+        var window = OpenedWindow<PianoTilesWindow>(WindowID.MinigameWindowIDs.PianoTiles);
         int coins = Coins;
 
         // Ten notes in turn are worth a coin; new rows come as the cleared ones scroll out.
@@ -386,13 +381,13 @@ public class MinigameGameTests
     public void MinigameWindowTapPlaysPauseOnBackContinueForDiamondsAndExitEndsTheGame()
     {
         StartGameCore();
-        var window = ShownWindow<PlanetHopWindow>();
+        PlanetHopPlayer hopper;
+        var manager = PlanetHop(out hopper);
+        var window = OpenedWindow<PlanetHopWindow>(WindowID.MinigameWindowIDs.PlanetHop);
         var windowObject = window.gameObject;
         var scoreText = Part(window, "Score/Score").GetComponent<StyledText>();
         var continuePanel = Part(window, "Continue");
         var gameOverPanel = Part(window, "GameOver");
-        PlanetHopPlayer hopper;
-        var manager = PlanetHop(out hopper);
 
         ExecuteEvents.Execute(windowObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
         RunUntil(() => manager.Score == 1);
@@ -490,8 +485,10 @@ public class MinigameGameTests
     public void StackWindowTapsStackPlatformsAfterTheIntroAndADeclinedContinueEndsTheGamePaysAndSavesTheHighScore()
     {
         StartGameCore();
-        var window = ShownWindow<StackWindow>();
+        // A player who has played before: the save holds the Stack tutorial done.
+        Pelsara.Framework.Services.Services.SaveFileService.SetBool("TutorialID/Played/" + TutorialID.Stack.EnumItemGuid, true);
         var manager = Stack();
+        var window = OpenedWindow<StackWindow>(WindowID.MinigameWindowIDs.Stack);
         int coins = Coins;
         Action tap = () => ExecuteEvents.Execute(window.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
 
@@ -655,6 +652,18 @@ public class MinigameGameTests
 
         manager.TryToEndGame();
         Assert.Equal(MinigameState.Ended, manager.MinigameState);
+    }
+
+    /// Issue 20 item 5: the window opened on the loaded scene runs the game loop: level 1 counts down, then plays.
+    [Fact]
+    public void HideAndSeekWindowOpenedOnItsSceneCountsDownLevelOneThenPlays()
+    {
+        var (manager, _) = HideAndSeekScene();
+        var window = OpenedWindow<HideAndSeekWindow>(WindowID.MinigameWindowIDs.HideAndSeek);
+
+        Assert.Equal(1, manager.Level);
+        Assert.Equal("3", Part(window, "countdownText").GetComponent<StyledText>().Text);
+        RunUntil(() => manager.MinigameState == MinigameState.Playing, 5f);
     }
 
     [Fact]

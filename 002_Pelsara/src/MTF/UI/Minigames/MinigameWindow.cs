@@ -140,7 +140,7 @@ namespace Pelsara.MTF.UI.Minigames
         /// </summary>
         protected void ShowGameIntroPopup(GameObject tamagotchiPrefab)
         {
-            introRoutine = Routine.Start(GameIntroEnumerator(tamagotchiPrefab), this);
+            introRoutine = Routine.Start(GameIntroEnumerator(tamagotchiPrefab), Manager);
         }
 
         protected virtual IEnumerator GameIntroEnumerator(GameObject tamagotchiPrefab)

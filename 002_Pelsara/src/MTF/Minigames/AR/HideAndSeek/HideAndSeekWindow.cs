@@ -42,7 +42,7 @@ namespace Pelsara.MTF.Minigames.AR.HideAndSeek
             if (townIntro != null)
                 townIntro.ShowTown();
 
-            gameRoutine = Routine.Start(GameEnumerator(), this);
+            gameRoutine = Routine.Start(GameEnumerator(), Manager);
         }
 
         protected override void OnMinigameSceneUnload()
