@@ -294,6 +294,29 @@ public class MinigameGameTests
         Assert.Equal("10", Part(window, "Score/HighScore").GetComponent<StyledText>().Text);
     }
 
+    /// Issue 20 item 6: Back in the half second between a wrong tile and the continue offer still ends the game.
+    [Fact]
+    public void PianoTilesBackRightAfterAWrongTileEndsTheGamePaysAndSavesTheHighScore()
+    {
+        StartGameCore();
+        var manager = PianoTiles();
+        var window = OpenedWindow<PianoTilesWindow>(WindowID.MinigameWindowIDs.PianoTiles);
+        int coins = Coins;
+        while (manager.Score < 10)
+        {
+            manager.GetFirstUnclearedTile()?.Tap();
+            Engine.RunFrame();
+        }
+        RunUntil(() => manager.GetFirstUnclearedTile() != null);
+        PianoTilesTile next = manager.GetFirstUnclearedTile();
+        next.TileRow.Tiles[(next.Column + 1) % 4].Tap();
+
+        window.OnWindowBackPressed();
+        Assert.True(manager.TotalCoins >= 1);
+        Assert.Equal(coins + manager.TotalCoins, Coins);
+        Assert.Equal(10, PlayerData.HighScores.GetHighScore(MinigameID.PianoTiles));
+    }
+
     // ---------------------------------------------------------------- planet hop
 
     static GameObject Planet(bool first)

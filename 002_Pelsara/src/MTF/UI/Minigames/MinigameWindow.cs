@@ -202,7 +202,7 @@ namespace Pelsara.MTF.UI.Minigames
         /// </summary>
         public void Exit()
         {
-            if (Manager != null && Manager.MinigameState != MinigameState.WaitingToPlay && Manager.MinigameState != MinigameState.Ended)
+            if (Manager != null && Manager.MinigameState != MinigameState.WaitingToPlay)
             {
                 if (Manager.MinigameState != MinigameState.EndedAndWaitingToContinue)
                     Manager.TryToEndGame();
