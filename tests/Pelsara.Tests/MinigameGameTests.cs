@@ -537,6 +537,29 @@ public class MinigameGameTests
         Assert.Equal(manager.Score.ToString(), Part(window, "Score/HighScore").GetComponent<StyledText>().Text);
     }
 
+    /// Issue 20 item 7: "No thanks" pressed twice on the continue offer ends the game once: one cherry.
+    [Fact]
+    public void StackNoThanksPressedTwiceEndsTheGameOnce()
+    {
+        StartGameCore();
+        Pelsara.Framework.Services.Services.SaveFileService.SetBool("TutorialID/Played/" + TutorialID.Stack.EnumItemGuid, true);
+        var manager = Stack();
+        var window = OpenedWindow<StackWindow>(WindowID.MinigameWindowIDs.Stack);
+        var noThanks = Child(Part(window, "Continue"), "NoThanks").AddComponent<UnityEngine.UI.Button>();
+        noThanks.onClick.AddListener(window.DeclineContinue);
+
+        // The first platform stacks when dropped over the one below; the next, at the far end of its path, misses.
+        RunUntil(() => !window.IsGameIntroRunning);
+        Run(1.25f);
+        ExecuteEvents.Execute(window.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(window.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
+        RunUntil(() => Part(window, "Continue").activeSelf);
+        ExecuteEvents.Execute(noThanks.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerClickHandler);
+        ExecuteEvents.Execute(noThanks.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerClickHandler);
+        RunUntil(() => Part(window, "GameOver").activeSelf, 10f);
+        Assert.Single(manager.transform.Cast<Transform>(), child => child.name == "Cherry(Clone)");
+    }
+
     // ---------------------------------------------------------------- doodle pop
 
     [Fact]

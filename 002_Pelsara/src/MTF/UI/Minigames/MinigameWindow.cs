@@ -194,6 +194,7 @@ namespace Pelsara.MTF.UI.Minigames
 
         public void DeclineContinue()
         {
+            SetPanels(false, false, false);
             Manager.DeclineContinue();
         }
 
