@@ -140,7 +140,7 @@ namespace Pelsara.MTF.UI.Minigames
         /// </summary>
         protected void ShowGameIntroPopup(GameObject tamagotchiPrefab)
         {
-            introRoutine = Routine.Start(GameIntroEnumerator(tamagotchiPrefab), this);
+            introRoutine = Routine.Start(GameIntroEnumerator(tamagotchiPrefab), Manager);
         }
 
         protected virtual IEnumerator GameIntroEnumerator(GameObject tamagotchiPrefab)
@@ -194,6 +194,7 @@ namespace Pelsara.MTF.UI.Minigames
 
         public void DeclineContinue()
         {
+            SetPanels(false, false, false);
             Manager.DeclineContinue();
         }
 
@@ -202,7 +203,7 @@ namespace Pelsara.MTF.UI.Minigames
         /// </summary>
         public void Exit()
         {
-            if (Manager != null && Manager.MinigameState != MinigameState.WaitingToPlay && Manager.MinigameState != MinigameState.Ended)
+            if (Manager != null && Manager.MinigameState != MinigameState.WaitingToPlay)
             {
                 if (Manager.MinigameState != MinigameState.EndedAndWaitingToContinue)
                     Manager.TryToEndGame();
