@@ -115,6 +115,9 @@ public class MemoryTests
         new GameObject("Onboarding").AddComponent<OnboardingService>();
         Assert.NotNull(ActiveTamagotchi.Instance);
         RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(), 1f);
+        // The pet, made once a process, goes on from the test before: home is the new player's pet.
+        if (ActiveTamagotchi.Instance.TamagotchiID != TamagotchiID.Mametchi)
+            ActiveTamagotchi.Instance.SetNewTamagotchi(TamagotchiID.Mametchi);
         new GameObject("Gifts").AddComponent<GiftsService>();
         var audio = new GameObject("Audio");
         audio.SetActive(false);

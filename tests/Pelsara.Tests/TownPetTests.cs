@@ -59,6 +59,10 @@ public class TownPetTests
         new GameObject("Onboarding").AddComponent<OnboardingService>();
         Assert.NotNull(ActiveTamagotchi.Instance);
         RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(), 1f);
+        // The pet, made once a process, goes on from the test before: home is the new player's pet, the one unlocked pet
+        // besides the egg and the friends below.
+        if (ActiveTamagotchi.Instance.TamagotchiID != TamagotchiID.Mametchi)
+            ActiveTamagotchi.Instance.SetNewTamagotchi(TamagotchiID.Mametchi);
         ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
         new GameObject("Gifts").AddComponent<GiftsService>();
         new GameObject("Moments").AddComponent<TamatownMemorableMomentService>();
