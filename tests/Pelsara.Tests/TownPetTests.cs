@@ -2,6 +2,7 @@ using System.Linq;
 using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.Services;
 using Pelsara.Framework.UserInterface;
+using Pelsara.MTF.AssetBundles;
 using Pelsara.MTF.Camera;
 using Pelsara.MTF.Camera.Interaction;
 using Pelsara.MTF.Environments;
@@ -11,6 +12,7 @@ using Pelsara.MTF.Gameplay.Locations.Camera;
 using Pelsara.MTF.Gameplay.Gifts;
 using Pelsara.MTF.Gameplay.Tamatown;
 using Pelsara.MTF.Gameplay.TamagotchiVisuals;
+using Pelsara.MTF.Initialization.Scenes;
 using Pelsara.MTF.Memories;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
@@ -129,6 +131,43 @@ public class TownPetTests
         Assert.Same(idlePet, idle.CurrentInstance);
         Assert.False(walker.IsMoving);
         Assert.InRange(spot.transform.position.x, 1.4f, 1.6f);
+    }
+
+    /// J32: the daily present goes on with its town pet when the pet walks again.
+    [Fact]
+    public void ThePresentOfAWalkingPetStaysWithItWhenItWalksAgain()
+    {
+        TestGame.Start();
+        new GameObject("Windows").AddComponent<WindowManager>();
+        new GameObject("Onboarding").AddComponent<OnboardingService>();
+        Assert.NotNull(ActiveTamagotchi.Instance);
+        RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(), 1f);
+        if (ActiveTamagotchi.Instance.TamagotchiID != TamagotchiID.Mametchi)
+            ActiveTamagotchi.Instance.SetNewTamagotchi(TamagotchiID.Mametchi);
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Bundles").AddComponent<AssetBundleService>());
+        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Scenes").AddComponent<SceneLoader>());
+        new GameObject("Moments").AddComponent<TamatownMemorableMomentService>();
+        // Lovelitchi, the one other pet, holds the present (a box to tap).
+        PlayerData.Instance.UnlockTamagotchi(TamagotchiID.Lovelitchi);
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        SetPetArt((TamagotchiID.Lovelitchi, Child(prefabs, "Lovelitchi").AddComponent<TamagotchiBehaviour>().gameObject));
+        Set(new GameObject("Gifts").AddComponent<GiftsService>(), "presentPrefab", Child(prefabs, "Present").AddComponent<BoxCollider>().gameObject);
+        RunUntil(() => PlayerData.Instance.GiftTimer != null, 1f);
+        PlayerData.Instance.GiftTimer.SetRemainingTime(0f);
+        var town = new GameObject("Town");
+        town.SetActive(false);
+        var service = town.AddComponent<TamatownTamagotchiService>();
+        Set(Set(service, "idleVisualsTransform", Child(town, "IdleVisuals").transform), "walkingVisualsTransform", Child(town, "WalkingVisuals").transform);
+        TamatownTamagotchiVisual walking = Visual(service.WalkingVisualsTransform, prefabs, false);
+        town.SetActive(true);
+
+        Services.TamatownMemorableMomentService.UpdateMoments();
+        GameObject pet = walking.CurrentInstance;
+        Assert.NotNull(pet.GetComponentInChildren<BoxCollider>());
+        RunUntil(() => pet == null, 3f);
+        Assert.NotNull(walking.CurrentInstance.GetComponentInChildren<BoxCollider>());
     }
 
     /// J30: dragging the town screen pans the camera along the town's camera positions.

@@ -114,12 +114,15 @@ namespace Pelsara.MTF.Gameplay.Gifts
 
         public void SpawnVisual(Transform parentTransform)
         {
-            // Spawning only when empty keeps one present and one unload subscription.
+            // Spawning only when empty keeps one present and one unload subscription. A present still
+            // there moves to the new parent, so it does not go with the pet's old model.
             if(spawnedPresentObject == null)
             {
                 spawnedPresentObject = SimplePool.Spawn(presentPrefab, parentTransform);
                 EnvironmentScene.Tamatown.OnUnloadedEvent += ClearVisual;
             }
+            else
+                spawnedPresentObject.transform.SetParent(parentTransform, false);
         }
 
         public void GiveGift()
