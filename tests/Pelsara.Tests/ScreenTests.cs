@@ -421,6 +421,8 @@ public class ScreenTests
         WindowID.TownItemShop.Window.Close();
         RunUntil(() => WindowID.TownItemShop.Window.State == WindowState.Hidden);
         Assert.Equal(field, visual.TownItem);
+        // The pet, hidden while the shop framed the spot, is back in town.
+        Assert.True(LocationID.TamagotchiPositionTamaTown.GameObject.activeSelf);
     }
 
     // ---------------------------------------------------------------- J13 ad gift box

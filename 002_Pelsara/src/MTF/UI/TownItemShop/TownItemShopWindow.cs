@@ -364,6 +364,8 @@ namespace Pelsara.MTF.UI.TownItemShop
         void IOnWindowHide.OnWindowHide()
         {
             RevertVisualToAppliedItem();
+            LocationID.TamagotchiPositionTamaTown.Get<ActiveTamagotchiPosition>().gameObject.SetActive(true);
+            Services.TamatownMemorableMomentService.ShowActiveMoments();
         }
     }
 }
