@@ -117,11 +117,12 @@ public class ShippedDataTests
         }
     }
 
-    /// The core scene's shipped part, as examples/Player puts it into the core scene; its windows are given their
-    /// content first, as their prefabs would.
+    /// The core scene's shipped part, as examples/Player puts it into the core scene beside its save service (a started
+    /// player: its audio and gifts wait on the player data, made once a process); its windows are given their content
+    /// first, as their prefabs would.
     static void CoreScene(Action<Window[]> content = null)
     {
-        TestGame.Load();
+        TestGame.Start();
         var core = new GameObject("Core");
         core.SetActive(false);
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("CoreScene"), core.transform);
