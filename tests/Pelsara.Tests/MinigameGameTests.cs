@@ -266,15 +266,9 @@ public class MinigameGameTests
         Assert.Equal(2, PlayerData.HighScores.GetHighScore(MinigameID.PianoTiles));
     }
 
-    [Fact]
-    public void PianoTilesWindowAnswersAWrongTileWithTheContinueWhoseDeclineEndsTheGamePaysAndSavesTheHighScore()
+    /// Ten notes in turn, worth a coin (new rows come as the cleared ones scroll out), then a wrong tile.
+    static void TenNotesThenAWrongTile(PianoTilesManager manager)
     {
-        StartGameCore();
-        var manager = PianoTiles();
-        var window = OpenedWindow<PianoTilesWindow>(WindowID.MinigameWindowIDs.PianoTiles);
-        int coins = Coins;
-
-        // Ten notes in turn are worth a coin; new rows come as the cleared ones scroll out.
         while (manager.Score < 10)
         {
             manager.GetFirstUnclearedTile()?.Tap();
@@ -283,6 +277,16 @@ public class MinigameGameTests
         RunUntil(() => manager.GetFirstUnclearedTile() != null);
         PianoTilesTile next = manager.GetFirstUnclearedTile();
         next.TileRow.Tiles[(next.Column + 1) % 4].Tap();
+    }
+
+    [Fact]
+    public void PianoTilesWindowAnswersAWrongTileWithTheContinueWhoseDeclineEndsTheGamePaysAndSavesTheHighScore()
+    {
+        StartGameCore();
+        var manager = PianoTiles();
+        var window = OpenedWindow<PianoTilesWindow>(WindowID.MinigameWindowIDs.PianoTiles);
+        int coins = Coins;
+        TenNotesThenAWrongTile(manager);
         RunUntil(() => Part(window, "Continue").activeSelf);
 
         window.DeclineContinue();
@@ -302,14 +306,7 @@ public class MinigameGameTests
         var manager = PianoTiles();
         var window = OpenedWindow<PianoTilesWindow>(WindowID.MinigameWindowIDs.PianoTiles);
         int coins = Coins;
-        while (manager.Score < 10)
-        {
-            manager.GetFirstUnclearedTile()?.Tap();
-            Engine.RunFrame();
-        }
-        RunUntil(() => manager.GetFirstUnclearedTile() != null);
-        PianoTilesTile next = manager.GetFirstUnclearedTile();
-        next.TileRow.Tiles[(next.Column + 1) % 4].Tap();
+        TenNotesThenAWrongTile(manager);
 
         window.OnWindowBackPressed();
         Assert.True(manager.TotalCoins >= 1);

@@ -51,20 +51,25 @@ public class TownPetTests
         return Set(Set(visual, "townSequencePrefab", sequence), "isIdle", idle);
     }
 
-    /// J30: in town the active pet walks its path to the screen centre, and the other unlocked pets are dealt to the
-    /// town's idle and walking visuals, a walking visual taking the next pet when its walk ends.
-    [Fact]
-    public void ActivePetWalksItsPathAndTheTownDealsTheOtherPetsToItsVisuals()
+    /// A first launch whose active pet is the new player's, the one unlocked pet besides the egg: the pet, made once a
+    /// process, goes on from the test before.
+    static void StartWithTheNewPlayersPet()
     {
         TestGame.Start();
         new GameObject("Windows").AddComponent<WindowManager>();
         new GameObject("Onboarding").AddComponent<OnboardingService>();
         Assert.NotNull(ActiveTamagotchi.Instance);
         RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(), 1f);
-        // The pet, made once a process, goes on from the test before: home is the new player's pet, the one unlocked pet
-        // besides the egg and the friends below.
         if (ActiveTamagotchi.Instance.TamagotchiID != TamagotchiID.Mametchi)
             ActiveTamagotchi.Instance.SetNewTamagotchi(TamagotchiID.Mametchi);
+    }
+
+    /// J30: in town the active pet walks its path to the screen centre, and the other unlocked pets are dealt to the
+    /// town's idle and walking visuals, a walking visual taking the next pet when its walk ends.
+    [Fact]
+    public void ActivePetWalksItsPathAndTheTownDealsTheOtherPetsToItsVisuals()
+    {
+        StartWithTheNewPlayersPet();
         ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
         new GameObject("Gifts").AddComponent<GiftsService>();
         new GameObject("Moments").AddComponent<TamatownMemorableMomentService>();
@@ -137,13 +142,7 @@ public class TownPetTests
     [Fact]
     public void ThePresentOfAWalkingPetStaysWithItWhenItWalksAgain()
     {
-        TestGame.Start();
-        new GameObject("Windows").AddComponent<WindowManager>();
-        new GameObject("Onboarding").AddComponent<OnboardingService>();
-        Assert.NotNull(ActiveTamagotchi.Instance);
-        RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(), 1f);
-        if (ActiveTamagotchi.Instance.TamagotchiID != TamagotchiID.Mametchi)
-            ActiveTamagotchi.Instance.SetNewTamagotchi(TamagotchiID.Mametchi);
+        StartWithTheNewPlayersPet();
         ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
         ServiceLocator.Instance.ReportInstanceReady(new GameObject("Bundles").AddComponent<AssetBundleService>());
         ServiceLocator.Instance.ReportInstanceReady(new GameObject("Scenes").AddComponent<SceneLoader>());
