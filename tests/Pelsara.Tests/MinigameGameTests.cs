@@ -7,6 +7,7 @@ using Pelsara.Framework.Core.ServiceLocator;
 using Pelsara.Framework.UserInterface;
 using Pelsara.LaneRacers.Graphics;
 using Pelsara.Localizations;
+using Pelsara.MTF.AR;
 using Pelsara.MTF.AssetBundles;
 using Pelsara.MTF.Camera;
 using Pelsara.MTF.Currencies;
@@ -30,6 +31,7 @@ using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
 using Pelsara.MTF.Sheets;
 using Pelsara.MTF.Timelines;
+using Pelsara.MTF.UI.AR;
 using Pelsara.MTF.UI.Generic;
 using Pelsara.MTF.UI.Minigames;
 using Pelsara.MTF.UI.WindowManager;
@@ -695,6 +697,25 @@ public class MinigameGameTests
 
         manager.TryToEndGame();
         Assert.Equal(MinigameState.Ended, manager.MinigameState);
+    }
+
+    /// The AR setup's always-show tutorial ends with its window: placing the town opens hide-and-seek, whose tutorial
+    /// then starts.
+    [Fact]
+    public void PlacingTheTownInTheARSetupOpensHideAndSeekWithItsTutorial()
+    {
+        ARSetupWindow setup = null;
+        CoreScene(windows => setup = ScreenTests.Fill(windows.First(window => window.ID == WindowID.ARSetup).gameObject.AddComponent<ARSetupWindow>()),
+            typeof(SceneLoader), typeof(AssetBundleService), typeof(EnvironmentService), typeof(OnboardingService), typeof(ARService));
+        // The AR town's scene holds the anchor.
+        new GameObject("PlaneAnchor").AddComponent<PlaneAnchorService>();
+        WindowID.ARSetup.Window.Open();
+        RunUntil(() => !LoadingOverlay.Instance.IsShowing && WindowID.ARSetup.Window.State == WindowState.Shown, 5f);
+        Assert.True(TutorialID.SetupAR.IsActive);
+
+        ((TextGenericButtonSubprefab)typeof(ARSetupWindow).GetField("placeButtonSubprefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(setup)).Instance.OnPointerClick(null);
+        RunUntil(() => WindowID.MinigameWindowIDs.HideAndSeek.Window.State == WindowState.Shown, 5f);
+        Assert.True(TutorialID.HideAndSeek.IsActive);
     }
 
     /// Issue 20 item 5: the window opened on the loaded scene runs the game loop: level 1 counts down, then plays.

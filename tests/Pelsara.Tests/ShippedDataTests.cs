@@ -117,20 +117,6 @@ public class ShippedDataTests
         }
     }
 
-    /// The core scene's shipped part, as examples/Player puts it into the core scene beside its save service (a started
-    /// player: its audio and gifts wait on the player data, made once a process); its windows are given their content
-    /// first, as their prefabs would.
-    static void CoreScene(Action<Window[]> content = null)
-    {
-        TestGame.Start();
-        var core = new GameObject("Core");
-        core.SetActive(false);
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("CoreScene"), core.transform);
-        content?.Invoke(core.GetComponentsInChildren<Window>(true));
-        core.SetActive(true);
-        Engine.RunFrame();
-    }
-
     [Fact]
     public void TheOverlaysShowTogether()
     {

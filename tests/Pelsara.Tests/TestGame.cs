@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Pelsara.Framework.Core.ServiceLocator;
+using Pelsara.Framework.UserInterface;
 using Pelsara.MTF;
 using Pelsara.MTF.AssetBundles;
 using Pelsara.MTF.Environments;
@@ -48,6 +49,29 @@ static class TestGame
             Engine.RunFrame();
         Assert.True(ServiceLocator.Instance.IsServiceReady<PlayerData>());
         return save;
+    }
+
+    /// The core scene's shipped part, as examples/Player puts it into the core scene beside its save service (a started
+    /// player: its audio and gifts wait on the player data, made once a process), with the given other scripts of the
+    /// scene (its scene loader opens no scene over it); its windows are given their content first, as their prefabs would.
+    public static void CoreScene(Action<Window[]> content = null, params Type[] scripts)
+    {
+        Start();
+        var core = new GameObject("Core");
+        core.SetActive(false);
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("CoreScene"), core.transform);
+        foreach (Type script in scripts)
+        {
+            var go = new GameObject(script.Name);
+            go.transform.SetParent(core.transform, false);
+            go.AddComponent(script);
+        }
+        SceneLoader loader = core.GetComponentInChildren<SceneLoader>(true);
+        if (loader != null)
+            Set(loader, "sceneNames", new List<string>());
+        content?.Invoke(core.GetComponentsInChildren<Window>(true));
+        core.SetActive(true);
+        Engine.RunFrame();
     }
 
     /// The core scene's environment service, started: it loads the House, where the rooms' windows belong.

@@ -22,6 +22,7 @@ using Pelsara.MTF.Items.Town;
 using Pelsara.MTF.Memories;
 using Pelsara.MTF.Onboarding;
 using Pelsara.MTF.Player;
+using Pelsara.MTF.Sheets;
 using Pelsara.MTF.Timelines;
 using Pelsara.MTF.UI.CareerProgress;
 using Pelsara.MTF.UI.Generic;
@@ -122,14 +123,14 @@ public class TownThoughtTests
         Assert.NotEqual(WindowState.Shown, bubbleWindow.State);
     }
 
-    /// A ceremony timeline of a second: binder 0 is the home pet's, three more take welcomers.
-    static GameObject Sequence(Transform prefabs, DirectorWrapMode wrapMode)
+    /// A ceremony timeline (of a second): binder 0 is the home pet's, three more take welcomers.
+    static GameObject Sequence(Transform prefabs, DirectorWrapMode wrapMode, double seconds = 1d)
     {
         var go = new GameObject("Sequence" + wrapMode);
         go.transform.SetParent(prefabs, false);
         var director = go.AddComponent<PlayableDirector>();
         var timeline = ScriptableObject.CreateInstance<TimelineAsset>();
-        timeline.fixedDuration = 1d;
+        timeline.fixedDuration = seconds;
         director.playableAsset = timeline;
         director.extrapolationMode = wrapMode;
         director.playOnAwake = false;
@@ -139,17 +140,27 @@ public class TownThoughtTests
         return go;
     }
 
-    /// The scene's camera, audio and photo services with the career photo spot, and the town's ceremony as the scene
-    /// holds it.
-    static TamatownWelcomeCeremony Ceremony(out ParticleSystemController confettiController)
+    /// After a first launch, past the mandatory tutorials with Mametchi at home: the core scene as the game holds it, with
+    /// the town's services, the reward and photo windows' content, and the career photo spot and the ceremony as the
+    /// town's scene holds them.
+    static TamatownWelcomeCeremony Ceremony(out ParticleSystemController confettiController, System.Action<Window> prepare = null)
     {
-        var scene = new GameObject("Scene");
-        scene.SetActive(false);
-        Set(scene.AddComponent<TamagotchiAudioManager>(), "audioMixer", new AudioMixer());
-        Set(scene.AddComponent<CameraController>(), "aspectCamera", new GameObject("View", typeof(Camera)).AddComponent<AspectCamera>());
-        scene.AddComponent<TakePhotoService>();
-        scene.AddComponent<LocatorService>();
-        scene.SetActive(true);
+        TestGame.CoreScene(windows =>
+        {
+            Services.SaveFileService.SetBool("TutorialID/Played/" + TutorialID.LastMandatoryTutorial.EnumItemGuid, true);
+            foreach (Window window in windows)
+            {
+                if (window.ID == WindowID.TakePhoto)
+                    Set(window.gameObject.AddComponent<TakePhotoWindow>(), "photoFrame", window.gameObject.AddComponent<RectTransform>());
+                if (window.ID == WindowID.Reward)
+                    ScreenTests.Fill(window.gameObject.AddComponent<RewardWindow>());
+                prepare?.Invoke(window);
+            }
+        }, typeof(SceneLoader), typeof(AssetBundleService), typeof(EnvironmentService), typeof(OnboardingService), typeof(TakePhotoService), typeof(LocatorService));
+        Assert.NotNull(ActiveTamagotchi.Instance);
+        RunUntil(() => ServiceLocator.Instance.IsServiceReady<ActiveTamagotchi>(), 1f);
+        if (ActiveTamagotchi.Instance.TamagotchiID != TamagotchiID.Mametchi)
+            ActiveTamagotchi.Instance.SetNewTamagotchi(TamagotchiID.Mametchi);
         var photoSpot = new GameObject("CareerMoment01");
         photoSpot.SetActive(false);
         Set(Set(photoSpot.AddComponent<MemorableMomentLocation>(), "memorableMomentLocationID", LocationID.MemorableMomentLocationIDs.CareerMoment01), "camera", photoSpot.AddComponent<MemorableMomentCamera>());
@@ -169,37 +180,22 @@ public class TownThoughtTests
         Set(ceremony, "careerCeremonyIntroPrefab", Sequence(prefabs.transform, DirectorWrapMode.None));
         Set(ceremony, "careerCeremonyLoopingPrefab", Sequence(prefabs.transform, DirectorWrapMode.Loop));
         host.SetActive(true);
+        // Mametchi is done with its pirate career.
+        ((CareerPathData)Services.CareerPathService).Reset();
+        Services.CareerPathService.StartCareerPath(CareerPath.MametchiPirate);
         return ceremony;
     }
+
+    static void CollectReward() =>
+        ((GenericButton)((GenericButtonSubprefab)typeof(RewardWindow).GetField("collectButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RewardWindow.Instance)).Instance).OnPointerClick(null);
 
     /// J31: a pet sent to town is welcomed by other town pets, gets the send-off coins once, then its career photo; a
     /// later ceremony is welcomed afresh.
     [Fact]
     public void TheWelcomeCeremonyGathersOtherPetsPaysTheSendOffOnceAndEndsWithTheCareerPhoto()
     {
-        TestGame.Start();
-        Boot(window =>
-        {
-            if (window.ID == WindowID.TakePhoto)
-            {
-                Set(window.gameObject.AddComponent<TakePhotoWindow>(), "photoFrame", window.gameObject.AddComponent<RectTransform>());
-                return;
-            }
-            var collectPrefab = new GameObject("CollectButton");
-            collectPrefab.SetActive(false);
-            collectPrefab.AddComponent<GenericButton>();
-            var collect = new GameObject("Collect").AddComponent<GenericButtonSubprefab>();
-            Set(collect, "prefab", collectPrefab);
-            var reward = window.gameObject.AddComponent<RewardWindow>();
-            Set(reward, "titleText", new GameObject("Title").AddComponent<StyledText>());
-            Set(reward, "descriptionText", new GameObject("Description").AddComponent<StyledText>());
-            Set(reward, "rewardImage", new GameObject("Image").AddComponent<RawImage>());
-            Set(reward, "collectButton", collect);
-        }, WindowID.Reward, WindowID.TakePhoto);
         var ceremony = Ceremony(out ParticleSystemController confettiController);
-        // Mametchi is done with its pirate career; Kuchipatchi, unlocked before, lives in town (its art is a box).
-        ((CareerPathData)Services.CareerPathService).Reset();
-        Services.CareerPathService.StartCareerPath(CareerPath.MametchiPirate);
+        // Kuchipatchi, unlocked before, lives in town (its art is a box).
         PlayerData.Instance.UnlockTamagotchi(TamagotchiID.Kuchipatchi);
         SetPetArt((TamagotchiID.Kuchipatchi, new GameObject("KuchipatchiArt", typeof(Animator), typeof(BoxCollider), typeof(TamagotchiBehaviour))));
 
@@ -214,7 +210,7 @@ public class TownThoughtTests
         Assert.StartsWith("KuchipatchiArt", binders[1].BoundTamagotchiGO.name);
         Assert.Null(binders[2].BoundTamagotchiGO);
         Assert.True(confettiController.IsPlaying);
-        ((GenericButton)((GenericButtonSubprefab)typeof(RewardWindow).GetField("collectButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RewardWindow.Instance)).Instance).OnPointerClick(null);
+        CollectReward();
         Assert.Equal(coins + 50, CurrencyID.Coins.PlayerAmount.Value);
         Assert.True(Services.CareerPathService.HasReceivedCoinsReward);
 
@@ -233,19 +229,14 @@ public class TownThoughtTests
         Assert.Null(binders[2].BoundTamagotchiGO);
     }
 
-    /// J29, J31: from the careers window of a completed career the player reaches the ceremony in town, which plays while its
-    /// window shows; leaving it sends the pet to town and opens the new egg behind the loading overlay.
+    /// J29, J31: from the careers window of a completed career the player reaches the send-off in town. Its ceremony goes
+    /// on under the window through both rewards and the career photo; leaving sends the pet to town and hatches the new
+    /// egg at home, behind the loading overlay.
     [Fact]
-    public void ACompletedCareersCeremonyPlaysInTownAndLeavingItSendsThePetToTownForANewEgg()
+    public void ACompletedCareersSendOffPaysBothRewardsUnderItsWindowAndLeavingItHatchesTheNewEggAtHome()
     {
-        TestGame.Start();
-        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Environment").AddComponent<EnvironmentService>());
-        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Bundles").AddComponent<AssetBundleService>());
-        ServiceLocator.Instance.ReportInstanceReady(new GameObject("Scenes").AddComponent<SceneLoader>());
-        var overlay = new GameObject("LoadingOverlay");
-        Set(overlay.AddComponent<LoadingOverlay>(), "canvasGroup", overlay.AddComponent<CanvasGroup>());
         OpenWindowOnClick toCeremony = null;
-        Boot<TamagotchiWindowManager>(window =>
+        var ceremony = Ceremony(out ParticleSystemController confetti, window =>
         {
             if (window.ID == WindowID.TamatownCareerCeremony)
                 window.gameObject.AddComponent<TamatownCareerCeremonyWindow>();
@@ -255,24 +246,67 @@ public class TownThoughtTests
             ScreenTests.Fill(window.gameObject.AddComponent<CareersWindow>());
             toCeremony = window.transform.Find("completedObject").gameObject.AddComponent<OpenWindowOnClick>();
             Set(toCeremony, "targetWindowId", WindowID.TamatownCareerCeremony);
-        }, WindowID.Careers, WindowID.TamatownCareerCeremony, WindowID.EggOpening);
-        var ceremony = Ceremony(out ParticleSystemController confetti);
-        ((CareerPathData)Services.CareerPathService).Reset();
-        Services.CareerPathService.StartCareerPath(CareerPath.MametchiPirate);
+        });
         ((CareerPathData)Services.CareerPathService).CheatCompletion();
+        // A player of level three: the send-off pays coins and diamonds.
+        PlayerData.Instance.LevelUp();
+        PlayerData.Instance.LevelUp();
+        int coins = CurrencyID.Coins.PlayerAmount.Value + PlayerLevelSheet.GetSendToTamatownCoinReward(PlayerData.Instance.LevelIndex);
+        int diamonds = CurrencyID.Diamonds.PlayerAmount.Value + PlayerLevelSheet.GetSendToTamatownDiamondReward(PlayerData.Instance.LevelIndex);
 
         WindowID.Careers.Window.Open();
         RunUntil(() => WindowID.Careers.Window.State == WindowState.Shown, 1f);
         Assert.True(toCeremony.isActiveAndEnabled);
         toCeremony.OnPointerClick(null);
         RunUntil(() => !LoadingOverlay.Instance.IsShowing && WindowID.TamatownCareerCeremony.Window.State == WindowState.Shown, 5f);
-        Assert.True(WindowID.TamatownCareerCeremony.Environment.IsActive);
-        RunUntil(() => confetti.IsPlaying, 2f);
+        Assert.True(EnvironmentScene.Tamatown.IsActive);
+        for (int reward = 0; reward < 2; reward++)
+        {
+            RunUntil(() => WindowID.Reward.Window.State == WindowState.Shown, 5f);
+            Assert.Equal(WindowState.Shown, WindowID.TamatownCareerCeremony.Window.State);
+            CollectReward();
+        }
+        Assert.Equal(coins, CurrencyID.Coins.PlayerAmount.Value);
+        Assert.Equal(diamonds, CurrencyID.Diamonds.PlayerAmount.Value);
+        RunUntil(() => WindowID.TakePhoto.Window.State == WindowState.Shown, 5f);
+        TakePhotoWindow.Instance.OnCloseButtonClicked();
+        Run(0.5f);
+        Assert.Equal(WindowState.Shown, WindowID.TamatownCareerCeremony.Window.State);
 
         WindowID.TamatownCareerCeremony.Window.GetComponent<TamatownCareerCeremonyWindow>().Leave();
         RunUntil(() => !LoadingOverlay.Instance.IsShowing && WindowID.EggOpening.Window.State == WindowState.Shown, 5f);
         Assert.Equal(TamagotchiID.Egg, ActiveTamagotchi.Instance.TamagotchiID);
+        Assert.True(EnvironmentScene.House.IsActive);
         Assert.NotEqual(WindowState.Shown, WindowID.TamatownCareerCeremony.Window.State);
         Assert.Empty(ceremony.GetComponentsInChildren<TamagotchiWelcomeCeremonySequenceController>());
+    }
+
+    /// Leaving the send-off during its intro clears the intro and still hatches the new egg; no reward follows.
+    [Fact]
+    public void LeavingTheSendOffDuringItsIntroClearsItAndStillHatchesTheNewEgg()
+    {
+        var ceremony = Ceremony(out ParticleSystemController confetti, window =>
+        {
+            if (window.ID == WindowID.TamatownCareerCeremony)
+                window.gameObject.AddComponent<TamatownCareerCeremonyWindow>();
+        });
+        ((CareerPathData)Services.CareerPathService).CheatCompletion();
+        // An intro that outlasts the loading overlay's fades.
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        Set(ceremony, "careerCeremonyIntroPrefab", Sequence(prefabs.transform, DirectorWrapMode.None, 10d));
+        int coins = CurrencyID.Coins.PlayerAmount.Value;
+        WindowID.TamatownCareerCeremony.Window.Open();
+        RunUntil(() => !LoadingOverlay.Instance.IsShowing && WindowID.TamatownCareerCeremony.Window.State == WindowState.Shown, 5f);
+        Assert.NotEmpty(ceremony.GetComponentsInChildren<TamagotchiWelcomeCeremonySequenceController>());
+        Assert.False(confetti.gameObject.activeSelf);
+
+        WindowID.TamatownCareerCeremony.Window.GetComponent<TamatownCareerCeremonyWindow>().Leave();
+        RunUntil(() => !LoadingOverlay.Instance.IsShowing && WindowID.EggOpening.Window.State == WindowState.Shown, 5f);
+        Assert.NotEqual(WindowState.Shown, WindowID.TamatownCareerCeremony.Window.State);
+        Assert.Empty(ceremony.GetComponentsInChildren<TamagotchiWelcomeCeremonySequenceController>());
+        Run(5f);
+        Assert.NotEqual(WindowState.Shown, WindowID.Reward.Window.State);
+        Assert.Equal(coins, CurrencyID.Coins.PlayerAmount.Value);
     }
 }

@@ -245,9 +245,11 @@ namespace Pelsara.MTF.Gameplay.Tamatown
 			
 			DespawnWelcomeTamas();
 			
-			// Needs PlayEnumerator to have reached the looping sequence, or the controller is null
-			// here.
-			careerCeremonyLoopingController.ClearAndDestroy();
+			// Whichever sequence PlayEnumerator has reached; the intro's is already gone once the loop plays.
+			if (careerCeremonyIntroController != null)
+				careerCeremonyIntroController.ClearAndDestroy();
+			if (careerCeremonyLoopingController != null)
+				careerCeremonyLoopingController.ClearAndDestroy();
 		}
 
 		void StopSpawnParticlesRoutine()

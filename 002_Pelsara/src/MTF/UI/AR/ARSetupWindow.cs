@@ -273,6 +273,9 @@ namespace Pelsara.MTF.UI.AR
             PlaneAnchorService.OnPlaneStatusUpdatedEvent -= OnPlaneStateUpdated;
             placeButtonSubprefab.Instance.OnClickEvent -= OnOkButtonClicked;
             dragController.OnDragEvent -= OnDrag;
+            // The always-show setup tutorial, started with this window, ends with it.
+            if (TutorialID.SetupAR.IsActive)
+                Pelsara.Framework.Services.Services.OnboardingService.DeactivateCurrentlyActiveTutorial();
             
             if (musicAudioPlayer != null)
             {
