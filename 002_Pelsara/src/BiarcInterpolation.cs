@@ -189,7 +189,7 @@ public static class BiarcInterpolation
 		}
 		else
 		{
-			arcFraction = (arcLength - biarc.arcOne.arcLength) / biarc.arcTwo.arcLength;
+			arcFraction = biarc.arcTwo.arcLength > 0.0f ? (arcLength - biarc.arcOne.arcLength) / biarc.arcTwo.arcLength : 1.0f;
 			return GetArcTwoPoint(biarc.arcTwo, arcFraction);
 		}
 	}
