@@ -100,6 +100,8 @@ namespace Pelsara.Framework.Enums
                 return;
             for (int i = 0; i < derivedEnums.Count; i++)
             {
+                if (derivedEnums[i].IsNull())
+                    continue;
                 result.Add(derivedEnums[i]);
                 derivedEnums[i].FindAllDerivedEnums(result);
             }
@@ -435,6 +437,8 @@ namespace Pelsara.Framework.Enums
             {
                 for (int i = 0; i < derivedEnums.Count; ++i)
                 {
+                    if (derivedEnums[i].IsNull())
+                        continue;
                     index = derivedEnums[i].IndexOf(item);
                     if (index >= 0)
                         return index + startIndex;
