@@ -110,6 +110,13 @@ namespace Pelsara.Framework.Enums
                 return fsResult.Fail("Data is not a dictionary");
             }
 
+            // An empty dictionary stands for a null reference.
+            if (data.AsDictionary.Count == 0)
+            {
+                instance = null;
+                return fsResult.Success;
+            }
+
             // Check parent enum
             string parentEnumGuid = data.AsDictionary["ParentEnum"].AsString;
             // An empty guid is rejected before any registry lookup.
