@@ -72,7 +72,7 @@ namespace Pelsara.Framework.GameActivities
                     {
                         if (loggedIn)
                         {
-                            ShowLeaderboard(string.Empty);
+                            ShowLeaderboard(leaderboardID);
                         }
                     });
                 return;
