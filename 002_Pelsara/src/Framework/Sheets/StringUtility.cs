@@ -31,7 +31,7 @@ namespace Pelsara.Framework.Sheets
 			// Identifiers cannot start with a digit. Example: "2nd place!" gives tokens "2nd" and
 			// "place", joined as "2NdPlace", then "_2NdPlace"; FirstToLower turns it into
 			// "_2ndPlace".
-			if (char.IsNumber(identifier[0]))
+			if (identifier.Length > 0 && char.IsNumber(identifier[0]))
 			{
 				identifier = "_" + identifier;
 			}
@@ -68,7 +68,7 @@ namespace Pelsara.Framework.Sheets
 			var firstUpper = tokens.Select(FirstToUpper).ToArray();
 			var identifier = string.Concat(firstUpper);
 
-			if (char.IsNumber(identifier[0]))
+			if (identifier.Length > 0 && char.IsNumber(identifier[0]))
 			{
 				identifier = "_" + identifier;
 			}
