@@ -11,5 +11,10 @@ namespace Pelsara.Framework.UserInterface {
     /// </summary>
     /// <param name="dispatcher">TThe window instance that hosts this</param>
     void RegisterEvents(Window dispatcher);
+
+    /// <summary>
+    /// Removes the event listeners added by RegisterEvents.
+    /// </summary>
+    void UnregisterEvents();
   }
 }
