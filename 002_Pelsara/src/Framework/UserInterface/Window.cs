@@ -285,6 +285,11 @@ namespace Pelsara.Framework.UserInterface
         [ContextMenu("Unfocus")]
         public void Unfocus(Action callback = null)
         {
+            if (windowStateInternal == WindowStateInternal.Focussed)
+            {
+                windowStateInternal = WindowStateInternal.Shown;
+            }
+
             UnfocusSelf();
             DispatchOnUnfocusEvent();
 
