@@ -137,7 +137,7 @@ namespace Pelsara.MTF.Activities.Eating
 		{
 			// DragEnd and its event run even when dragging is blocked, so listeners may see an end
 			// without a start.
-			if (!canDrag)
+			if (canDrag)
 			{
 				UpdatePositionOnDrag(eventData);
 			}
