@@ -180,6 +180,7 @@ namespace Pelsara.MTF
             readonly List<Action> onceListenersB = new List<Action>();
             bool activeOnceListenersB;
             Dictionary<object, EventBase> addedConstantParameters;
+            readonly List<Action> constantParameterFeeds = new List<Action>();
 
             public Event(object context = null) : base(context)
             {
@@ -206,7 +207,9 @@ namespace Pelsara.MTF
                 // The derived event is fed by an ordinary subscription on this event. It fires in
                 // subscription order among the other listeners and counts toward this event's own
                 // listener list.
-                Subscribe(() => eventWithConstant.Dispatch(value));
+                Action feed = () => eventWithConstant.Dispatch(value);
+                constantParameterFeeds.Add(feed);
+                Subscribe(feed);
                 return eventWithConstant;
             }
 
@@ -377,6 +380,10 @@ namespace Pelsara.MTF
             public override void Clear()
             {
                 listeners.Clear();
+                foreach (Action feed in constantParameterFeeds)
+                {
+                    listeners.AddLast(feed);
+                }
                 if (onceListenersA.Count > 0)
                 {
                     onceListenersA.Clear();
@@ -444,6 +451,7 @@ namespace Pelsara.MTF
             Dictionary<T, Event> filteredEvents;
             readonly LinkedList<Action<T>> listeners = new LinkedList<Action<T>>();
             Dictionary<object, EventBase> addedConstantParameters;
+            readonly List<Action<T>> constantParameterFeeds = new List<Action<T>>();
 
             public Event(object context = null) : base(context)
             {
@@ -467,7 +475,9 @@ namespace Pelsara.MTF
                 // Same scheme as the parameterless WithConstant: the derived two-parameter event
                 // receives each dispatched value together with the fixed constant, and it is
                 // cached per constant value.
-                Subscribe(t => eventWithConstant.Dispatch(t, value));
+                Action<T> feed = t => eventWithConstant.Dispatch(t, value);
+                constantParameterFeeds.Add(feed);
+                Subscribe(feed);
                 return eventWithConstant;
             }
 
@@ -662,6 +672,10 @@ namespace Pelsara.MTF
             public override void Clear()
             {
                 listeners.Clear();
+                foreach (Action<T> feed in constantParameterFeeds)
+                {
+                    listeners.AddLast(feed);
+                }
                 if (simplifiedEvent != null)
                 {
                     simplifiedEvent.Clear();
