@@ -160,8 +160,8 @@ namespace Pelsara.MTF.Gameplay.Evolution
         {
             tamagotchiEvolutionPoints.Clear();
             EvolutionPhaseID nextPhase = CurrentTamagotchiID.EvolutionPhaseID.NextEvolutionPhaseID;
-            // Assumes the current form has a next phase; a null phase here would throw.
-            evolveTimer = new PersistentTimer(nextPhase.TimeSpanRequired, InitialTimerState.Running);
+            // With no next phase the timer is zero and finishes at once.
+            evolveTimer = new PersistentTimer(nextPhase != null ? nextPhase.TimeSpanRequired : TimeSpan.Zero, InitialTimerState.Running);
         }
 
         [TweakAction]
