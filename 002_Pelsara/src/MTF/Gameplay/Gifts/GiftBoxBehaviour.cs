@@ -97,10 +97,10 @@ namespace Pelsara.MTF.Gameplay.Gifts
                 triggerTween.Kill();
 
             triggerTween = DOTween.Sequence();
-            triggerTween.Append(transform.DOScale(new Vector3(0.5f, 1, 0.5f), 1f)).SetEase(shrinkCurve);
+            triggerTween.Append(transform.DOScale(new Vector3(0.5f, 1, 0.5f), 1f).SetEase(shrinkCurve));
 
             // Join runs the rise together with the shrink, both over 1s.
-            triggerTween.Join(transform.DOMoveY(transform.position.y + 1, 1f)).SetEase(suspenseCurve);
+            triggerTween.Join(transform.DOMoveY(transform.position.y + 1, 1f).SetEase(suspenseCurve));
             triggerTween.AppendCallback(() => {
                 Routine.WaitForSeconds(0.2f, () => {
                     // Particles spawn 0.2s after the suspense phase, two units above the box, and
@@ -109,7 +109,7 @@ namespace Pelsara.MTF.Gameplay.Gifts
                 }); 
             });
 
-            triggerTween.Join(transform.DOScale(new Vector3(2f, 2f, 2f), 0.2f)).SetEase(explodeCurve);
+            triggerTween.Join(transform.DOScale(new Vector3(2f, 2f, 2f), 0.2f).SetEase(explodeCurve));
             triggerTween.Append(transform.DOScale(new Vector3(0.01f, 0.01f, 0.01f), 0.1f));
             
 
