@@ -78,12 +78,12 @@ namespace Pelsara.MTF.Gameplay.Locations
         }
 
         /// <summary>
-        /// The cast only succeeds when the registered Component is itself the Transform. Any other
-        /// Component type throws, even though every Component has a transform.
+        /// Returns the transform of the registered Component, whatever its type, and null when
+        /// the place is absent.
         /// </summary>
         public Transform Transform
         {
-            get { return (Transform) Component; }
+            get { var component = Component; return component != null ? component.transform : null; }
         }
 
         /// <summary>
