@@ -100,7 +100,8 @@ namespace Pelsara.MTF.Gameplay.Locations
 
 		public Transform GetLocation(LocationID locationID)
 		{
-			return GetLocation<Transform>(locationID);
+			Component c = GetComponentLocation(locationID);
+			return c != null ? c.transform : null;
 		}
 
 		public T GetLocation<T>(LocationID locationID) where T : Component
