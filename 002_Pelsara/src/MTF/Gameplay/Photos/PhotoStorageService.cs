@@ -123,6 +123,7 @@ namespace Pelsara.MTF.Gameplay.Photos
       else
       {
         storedPhoto.UpdateTexture(texture, photoImageType);
+        Services.SaveFileService.SetObject(SAVE_KEY, this);
       }
       
       // The return value only reflects the file write; the index entry is already added even when
