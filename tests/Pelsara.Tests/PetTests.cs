@@ -119,6 +119,14 @@ public class PetTests
         Engine.RunFrame();
 
         Assert.Equal(0.6f, StatType.Hunger.Value, 3);
+
+        // Read back from the save, as after a restart, the need is the same on each read in a frame.
+        Pelsara.Framework.Services.Services.SaveFileService.SetObject("Stat", pet.Stats[StatType.Hunger]);
+        Stat loaded = null;
+        Pelsara.Framework.Services.Services.SaveFileService.GetObject("Stat", ref loaded);
+        Engine.RunFrame();
+        Assert.Equal(0.6f, loaded.Value, 3);
+        Assert.Equal(0.6f, loaded.Value, 3);
     }
 
     [Fact]

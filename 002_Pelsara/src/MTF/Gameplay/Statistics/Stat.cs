@@ -212,8 +212,7 @@ namespace Pelsara.MTF.Gameplay.Statistics
         return cachedValue;
       }
       
-      // The frame is marked before computing, so the Egg early return leaves cachedValue stale for
-      // the rest of the frame.
+      // The frame is marked before computing; every branch below stores its result in cachedValue.
       cachedValueFrame = Time.frameCount;
       
       Initialize();
@@ -225,7 +224,7 @@ namespace Pelsara.MTF.Gameplay.Statistics
       // Eggs never drain or recharge; the stored value is returned unchanged.
       if (phase == EvolutionPhaseID.Egg)
       {
-        return lastSetValue;
+        return cachedValue = lastSetValue;
       }
 
       switch (fillType)
