@@ -45,6 +45,7 @@ namespace Pelsara.MTF.Gameplay.TamagotchiVisuals
 		private float stopRubAnimationTimer = 0f;
 		private float rubbingTimer = 0f;
 		private float analyticEventPetValueBefore = 0f;
+		private bool wasPlayingRubAnimation = false;
 
 		private static ActiveTamagotchiVisual instance;
 		public static ActiveTamagotchiVisual Instance
@@ -407,7 +408,11 @@ namespace Pelsara.MTF.Gameplay.TamagotchiVisuals
 			}
 
 			// Pause updating telegraphing while in rubbing session
-			SetUpdateTelegraphing(!shouldPlayRubAnimation);
+			if (shouldPlayRubAnimation != wasPlayingRubAnimation)
+			{
+				wasPlayingRubAnimation = shouldPlayRubAnimation;
+				SetUpdateTelegraphing(!shouldPlayRubAnimation);
+			}
 
 			// Only accumulate rubbing wait timer if its not in rejection state
 			if (isRubbing == true && canPerformActivity != false)
@@ -468,6 +473,7 @@ namespace Pelsara.MTF.Gameplay.TamagotchiVisuals
 				Animator.SetValue(TamagotchiAnimatorParameters.InteractionRub, false);
 			}
 
+			wasPlayingRubAnimation = false;
 			SetUpdateTelegraphing(true);
 		}
 
