@@ -180,14 +180,14 @@ namespace Pelsara.MTF.Gameplay.TamagotchiVisuals
             // If the direct path fails, the target is snapped to the nearest navmesh point within
             // 100 units and the path is tried again; foundPath stays false so the gizmo still
             // draws red.
-            foundPath = NavMesh.CalculatePath(start, target, NavMesh.GetAreaFromName("Walking"), evaluationPath);
+            foundPath = NavMesh.CalculatePath(start, target, 1 << NavMesh.GetAreaFromName("Walking"), evaluationPath);
             
             NavMeshHit hit;
             if(!foundPath)
             {
                 if(NavMesh.SamplePosition(target, out hit, 100, -1))
                 {
-                    NavMesh.CalculatePath(start, hit.position, NavMesh.GetAreaFromName("Walking"), evaluationPath);
+                    NavMesh.CalculatePath(start, hit.position, 1 << NavMesh.GetAreaFromName("Walking"), evaluationPath);
                 }
             }
         }
