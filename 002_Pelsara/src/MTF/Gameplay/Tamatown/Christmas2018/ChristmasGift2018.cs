@@ -167,11 +167,9 @@ namespace Pelsara.MTF.Gameplay.Tamatown.Christmas2018
 		{
 			var targetTransform = ChristmasTree2018Controller.Instance.GiftDropLocation;
 			yield return CreateArcSequence(targetTransform).WaitForCompletion();
-			var treeTransform = targetTransform.parent;
-			// After landing, the holder takes the tree's pose rather than the drop point's, so
-			// later removals start from the tree.
-			transform.parent.position = treeTransform.position;
-			transform.parent.rotation = treeTransform.rotation;
+			// After landing, the holder takes the drop point's pose, so it stays where it landed.
+			transform.parent.position = targetTransform.position;
+			transform.parent.rotation = targetTransform.rotation;
 		}
 
 		/// <summary>
