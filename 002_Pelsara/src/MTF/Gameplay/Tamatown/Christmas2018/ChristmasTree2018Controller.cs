@@ -468,9 +468,10 @@ namespace Pelsara.MTF.Gameplay.Tamatown.Christmas2018
             if (timeValid)
             {
                 // Skips the network request if a valid fetch happened under 3 seconds ago;
-                // TimeSinceLastCheck can still return null here if the local clock went backwards,
-                // so the .Value call relies on it staying valid.
-                if (TimeSinceLastCheck().Value.TotalSeconds < 3f)
+                // TimeSinceLastCheck returns null here if the local clock went backwards, and a
+                // fresh fetch follows instead.
+                TimeSpan? timeSinceLastCheck = TimeSinceLastCheck();
+                if (timeSinceLastCheck.HasValue && timeSinceLastCheck.Value.TotalSeconds < 3f)
                 {
                     return;
                 }
