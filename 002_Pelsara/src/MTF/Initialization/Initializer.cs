@@ -132,8 +132,8 @@ namespace Pelsara.MTF.Initialization
         }
 
         /// <summary>
-        /// Marks the type ready even if it was never scanned; every report rechecks all systems, so
-        /// OnReady can run more than once.
+        /// Marks the type ready even if it was never scanned; every report rechecks all systems, but
+        /// OnReady runs only once.
         /// </summary>
         public static void ReportSystemReady(Type type)
         {
@@ -157,7 +157,7 @@ namespace Pelsara.MTF.Initialization
                 }
             }
 
-            if (allSystemsReady)
+            if (allSystemsReady && initializer == null)
             {
                 OnReady();
             }
