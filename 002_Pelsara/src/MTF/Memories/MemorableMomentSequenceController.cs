@@ -160,6 +160,7 @@ namespace Pelsara.MTF.Memories {
         /// </summary>
         public override void ClearAndDestroy() {
             RestoreTamas();
+            SetGlowOnMaterials(false);
             Pooling.SimplePool.Despawn(mainTamaGO);
             mainTamaGO = null;
             for (int i = 0; i < friendGOs.Count; i++) {
