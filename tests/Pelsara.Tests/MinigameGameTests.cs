@@ -730,18 +730,19 @@ public class MinigameGameTests
         RunUntil(() => manager.MinigameState == MinigameState.Playing, 5f);
     }
 
-    [Fact]
-    public void HideAndSeekHintsLeadThePetToTheHiddenFriendUpToTheExclamationMark()
+    /// Friends and their hide spots, each spot with its hint spots for 1 to 3 stars and its sequences.
+    static void FriendsAndHideSpots(int friends, int spots)
     {
-        var (manager, _) = HideAndSeekScene();
-        // Two friends and their hide spots, each spot with its hint spots for 1 to 3 stars and its sequences.
         var art = Prefab("Pet");
         art.AddComponent<TamagotchiBehaviour>();
         SetPetArt(Array.ConvertAll(TamagotchiID.Values.ToArray(), id => ((TamagotchiID)id, art)));
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < friends; i++)
         {
             var friend = new GameObject("Friend" + i).AddComponent<HidingTamagotchiBehaviour>();
             Set(friend, "tamagotchiVisual", Child(friend.gameObject, "Visual").AddComponent<TamagotchiVisual>());
+        }
+        for (int i = 0; i < spots; i++)
+        {
             var spot = new GameObject("HideSpot" + i).AddComponent<ARHideSpot>();
             var hints = new List<Transform>();
             for (int stars = 1; stars <= 3; stars++)
@@ -753,6 +754,13 @@ public class MinigameGameTests
             sequence.AddComponent<TamagotchiInSequence>();
             Set(Set(spot, "hiddenSequencePrefab", sequence), "foundSequencePrefab", sequence);
         }
+    }
+
+    [Fact]
+    public void HideAndSeekHintsLeadThePetToTheHiddenFriendUpToTheExclamationMark()
+    {
+        var (manager, _) = HideAndSeekScene();
+        FriendsAndHideSpots(2, 2);
         bool exclamation = false;
         manager.OnMarkExclamationShowEvent += () => exclamation = true;
 
@@ -761,6 +769,21 @@ public class MinigameGameTests
         manager.StartLevel();
         // A hint each TimeBeforeHint seconds: three stars, then "?" at two, then "!" at one.
         RunUntil(() => exclamation, 3 * MinigameSettingsSheet.ARHideAndSeek.TimeBeforeHint);
+    }
+
+    /// Level 1 looks for two friends, but a town with few placed items has one hide spot: one friend is looked for.
+    [Fact]
+    public void HideAndSeekWithFewerHideSpotsThanFriendsLooksForTheFriendsThatFit()
+    {
+        var (manager, _) = HideAndSeekScene();
+        FriendsAndHideSpots(2, 1);
+
+        manager.InitializeGame();
+        manager.SetupStartOfNewLevel();
+        // The window lists the friends before the level starts.
+        Assert.Single(manager.FindableTamagotchis);
+        manager.StartLevel();
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
     }
 
     static System.Collections.IEnumerator Wait(System.Collections.IEnumerator enumerator, Action done)

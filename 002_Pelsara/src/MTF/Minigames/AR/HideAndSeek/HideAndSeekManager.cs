@@ -335,6 +335,8 @@ namespace Pelsara.MTF.Minigames.AR.HideAndSeek
                 Debug.LogErrorFormat("Tried to spawn more friends ({0} than there are spots ({1})", amountToSpawn, possibleHidingTamagotchiBehaviours.Length);
                 amountToSpawn = possibleHidingTamagotchiBehaviours.Length;
             }
+            // Each friend needs a hide spot; spots of town items not placed are left out.
+            amountToSpawn = Mathf.Min(amountToSpawn, possibleHideSpots.Count);
             // Shuffling both the behaviours and the ids randomises which object plays which pet
             // and where.
             possibleHidingTamagotchiBehaviours.Shuffle();
