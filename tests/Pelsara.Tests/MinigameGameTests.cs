@@ -587,6 +587,7 @@ public class MinigameGameTests
         Set(controller, "matchPairEffectPrefab", effectController);
         Set(controller, "explosionEffectPrefab", effectController);
         var manager = go.AddComponent<DoodlePopManager>();
+        Set(manager, "coinSprite", (Sprite)Activator.CreateInstance(typeof(Sprite), true));
         var camera = Child(go, "Camera").AddComponent<Camera>();
         Set(manager, "gameCamera", camera);
         Set(manager, "minigameCamera", camera.gameObject.AddComponent<MinigameCamera>());
@@ -607,6 +608,18 @@ public class MinigameGameTests
         ExecuteEvents.Execute(pair.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
         RunUntil(() => manager.PairsFound == 1);
         Assert.Equal(MinigameSettingsSheet.DoodlePop.BasicScore, manager.Score);
+
+        // The bonus coin (its countdown run short here) leaves after its time on screen; a pair tapped meanwhile counts.
+        FieldInfo coinField = typeof(DoodlePopManager).GetField("coinItem", BindingFlags.Instance | BindingFlags.NonPublic);
+        Set(manager, "timeTillCoinSpawn", 0.01f);
+        RunUntil(() => coinField.GetValue(manager) != null);
+        var coin = (DoodlePopItem)coinField.GetValue(manager);
+        RunUntil(() => coin.transform.localScale.x >= 0.149f);
+        RunUntil(() => coin.transform.localScale.x < 0.149f, MinigameSettingsSheet.DoodlePop.SpecialCoinsTimeOnScreen * 1.25f + 1f);
+        pair = Array.Find(Object.FindObjectsOfType<DoodlePopItem>(), d => d.gameObject.activeSelf && d != item.GetComponent<DoodlePopItem>() && d != coin && controller.IsPair(d));
+        ExecuteEvents.Execute(pair.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
+        RunUntil(() => manager.PairsFound == 2);
+        RunUntil(() => coinField.GetValue(manager) == null);
 
         while (manager.Lives > 0)
         {

@@ -53,6 +53,7 @@ namespace Pelsara.MTF.Minigames.DoodlePop
         private ParticleSystemController coinPickUpEffect;
         
         private Routine itemClickedRoutine;
+        private Routine coinDespawnRoutine;
         private Tweener cameraTweener;
 
         private SpriteInfo coinSpriteInfo;
@@ -263,6 +264,11 @@ namespace Pelsara.MTF.Minigames.DoodlePop
             
             if (item == coinItem)
             {
+                // A coin already leaving the screen can no longer be taken.
+                if (coinDespawnRoutine != null && !coinDespawnRoutine.Ended)
+                {
+                    return;
+                }
                 itemClickedRoutine = StartPausableRoutine(CoinClickedEnumerator());
             }
             else
@@ -534,11 +540,16 @@ namespace Pelsara.MTF.Minigames.DoodlePop
                         yield return LoseLifeEnumerator();
                     }
 
-                    // While a coin is on screen, this countdown keeps running below zero without
-                    // spawning another coin.
+                    // While a coin is on screen, this countdown running below zero despawns the
+                    // coin instead of spawning another.
                     if (timeTillCoinSpawn < 0 && coinItem == null)
                     {
                         SpawnCoinItem();
+                    }
+                    else if (timeTillCoinSpawn < 0 && (itemClickedRoutine == null || itemClickedRoutine.Ended)
+                             && (coinDespawnRoutine == null || coinDespawnRoutine.Ended))
+                    {
+                        coinDespawnRoutine = StartPausableRoutine(DespawnCoinItem());
                     }
                 }
 
