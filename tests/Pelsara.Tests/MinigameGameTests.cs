@@ -316,6 +316,27 @@ public class MinigameGameTests
         Assert.Equal(10, PlayerData.HighScores.GetHighScore(MinigameID.PianoTiles));
     }
 
+    /// Rows past the coin cooldown carry a coin at the sheet's chance.
+    [Fact]
+    public void PianoTilesRowsPastTheCooldownCarryACoinAtTheSheetsChance()
+    {
+        StartGameCore();
+        var manager = PianoTiles();
+        UnityEngine.Random.InitState(7);
+        var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+        MethodInfo spawn = typeof(PianoTilesManager).GetMethod("SpawnSingleTileRow", flags);
+        var rows = (List<PianoTilesTileRow>)typeof(PianoTilesManager).GetField("tileRows", flags).GetValue(manager);
+        int withCoin = 0;
+        for (int i = 0; i < 200; i++)
+        {
+            Set(manager, "currentCoinCooldown", MinigameSettingsSheet.PianoTiles.CoinCooldown + 1);
+            spawn.Invoke(manager, new object[] { 0, false, false, 1, false, false, null });
+            if (rows[rows.Count - 1].NumberOfCoins > 0)
+                withCoin++;
+        }
+        Assert.InRange(withCoin / 200f, MinigameSettingsSheet.PianoTiles.ChanceForCoin - 0.1f, MinigameSettingsSheet.PianoTiles.ChanceForCoin + 0.1f);
+    }
+
     // ---------------------------------------------------------------- planet hop
 
     static GameObject Planet(bool first)

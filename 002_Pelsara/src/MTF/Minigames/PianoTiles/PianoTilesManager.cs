@@ -397,9 +397,9 @@ namespace Pelsara.MTF.Minigames.PianoTiles
             {
                 if (currentCoinCooldown > coinCooldown)
                 {
-                    // A coin appears only once the cooldown has passed and the roll is at least
-                    // ChanceForCoin, so a higher setting means fewer coins.
-                    if (Random.value >= MinigameSettingsSheet.PianoTiles.ChanceForCoin)
+                    // A coin appears only once the cooldown has passed and the roll is below
+                    // ChanceForCoin, so a higher setting means more coins.
+                    if (Random.value < MinigameSettingsSheet.PianoTiles.ChanceForCoin)
                     {
                         numberOfCoins = 1;
                         currentCoinCooldown = 0;
