@@ -267,9 +267,8 @@ namespace Pelsara.MTF.Minigames.Stack
             var rel = transform.position - PreviousPlatform.transform.position;
 
             platformSign = !IsTraversingX ? rel.z : rel.x;
-            // Rounds away from zero, so any offset gives at least 1 or -1; an exact zero offset
-            // gives 0.
-            platformSign = platformSign > 0 ? Mathf.Ceil(platformSign.Value) : Mathf.Floor(platformSign.Value);
+            // Any offset gives exactly 1 or -1; an exact zero offset gives 0.
+            platformSign = platformSign > 0 ? 1f : platformSign < 0 ? -1f : 0f;
 
             return platformSign.Value;
         }
