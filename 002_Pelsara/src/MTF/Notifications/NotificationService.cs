@@ -99,7 +99,7 @@ namespace Pelsara.MTF.Notifications
 
             // Smallest remaining time wins. The dictionary always holds at least three entries, so
             // First cannot fail.
-            return statTypes.OrderBy(i => i.Value).First().Key;
+            return statTypes.OrderBy(i => float.IsNaN(i.Value)).ThenBy(i => i.Value).First().Key;
         }
 
         private float GetTimeTillStatNotification (StatType statType, float threshold)
