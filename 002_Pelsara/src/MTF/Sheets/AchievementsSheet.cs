@@ -124,8 +124,8 @@ namespace Pelsara.MTF.Sheets
 					return record;
 				}
 
-				// Returns null, so the static getters below throw on an unknown key instead of
-				// returning the default their docs describe.
+				// Returns null; the static getters below then return the default their docs
+				// describe.
 				Debug.LogErrorFormat ("Item named '{0}' has no data in the AchievementsSheet sheet", key);
 				return null;
 			}
@@ -172,7 +172,8 @@ namespace Pelsara.MTF.Sheets
 		/// </returns>
 		public static Pelsara.MTF.Objectives.ObjectiveRecord GetObjectiveRecord(string key)
 		{
-			return AchievementsSheet.Instance[key].ObjectiveRecord;
+			AchievementRecord record = AchievementsSheet.Instance[key];
+			return record != null ? record.ObjectiveRecord : null;
 		}
 		
 		/// <summary>
@@ -185,7 +186,8 @@ namespace Pelsara.MTF.Sheets
 		/// </returns>
 		public static string GetAchievementID(string key)
 		{
-			return AchievementsSheet.Instance[key].AchievementID;
+			AchievementRecord record = AchievementsSheet.Instance[key];
+			return record != null ? record.AchievementID : default(string);
 		}
 		
 		/// <summary>
@@ -198,7 +200,8 @@ namespace Pelsara.MTF.Sheets
 		/// </returns>
 		public static bool GetHidden(string key)
 		{
-			return AchievementsSheet.Instance[key].Hidden;
+			AchievementRecord record = AchievementsSheet.Instance[key];
+			return record != null ? record.Hidden : default(bool);
 		}
 		
 		/// <summary>
@@ -211,7 +214,8 @@ namespace Pelsara.MTF.Sheets
 		/// </returns>
 		public static string GetTitleLocalizationKey(string key)
 		{
-			return AchievementsSheet.Instance[key].TitleLocalizationKey;
+			AchievementRecord record = AchievementsSheet.Instance[key];
+			return record != null ? record.TitleLocalizationKey : default(string);
 		}
 		
 		/// <summary>
@@ -224,7 +228,8 @@ namespace Pelsara.MTF.Sheets
 		/// </returns>
 		public static string GetDescriptionLocalizationKey(string key)
 		{
-			return AchievementsSheet.Instance[key].DescriptionLocalizationKey;
+			AchievementRecord record = AchievementsSheet.Instance[key];
+			return record != null ? record.DescriptionLocalizationKey : default(string);
 		}
 		
 		/// <summary>
@@ -237,7 +242,8 @@ namespace Pelsara.MTF.Sheets
 		/// </returns>
 		public static int GetPoints(string key)
 		{
-			return AchievementsSheet.Instance[key].Points;
+			AchievementRecord record = AchievementsSheet.Instance[key];
+			return record != null ? record.Points : default(int);
 		}
 		
 		/// <summary>
@@ -250,7 +256,8 @@ namespace Pelsara.MTF.Sheets
 		/// </returns>
 		public static string GetITunesIDPelsara(string key)
 		{
-			return AchievementsSheet.Instance[key].ITunesIDPelsara;
+			AchievementRecord record = AchievementsSheet.Instance[key];
+			return record != null ? record.ITunesIDPelsara : default(string);
 		}
 		
 		/// <summary>
@@ -263,7 +270,8 @@ namespace Pelsara.MTF.Sheets
 		/// </returns>
 		public static string GetGPGSIDPelsara(string key)
 		{
-			return AchievementsSheet.Instance[key].GPGSIDPelsara;
+			AchievementRecord record = AchievementsSheet.Instance[key];
+			return record != null ? record.GPGSIDPelsara : default(string);
 		}
 		
 
