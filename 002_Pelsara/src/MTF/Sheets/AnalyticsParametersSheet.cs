@@ -143,7 +143,8 @@ namespace Pelsara.MTF.Sheets
         
 		public bool ContainsKey(string key)
 	    {
-	        // Uses the cache as is; outside play mode it throws until the indexer has built it.
+	        // Builds the cache first if needed, as the indexer does.
+	        CreateKeyCache();
 	        return cacheKeyToRecord.ContainsKey(key);
 	    }
 	    
