@@ -98,7 +98,7 @@ namespace Pelsara.MTF.Timers
       if (isPaused)
       {
         pausedTime = startTime;
-        timer.Pause();
+        timer?.Pause();
       }
     }
 
@@ -135,7 +135,7 @@ namespace Pelsara.MTF.Timers
 
       isPaused = true;
       pausedTime = DateTime.UtcNow;
-      timer.Pause();
+      timer?.Pause();
 
       DispatchOnPausedEventEvent();
     }
@@ -145,7 +145,7 @@ namespace Pelsara.MTF.Timers
       if (!isPaused)
         return;
 
-      timer.Resume();
+      timer?.Resume();
 
       // The paused span is added to both the pause total and the completion time, which keeps
       // Duration unchanged.
@@ -184,7 +184,11 @@ namespace Pelsara.MTF.Timers
       // A completion time set in the past fires completion immediately instead of scheduling a
       // timer.
       if (IsFinished)
+      {
+        timer?.Cancel();
+        timer = null;
         OnTimerCompleted();
+      }
       else
         StartCompletionRoutine();
     }
@@ -235,8 +239,7 @@ namespace Pelsara.MTF.Timers
 
     public IEnumerator WaitForCompletion()
     {
-      // Throws if the timer was never started because it was already finished.
-      while (!timer.IsFinished)
+      while (timer != null && !timer.IsFinished)
       {
         yield return null;
       }
