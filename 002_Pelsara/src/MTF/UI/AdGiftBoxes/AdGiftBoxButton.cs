@@ -27,6 +27,7 @@ namespace Pelsara.MTF.UI.AdGiftBoxes
         private AnimatedWidget enterExitAnimationWidget;
 
         private Routine tryToShowRoutine;
+        private bool subscribedToAdAvailability;
         /// <summary>
         /// Cached once so the retry loop does not allocate a new wait object every five seconds.
         /// </summary>
@@ -49,6 +50,7 @@ namespace Pelsara.MTF.UI.AdGiftBoxes
             else
             {
                 Services.AdsService.RewardedVideos.OnAdAvailabilityChangedEvent += OnAdAvailabilityChanged;
+                subscribedToAdAvailability = true;
             }
         }
 
@@ -162,6 +164,15 @@ namespace Pelsara.MTF.UI.AdGiftBoxes
             if (SingletonBehaviour<AdGiftBoxArea>.Instance != null)
             {
                 SingletonBehaviour<AdGiftBoxArea>.Instance.HideGiftBox(true);
+            }
+        }
+
+        private void OnDestroy()
+        {
+            if (subscribedToAdAvailability && Services.References.AdsService.Exists)
+            {
+                Services.AdsService.RewardedVideos.OnAdAvailabilityChangedEvent -= OnAdAvailabilityChanged;
+                subscribedToAdAvailability = false;
             }
         }
     }
