@@ -67,10 +67,14 @@ namespace Pelsara.MTF.UI.Currencies
         }
 
         /// <summary>
-        /// Pooled objects unsubscribe on despawn; a pooled instance is otherwise never released
-        /// from the currency event.
+        /// Pooled objects unsubscribe on despawn, every instance on destroy.
         /// </summary>
         public void OnDespawn()
+        {
+            currencyID.PlayerAmount.OnValueChangeEvent -= OnValueChangeEvent;
+        }
+
+        private void OnDestroy()
         {
             currencyID.PlayerAmount.OnValueChangeEvent -= OnValueChangeEvent;
         }
