@@ -323,7 +323,7 @@ namespace Pelsara.MTF.UI.EvolutionTree
         void IOnWindowGetLoadables.OnGetLoadables(LoadBatch loadBatch)
         {
             // Loaded before the window shows, while tamagotchiID is already set by Open.
-            loadBatch.Add(tamagotchiID.FullbodyTexture);
+            loadBatch.Add(tamagotchiID.AvatarOldSchoolTexture);
         }
 
         #endregion
