@@ -130,9 +130,9 @@ namespace Pelsara.MTF.UI.Generic.ScreenHeight
             // the top of the screen.
             topSafeAreaHeight += bannerHeight;
 
-            // With no top inset and no banner nothing is applied, even when a bottom inset exists;
-            // the values reset above stay in place.
-            if (topSafeAreaHeight <= 0)
+            // With no top inset, no banner and no bottom inset nothing is applied; the values
+            // reset above stay in place.
+            if (topSafeAreaHeight <= 0 && bottomSafeAreaHeight <= 0)
             {
                 return;
             }
@@ -200,7 +200,7 @@ namespace Pelsara.MTF.UI.Generic.ScreenHeight
 
         void OnDestroy()
         {
-            // Passes a zero banner and a full-screen safe rect, which makes the top inset 0, so
+            // Passes a zero banner and a full-screen safe rect, which makes both insets 0, so
             // the method returns right after the reset to the cached values.
             UpdateHeight(0, new Rect(0, 0, Screen.width, Screen.height));
         }
