@@ -418,37 +418,37 @@ namespace Pelsara.MTF.UI.Generic
             }
             var textInstance = this.textInstance;
             var canvasRendererInstance = this.canvasRendererInstance;
-            // The fields are cleared before any branch, so the next CreateInstance builds new
-            // components even when nothing was destroyed.
+            // The fields are cleared first, so the next CreateInstance builds new components.
             this.textInstance = null;
             this.canvasRendererInstance = null;
-            // When true, only an error is logged and nothing is destroyed; OnDestroy passes true
+            // When true, the components are destroyed immediately; OnDestroy passes true
             // whenever the game is not playing.
-            if (inEditorMode)
+            for (int i = 0; i < subMeshUIs.Count; i++)
             {
-                Debug.LogError("Cannot destroy instances in immediate mode while not in editor");
+                var subMesh = subMeshUIs[i];
+                if (subMesh != null)
+                {
+                    DestroyObject(subMesh.gameObject, inEditorMode);
+                }
             }
+            subMeshUIs.Clear();
+            
+            if (textInstance != null)
+            {
+                DestroyObject(textInstance, inEditorMode);
+            }
+            if (canvasRendererInstance != null)
+            {
+                DestroyObject(canvasRendererInstance, inEditorMode);
+            }
+        }
+
+        private static void DestroyObject(UnityEngine.Object obj, bool immediate)
+        {
+            if (immediate)
+                DestroyImmediate(obj);
             else
-            {
-                for (int i = 0; i < subMeshUIs.Count; i++)
-                {
-                    var subMesh = subMeshUIs[i];
-                    if (subMesh != null)
-                    {
-                        Destroy(subMesh.gameObject);
-                    }
-                }
-                subMeshUIs.Clear();
-                
-                if (textInstance != null)
-                {
-                    Destroy(textInstance);
-                }
-                if (canvasRendererInstance != null)
-                {
-                    Destroy(canvasRendererInstance);
-                }
-            }
+                Destroy(obj);
         }
 
         private void Refresh()
