@@ -349,8 +349,8 @@ namespace Pelsara.MTF.UI.Leveling.LevelMap
 
             if (levelToFacebookUsers == null)
             {
-                // Sized by the number of levels. A friend whose score is at or above Count would
-                // index outside this array.
+                // Sized by the number of levels; friends whose score lies outside it are skipped
+                // below.
                 levelToFacebookUsers = new List<FacebookUser>[PlayerLevelSheet.Instance.Count];
             }
             else
@@ -369,8 +369,8 @@ namespace Pelsara.MTF.UI.Leveling.LevelMap
                 // A score of 0 means no score, so friends on level index 0 are never placed.
                 int facebookUserScore = (int)facebookUser.Score;
 
-                // Facebook user has no score
-                if(facebookUserScore == 0)
+                // Facebook user has no score, or a score outside the level range
+                if(facebookUserScore <= 0 || facebookUserScore >= levelToFacebookUsers.Length)
                 {
                     continue;
                 }
