@@ -92,8 +92,8 @@ namespace Pelsara.MTF.UI.Leveling.LevelMap
                 case LevelNodeState.Current:
                     giftTransform.gameObject.SetActive(false);
                     nodeColor = currentStateColor;
-                    // A new particle instance is created on each call, without destroying an
-                    // earlier one. Repeated Current updates can leave more than one.
+                    // A particle instance is created only when none exists yet, so repeated
+                    // Current updates keep a single one.
                     CreateCurrentLevelParticles();
                     break;
                 case LevelNodeState.Locked:
@@ -119,6 +119,11 @@ namespace Pelsara.MTF.UI.Leveling.LevelMap
 
         private void CreateCurrentLevelParticles()
         {
+            if (particleCurrentLevel != null)
+            {
+                return;
+            }
+
             particleCurrentLevel = Instantiate(particleCurrentLevelPrefab);
             particleCurrentLevel.transform.parent = transform;
             particleCurrentLevel.transform.position = transform.position;
