@@ -83,7 +83,10 @@ namespace Pelsara.MTF.UI.Onboarding
 				playRoutine.Stop();
 				HideTutorialOverlays();
 				isStarted = false;
-				ActiveTamagotchiVisual.Instance.SetAllowInteracting(true);
+				if (ActiveTamagotchiVisual.HasInstance())
+				{
+					ActiveTamagotchiVisual.Instance.SetAllowInteracting(true);
+				}
 			}
 		}
 
