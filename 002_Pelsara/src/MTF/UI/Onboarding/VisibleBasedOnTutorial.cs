@@ -141,6 +141,16 @@ namespace Pelsara.MTF.UI.Onboarding
                     if (ReferenceEquals(condition, this))
                         continue;
 
+                    // Another tutorial-based component on this GameObject contributes only its own
+                    // rule, so its CanShow is not called back into.
+                    VisibleBasedOnTutorial tutorialCondition = condition as VisibleBasedOnTutorial;
+                    if (tutorialCondition != null)
+                    {
+                        if (!tutorialCondition.GetCanShowInternal())
+                            return false;
+                        continue;
+                    }
+
                     if (!condition.CanShow)
                         return false;
                 }
