@@ -16,20 +16,25 @@ namespace Pelsara.Sharing
 
         private IEnumerator ShareEnumerator(string requestText, string messageText, string subjectTitle, string filePath)
         {
-            WWW www = new WWW(filePath);
+            WWW www = new WWW("file://" + filePath);
 
             // Wait for the load so the bytes check below sees its final result.
             yield return www;
 
             bool canShareImage = true;
 
-            // If reading the bytes throws, the share still goes out as subject and text, with no
-            // stream or type set.
+            // If the load fails or reading the bytes throws, the share still goes out as subject and
+            // text, with no stream or type set.
             try
             {
                 byte[] bytes = www.bytes;
             }
             catch (System.Exception)
+            {
+                canShareImage = false;
+            }
+
+            if (!string.IsNullOrEmpty(www.error))
             {
                 canShareImage = false;
             }
