@@ -25,7 +25,7 @@ namespace Pelsara.Splines.MeshGeneration
         public List<VertexData> Vertices => vertices;
         public List<EdgeData> Edges => edges;
         
-        public MeshFilter MeshReference => meshFilterReference ?? (meshFilterReference = GetComponent<MeshFilter>());
+        public MeshFilter MeshReference => meshFilterReference != null ? meshFilterReference : (meshFilterReference = GetComponent<MeshFilter>());
 
         public void CreateNewEdge(VertexData from, VertexData to)
         {
