@@ -9,6 +9,11 @@ namespace Pelsara.Splines.MeshGeneration
 
         protected override void GenerateMeshData(Mesh mesh, float start, float range)
         {
+            if (template == null)
+            {
+                return;
+            }
+
             // Get template vertex data(Dont use mesh.GetX because that allocates memory).
             Vector3[] templateVertices = template.vertices;
             Vector3[] templateNormals = template.normals;
