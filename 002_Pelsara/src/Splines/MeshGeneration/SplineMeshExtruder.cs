@@ -25,10 +25,10 @@ namespace Pelsara.Splines.MeshGeneration
             float angleDifference = 0.0f;
 
             Vector3 lastDirection = Vector3.zero;
-            // The number of samples is truncated, and the step is chosen so the first sample is at
-            // start and the last at start + range. For a range of 10 with a spacing of 3, 3
-            // samples fall at 0, 5 and 10.
-            int count = (int) (range / extrudeDistance);
+            // The number of samples is truncated but kept at two or more, and the step is chosen so
+            // the first sample is at start and the last at start + range. For a range of 10 with a
+            // spacing of 3, 3 samples fall at 0, 5 and 10.
+            int count = Mathf.Max(2, (int) (range / extrudeDistance));
             float increment = range / (count - 1);
             for (int i = 0; i < count; i++)
             {
