@@ -65,7 +65,7 @@ namespace Pelsara.Splines.MeshGeneration
 			Vector2 lastScale = Vector2.zero;
 			Vector2 curvedness = Vector2.zero;
 
-			int pointCount = (int)(range / extrudeDistance);
+			int pointCount = Mathf.Max(2, (int)(range / extrudeDistance));
 			float step = range / (pointCount - 1);
 
 			for (int i = 0; i < pointCount; i++)
