@@ -351,6 +351,9 @@ namespace Pelsara.Splines
 			{
 				InsertAdditionalSegment(index);
 			}
+
+			// Notify others about the change
+			OnSplineWasChanged();
 		}
 
 		/// <summary>
@@ -509,6 +512,7 @@ namespace Pelsara.Splines
 		{
 			// Resets the spline to a single default segment.
 			CreateInitialSegment();
+			OnSplineWasChanged();
 		}
 
 		protected virtual void OnSplineWasChanged()
