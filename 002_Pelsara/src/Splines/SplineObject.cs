@@ -55,7 +55,7 @@ namespace Pelsara.Splines
 			if (rotateToSpline)
 			{
 				// The spline point's rotation is combined with the spline transform's rotation.
-				transform.rotation = splinePoint.rotation * spline.transform.rotation;
+				transform.rotation = spline.transform.rotation * splinePoint.rotation;
 			}
 			else
 			{
