@@ -70,9 +70,10 @@ namespace Pelsara.Splines.Terrains
 					// Heightmap values are normalised to 0..1 of the terrain's height.
 					float height = relativePosition.y / terrain.terrainData.size.y;
 
-					// GetHeights is indexed [z row, x column]. The indices are truncated, so
-					// samples outside the terrain fall out of the array bounds.
-					heights[(int)terrainIndex.x, (int)terrainIndex.y] = height;
+					// GetHeights is indexed [z row, x column]. The indices are truncated, and
+					// samples outside the terrain are skipped.
+					if (terrainIndex.x >= 0 && terrainIndex.x < heights.GetLength(0) && terrainIndex.y >= 0 && terrainIndex.y < heights.GetLength(1))
+						heights[(int)terrainIndex.x, (int)terrainIndex.y] = height;
 
 					count++;
 				}
