@@ -94,13 +94,13 @@ namespace Pelsara.Splines
             }
             else
             {
-                fraction = (distance - biarc.arcOne.arcLength) / biarc.arcTwo.arcLength;
+                fraction = biarc.arcTwo.arcLength > 0.0f ? (distance - biarc.arcOne.arcLength) / biarc.arcTwo.arcLength : 1.0f;
                 arcPoint = BiarcInterpolation.GetArcTwoPoint(biarc.arcTwo, fraction);
                 point = GetSplinePoint(biarc.arcTwo, arcPoint, false);
             }
             
             // Lerp between the start and end, with ease in and out between the whole spline.
-            float easedFraction = EaseUtils.InOutQuad(distance / biarc.TotalLength);
+            float easedFraction = EaseUtils.InOutQuad(biarc.TotalLength > 0.0f ? distance / biarc.TotalLength : 1.0f);
             point = SetLerpedRotationAndScale(point, biarcIndex, easedFraction);
             
             return point;
