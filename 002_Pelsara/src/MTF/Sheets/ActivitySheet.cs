@@ -157,8 +157,7 @@ namespace Pelsara.MTF.Sheets
 
 		public bool ContainsKey(ActivityID key)
 	    {
-	        // This reads the cache without building it, so outside play mode it throws until the
-	        // indexer has run once.
+	        CreateKeyCache();
 	        return cacheKeyToRecord.ContainsKey(key);
 	    }
 	    
