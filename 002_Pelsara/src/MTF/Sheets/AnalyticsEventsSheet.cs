@@ -151,8 +151,7 @@ namespace Pelsara.MTF.Sheets
 
 		public bool ContainsKey(string key)
 	    {
-	        // Uses the cache without building it, so outside play mode it throws until the indexer
-	        // has run.
+	        CreateKeyCache();
 	        return cacheKeyToRecord.ContainsKey(key);
 	    }
 	    
