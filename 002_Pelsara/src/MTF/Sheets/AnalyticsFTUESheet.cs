@@ -128,7 +128,7 @@ namespace Pelsara.MTF.Sheets
         
 		public bool ContainsKey(string key)
 	    {
-	        // Reads the cache without building it; outside play mode call the indexer first.
+	        CreateKeyCache();
 	        return cacheKeyToRecord.ContainsKey(key);
 	    }
 	    
