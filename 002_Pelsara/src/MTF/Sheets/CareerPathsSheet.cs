@@ -165,6 +165,7 @@ namespace Pelsara.MTF.Sheets
             /// </summary>
             public bool ContainsKey(CareerPath key)
             {
+                CreateKeyCache();
                 return cacheKeyToRecord.ContainsKey(key);
             }
 
