@@ -209,6 +209,7 @@ namespace Pelsara.MTF.Sheets
 
             public bool ContainsKey(CostumeItem key)
             {
+                CreateKeyCache();
                 return cacheKeyToRecord.ContainsKey(key);
             }
 
