@@ -146,8 +146,7 @@ namespace Pelsara.MTF.Sheets
 
         public bool ContainsKey(FoodItem key)
         {
-            // Reads the cache directly, so it throws if neither OnEnable in play mode nor the
-            // indexer has built it yet.
+            CreateKeyCache();
             return cacheKeyToRecord.ContainsKey(key);
         }
 
