@@ -143,6 +143,7 @@ namespace Pelsara.MTF.Sheets
             /// </summary>
             public bool ContainsKey(string key)
             {
+                CreateKeyCache();
                 return cacheKeyToRecord.ContainsKey(key);
             }
 
