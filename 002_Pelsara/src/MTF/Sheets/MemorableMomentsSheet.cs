@@ -124,8 +124,7 @@ namespace Pelsara.MTF.Sheets
 
 		public bool ContainsKey(MemorableMoment key)
 		{
-			// Reads the cache without building it, so this throws if neither OnEnable in play mode
-			// nor the indexer has run yet.
+			CreateKeyCache();
 			return cacheKeyToRecord.ContainsKey(key);
 		}
 		
