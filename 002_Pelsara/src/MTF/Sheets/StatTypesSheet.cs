@@ -115,8 +115,7 @@ namespace Pelsara.MTF.Sheets
 		
 		public bool ContainsKey(StatType key)
         {
-            // Reads the cache without building it, so calling this before OnEnable or the indexer
-            // in edit mode throws on a null dictionary.
+            CreateKeyCache();
             return cacheKeyToRecord.ContainsKey(key);
         }
 		
