@@ -229,8 +229,7 @@ namespace Pelsara.MTF.Sheets
 		
 		public bool ContainsKey(TamagotchiID key)
         {
-            // Does not build the cache first, so this can fail with a null dictionary until
-            // OnEnable in play mode or an indexer call has run.
+            CreateKeyCache();
             return cacheKeyToRecord.ContainsKey(key);
         }
 		
