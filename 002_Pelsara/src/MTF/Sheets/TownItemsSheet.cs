@@ -219,8 +219,7 @@ namespace Pelsara.MTF.Sheets
 		
 		public bool ContainsKey(TownItem key)
         {
-            // Depends on the cache already existing. In edit mode, call the indexer first or this
-            // throws.
+            CreateKeyCache();
             return cacheKeyToRecord.ContainsKey(key);
         }
 		
