@@ -316,6 +316,27 @@ public class MinigameGameTests
         Assert.Equal(10, PlayerData.HighScores.GetHighScore(MinigameID.PianoTiles));
     }
 
+    /// Rows past the coin cooldown carry a coin at the sheet's chance.
+    [Fact]
+    public void PianoTilesRowsPastTheCooldownCarryACoinAtTheSheetsChance()
+    {
+        StartGameCore();
+        var manager = PianoTiles();
+        UnityEngine.Random.InitState(7);
+        var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+        MethodInfo spawn = typeof(PianoTilesManager).GetMethod("SpawnSingleTileRow", flags);
+        var rows = (List<PianoTilesTileRow>)typeof(PianoTilesManager).GetField("tileRows", flags).GetValue(manager);
+        int withCoin = 0;
+        for (int i = 0; i < 200; i++)
+        {
+            Set(manager, "currentCoinCooldown", MinigameSettingsSheet.PianoTiles.CoinCooldown + 1);
+            spawn.Invoke(manager, new object[] { 0, false, false, 1, false, false, null });
+            if (rows[rows.Count - 1].NumberOfCoins > 0)
+                withCoin++;
+        }
+        Assert.InRange(withCoin / 200f, MinigameSettingsSheet.PianoTiles.ChanceForCoin - 0.1f, MinigameSettingsSheet.PianoTiles.ChanceForCoin + 0.1f);
+    }
+
     // ---------------------------------------------------------------- planet hop
 
     static GameObject Planet(bool first)
@@ -587,6 +608,7 @@ public class MinigameGameTests
         Set(controller, "matchPairEffectPrefab", effectController);
         Set(controller, "explosionEffectPrefab", effectController);
         var manager = go.AddComponent<DoodlePopManager>();
+        Set(manager, "coinSprite", (Sprite)Activator.CreateInstance(typeof(Sprite), true));
         var camera = Child(go, "Camera").AddComponent<Camera>();
         Set(manager, "gameCamera", camera);
         Set(manager, "minigameCamera", camera.gameObject.AddComponent<MinigameCamera>());
@@ -607,6 +629,18 @@ public class MinigameGameTests
         ExecuteEvents.Execute(pair.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
         RunUntil(() => manager.PairsFound == 1);
         Assert.Equal(MinigameSettingsSheet.DoodlePop.BasicScore, manager.Score);
+
+        // The bonus coin (its countdown run short here) leaves after its time on screen; a pair tapped meanwhile counts.
+        FieldInfo coinField = typeof(DoodlePopManager).GetField("coinItem", BindingFlags.Instance | BindingFlags.NonPublic);
+        Set(manager, "timeTillCoinSpawn", 0.01f);
+        RunUntil(() => coinField.GetValue(manager) != null);
+        var coin = (DoodlePopItem)coinField.GetValue(manager);
+        RunUntil(() => coin.transform.localScale.x >= 0.149f);
+        RunUntil(() => coin.transform.localScale.x < 0.149f, MinigameSettingsSheet.DoodlePop.SpecialCoinsTimeOnScreen * 1.25f + 1f);
+        pair = Array.Find(Object.FindObjectsOfType<DoodlePopItem>(), d => d.gameObject.activeSelf && d != item.GetComponent<DoodlePopItem>() && d != coin && controller.IsPair(d));
+        ExecuteEvents.Execute(pair.gameObject, Pointer(Vector2.zero), ExecuteEvents.pointerDownHandler);
+        RunUntil(() => manager.PairsFound == 2);
+        RunUntil(() => coinField.GetValue(manager) == null);
 
         while (manager.Lives > 0)
         {
@@ -730,18 +764,19 @@ public class MinigameGameTests
         RunUntil(() => manager.MinigameState == MinigameState.Playing, 5f);
     }
 
-    [Fact]
-    public void HideAndSeekHintsLeadThePetToTheHiddenFriendUpToTheExclamationMark()
+    /// Friends and their hide spots, each spot with its hint spots for 1 to 3 stars and its sequences.
+    static void FriendsAndHideSpots(int friends, int spots)
     {
-        var (manager, _) = HideAndSeekScene();
-        // Two friends and their hide spots, each spot with its hint spots for 1 to 3 stars and its sequences.
         var art = Prefab("Pet");
         art.AddComponent<TamagotchiBehaviour>();
         SetPetArt(Array.ConvertAll(TamagotchiID.Values.ToArray(), id => ((TamagotchiID)id, art)));
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < friends; i++)
         {
             var friend = new GameObject("Friend" + i).AddComponent<HidingTamagotchiBehaviour>();
             Set(friend, "tamagotchiVisual", Child(friend.gameObject, "Visual").AddComponent<TamagotchiVisual>());
+        }
+        for (int i = 0; i < spots; i++)
+        {
             var spot = new GameObject("HideSpot" + i).AddComponent<ARHideSpot>();
             var hints = new List<Transform>();
             for (int stars = 1; stars <= 3; stars++)
@@ -753,6 +788,13 @@ public class MinigameGameTests
             sequence.AddComponent<TamagotchiInSequence>();
             Set(Set(spot, "hiddenSequencePrefab", sequence), "foundSequencePrefab", sequence);
         }
+    }
+
+    [Fact]
+    public void HideAndSeekHintsLeadThePetToTheHiddenFriendUpToTheExclamationMark()
+    {
+        var (manager, _) = HideAndSeekScene();
+        FriendsAndHideSpots(2, 2);
         bool exclamation = false;
         manager.OnMarkExclamationShowEvent += () => exclamation = true;
 
@@ -761,6 +803,21 @@ public class MinigameGameTests
         manager.StartLevel();
         // A hint each TimeBeforeHint seconds: three stars, then "?" at two, then "!" at one.
         RunUntil(() => exclamation, 3 * MinigameSettingsSheet.ARHideAndSeek.TimeBeforeHint);
+    }
+
+    /// Level 1 looks for two friends, but a town with few placed items has one hide spot: one friend is looked for.
+    [Fact]
+    public void HideAndSeekWithFewerHideSpotsThanFriendsLooksForTheFriendsThatFit()
+    {
+        var (manager, _) = HideAndSeekScene();
+        FriendsAndHideSpots(2, 1);
+
+        manager.InitializeGame();
+        manager.SetupStartOfNewLevel();
+        // The window lists the friends before the level starts.
+        Assert.Single(manager.FindableTamagotchis);
+        manager.StartLevel();
+        Assert.Equal(MinigameState.Playing, manager.MinigameState);
     }
 
     static System.Collections.IEnumerator Wait(System.Collections.IEnumerator enumerator, Action done)
