@@ -14,7 +14,7 @@ namespace Pelsara.MTF.General
 
         private static T instance;
 
-        private static Action ast;
+        private static Action createObjectCallback;
 
         /// <summary>
         /// Creation is deferred until the DependsOn types are ready, so Instance stays null until
@@ -22,12 +22,12 @@ namespace Pelsara.MTF.General
         /// </summary>
         static Singleton()
         {
-            if (ast == null)
+            if (createObjectCallback == null)
             {
-                ast = CreateObject;
+                createObjectCallback = CreateObject;
             }
 
-            WaitForDependencies(ast);
+            WaitForDependencies(createObjectCallback);
         }
 
         protected Singleton()

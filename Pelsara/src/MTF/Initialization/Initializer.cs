@@ -26,7 +26,7 @@ namespace Pelsara.MTF.Initialization
         private static GUIStyle lowMemoryGUIStyle;
 
         private static Initializer initializer;
-        private static Application.LowMemoryCallback asn;
+        private static Application.LowMemoryCallback lowMemoryCallback;
 
         /// <summary>
         /// Registering systems before the first scene loads means a system reporting from Awake
@@ -65,13 +65,13 @@ namespace Pelsara.MTF.Initialization
 
             Loader.DebugLogging = DevelopmentSettings.LogLoadingEvents;
 
-            if (asn == null)
+            if (lowMemoryCallback == null)
             {
                 // A single cached delegate is kept for the low-memory event.
-                asn = OnLowMemory;
+                lowMemoryCallback = OnLowMemory;
             }
 
-            Application.lowMemory += asn;
+            Application.lowMemory += lowMemoryCallback;
 
             Assert.raiseExceptions = true;
 
