@@ -27,7 +27,7 @@ public class GameActivitiesTests
         Object.Destroy(service.gameObject);
     }
 
-    /// J7: 3 of the 7 daily gifts of the achievement reach Play Games, through the Android provider, as 3/7 in percent.
+    /// 3 of the 7 daily gifts of the achievement reach Play Games, through the Android provider, as 3/7 in percent.
     [Fact]
     public void AchievementProgressReachesPlayGamesInPercent()
     {

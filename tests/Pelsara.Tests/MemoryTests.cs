@@ -108,7 +108,7 @@ public class MemoryTests
         Assert.Equal(coinsBefore + 50, coins.Value);
     }
 
-    /// J36: on the album's page a completed moment's share button shares its photo, and the moment keeps that it was shared.
+    /// On the album's page a completed moment's share button shares its photo, and the moment keeps that it was shared.
     [Fact]
     public void AlbumShareButtonSharesACompletedMomentsPhoto()
     {
@@ -142,7 +142,7 @@ public class MemoryTests
         Assert.True(PlayerData.MemorableMomentsCollectionData.GetDataForMoment(moment).HasShared);
     }
 
-    /// J35: a moment whose pet is unlocked and whose item is placed shows its pet at the item in town; a tap starts its photo.
+    /// A moment whose pet is unlocked and whose item is placed shows its pet at the item in town; a tap starts its photo.
     [Fact]
     public void PlacedMomentShowsInTownAndATapStartsItsPhoto()
     {

@@ -205,7 +205,7 @@ public class MinigameGameTests
         Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.MatchThree));
     }
 
-    /// J37: the match three window opened on its loaded scene (its environment is switched to before it shows) starts
+    /// The match three window opened on its loaded scene (its environment is switched to before it shows) starts
     /// the first round at level 1 with the round's target.
     [Fact]
     public void MatchThreeWindowOpenedOnItsSceneShowsLevelOneAndTheTarget()
@@ -300,7 +300,7 @@ public class MinigameGameTests
         Assert.Equal("10", Part(window, "Score/HighScore").GetComponent<StyledText>().Text);
     }
 
-    /// Issue 20 item 6: Back in the half second between a wrong tile and the continue offer still ends the game.
+    /// Back in the half second between a wrong tile and the continue offer still ends the game.
     [Fact]
     public void PianoTilesBackRightAfterAWrongTileEndsTheGamePaysAndSavesTheHighScore()
     {
@@ -557,7 +557,7 @@ public class MinigameGameTests
         Assert.Equal(manager.Score.ToString(), Part(window, "Score/HighScore").GetComponent<StyledText>().Text);
     }
 
-    /// Issue 20 item 7: "No thanks" pressed twice on the continue offer ends the game once: one cherry.
+    /// "No thanks" pressed twice on the continue offer ends the game once: one cherry.
     [Fact]
     public void StackNoThanksPressedTwiceEndsTheGameOnce()
     {
@@ -752,7 +752,7 @@ public class MinigameGameTests
         Assert.True(TutorialID.HideAndSeek.IsActive);
     }
 
-    /// Issue 20 item 5: the window opened on the loaded scene runs the game loop: level 1 counts down, then plays.
+    /// The window opened on the loaded scene runs the game loop: level 1 counts down, then plays.
     [Fact]
     public void HideAndSeekWindowOpenedOnItsSceneCountsDownLevelOneThenPlays()
     {

@@ -190,7 +190,7 @@ public class OnboardingTests
         Assert.Equal(WindowState.Shown, WindowID.Arcade.Window.State);
     }
 
-    /// J44: with a career the pet thinks of one of its requirements, its line clears or its daily gifts, each with
+    /// With a career the pet thinks of one of its requirements, its line clears or its daily gifts, each with
     /// its picture (a thought needs one).
     [Fact]
     public void TheCareerHintShowsTheMinigameOrDailyGiftRequirementWithItsPicture()

@@ -180,7 +180,7 @@ public class PetTests
         return locations;
     }
 
-    /// J24: by night sleepiness recharges; a rested pet wakes by itself, in the open bedroom too, which leaves its
+    /// By night sleepiness recharges; a rested pet wakes by itself, in the open bedroom too, which leaves its
     /// night screen.
     [Fact]
     public void NightRechargesSleepinessAndARestedPetWakesUp()

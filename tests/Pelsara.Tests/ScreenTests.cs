@@ -1,6 +1,5 @@
-// Game screens (issue 9): one test per job (J13 ad gift box, J19 costumes, J21 level map, J34 town
-// item shop, J45 evolution tree and pet info). Parked until the whole game is in the normal build:
-// then it goes to tests/Pelsara.Tests/ScreenTests.cs as it is.
+// Game screens: one test per job (ad gift box, costumes, level map, town item shop, evolution tree
+// and pet info).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -223,7 +222,7 @@ public class ScreenTests
 
     static int Diamonds => PlayerData.Instance.Currencies[CurrencyID.Diamonds].Value;
 
-    // ---------------------------------------------------------------- J45 evolution tree and pet info
+    // ---------------------------------------------------------------- evolution tree and pet info
 
     static EvolutionTreeTamagotchiGUI Tile(TamagotchiID pet)
     {
@@ -267,7 +266,7 @@ public class ScreenTests
         Assert.True(IsShown(hint));
     }
 
-    // ---------------------------------------------------------------- J19 costumes
+    // ---------------------------------------------------------------- costumes
 
     [Fact]
     public void ClothingShopSellsAnUnlockedOutfitAndPutsItOnThePetItIsShownOn()
@@ -317,7 +316,7 @@ public class ScreenTests
         Assert.False(IsShown(Get(action, "buyButton")));
     }
 
-    // ---------------------------------------------------------------- J21 level map and level-up
+    // ---------------------------------------------------------------- level map and level-up
 
     static LevelNode LevelNode(Transform parent, int index)
     {
@@ -375,7 +374,7 @@ public class ScreenTests
         Assert.False(PlayerData.Instance.IsReadyToLevel);
     }
 
-    // ---------------------------------------------------------------- J34 town item shop
+    // ---------------------------------------------------------------- town item shop
 
     [Fact]
     public void TownItemShopUnlocksWithTheLevelThenSellsAndPlacesTheDecorationItShows()
@@ -425,7 +424,7 @@ public class ScreenTests
         Assert.True(LocationID.TamagotchiPositionTamaTown.GameObject.activeSelf);
     }
 
-    // ---------------------------------------------------------------- J13 ad gift box
+    // ---------------------------------------------------------------- ad gift box
 
     static AdGiftBoxArea StartAdGiftBox(NetworkReachability network)
     {

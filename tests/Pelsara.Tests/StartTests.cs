@@ -1,4 +1,4 @@
-// J1: the game starts as examples/Player starts it, through the game's own start sequence. The sequence runs once a
+// The game starts as examples/Player starts it, through the game's own start sequence. The sequence runs once a
 // process (its initializer and start events are static), so the player runs in a process of its own.
 using System;
 using System.Diagnostics;

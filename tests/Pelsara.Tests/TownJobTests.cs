@@ -34,7 +34,7 @@ public class TownJobTests
 {
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-    /// J32: a first run starts the gift timer; the present is there once the timer completes.
+    /// A first run starts the gift timer; the present is there once the timer completes.
     [Fact]
     public void DailyGift_BecomesAvailableWhenItsTimerCompletes()
     {
@@ -72,7 +72,7 @@ public class TownJobTests
         Assert.Same(giver, gifts.GiftingTamagotchiID);
     }
 
-    /// J32: a present waited for 1.25 gift intervals pays the first bracket after the tap and collect; the timer restarts.
+    /// A present waited for 1.25 gift intervals pays the first bracket after the tap and collect; the timer restarts.
     [Fact]
     public void DailyGift_TappedPresentPaysItsBracketAndRestartsTheTimer()
     {
@@ -180,7 +180,7 @@ public class TownJobTests
         ObtainInternetDateTime.TimeServerPort = port;
     }
 
-    /// J33: one daily gift a calendar day by the server's date while the event runs; after the end date no gift.
+    /// One daily gift a calendar day by the server's date while the event runs; after the end date no gift.
     [Fact]
     public void ChristmasTree_GivesADailyGiftByDateUntilTheEndDate()
     {
@@ -218,7 +218,7 @@ public class TownJobTests
         return holder;
     }
 
-    /// J33: opening the tree's window asks for the date behind the loading overlay; the day's gift can then be taken.
+    /// Opening the tree's window asks for the date behind the loading overlay; the day's gift can then be taken.
     [Fact]
     public void ChristmasTree_OpeningItsWindowAsksForTheDate()
     {

@@ -64,7 +64,7 @@ public class TownPetTests
             ActiveTamagotchi.Instance.SetNewTamagotchi(TamagotchiID.Mametchi);
     }
 
-    /// J30: in town the active pet walks its path to the screen centre, and the other unlocked pets are dealt to the
+    /// In town the active pet walks its path to the screen centre, and the other unlocked pets are dealt to the
     /// town's idle and walking visuals, a walking visual taking the next pet when its walk ends.
     [Fact]
     public void ActivePetWalksItsPathAndTheTownDealsTheOtherPetsToItsVisuals()
@@ -138,7 +138,7 @@ public class TownPetTests
         Assert.InRange(spot.transform.position.x, 1.4f, 1.6f);
     }
 
-    /// J32: the daily present goes on with its town pet when the pet walks again.
+    /// The daily present goes on with its town pet when the pet walks again.
     [Fact]
     public void ThePresentOfAWalkingPetStaysWithItWhenItWalksAgain()
     {
@@ -169,7 +169,7 @@ public class TownPetTests
         Assert.NotNull(walking.CurrentInstance.GetComponentInChildren<BoxCollider>());
     }
 
-    /// J30: dragging the town screen pans the camera along the town's camera positions.
+    /// Dragging the town screen pans the camera along the town's camera positions.
     [Fact]
     public void DraggingTheTownScreenPansTheCameraAlongTheTown()
     {

@@ -70,7 +70,7 @@ public class TownThoughtTests
             ActiveTamagotchi.Instance.SetNewTamagotchi(TamagotchiID.Mametchi);
     }
 
-    /// J31: in town the pet thinks of its unplaced town item after the sheet's delay; leaving town ends the thoughts.
+    /// In town the pet thinks of its unplaced town item after the sheet's delay; leaving town ends the thoughts.
     [Fact]
     public void InTownThePetThinksOfTheItemOfItsTownMomentUntilTheTownCloses()
     {
@@ -189,7 +189,7 @@ public class TownThoughtTests
     static void CollectReward() =>
         ((GenericButton)((GenericButtonSubprefab)typeof(RewardWindow).GetField("collectButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RewardWindow.Instance)).Instance).OnPointerClick(null);
 
-    /// J31: a pet sent to town is welcomed by other town pets, gets the send-off coins once, then its career photo; a
+    /// A pet sent to town is welcomed by other town pets, gets the send-off coins once, then its career photo; a
     /// later ceremony is welcomed afresh.
     [Fact]
     public void TheWelcomeCeremonyGathersOtherPetsPaysTheSendOffOnceAndEndsWithTheCareerPhoto()
@@ -229,7 +229,7 @@ public class TownThoughtTests
         Assert.Null(binders[2].BoundTamagotchiGO);
     }
 
-    /// J29, J31: from the careers window of a completed career the player reaches the send-off in town. Its ceremony goes
+    /// From the careers window of a completed career the player reaches the send-off in town. Its ceremony goes
     /// on under the window through both rewards and the career photo; leaving sends the pet to town and hatches the new
     /// egg at home, behind the loading overlay.
     [Fact]
