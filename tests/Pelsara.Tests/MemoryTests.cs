@@ -190,7 +190,7 @@ public class MemoryTests
         canvas.SetActive(true);
         new GameObject("TakePhoto").AddComponent<TakePhotoService>();
         // The moment's scene: a timeline with one slot for its pet; Mametchi's art is a box with the pet's behaviour.
-        var moment = (TamaTownMemorableMoment)MemorableMoment.MemorableMomentMametchi01;
+        var moment = MemorableMoment.MemorableMomentMametchi01;
         var scene = Prefab("MomentScene", typeof(PlayableDirector), typeof(MemorableMomentSequenceController), typeof(TamagotchiInSequence));
         scene.GetComponent<PlayableDirector>().playableAsset = ScriptableObject.CreateInstance<TimelineAsset>();
         Set(moment, "sequencePrefab", scene);

@@ -68,7 +68,7 @@ public class StoreTests
     [Fact]
     public void OwningTheStarterPackCountsAsTheCoinDoublerAndEndsTheOffer()
     {
-        var (store, player) = StartStore();
+        var (_, player) = StartStore();
         player.SetStarterPackFirstShowDateTime();
         Assert.True(StarterPackStoreItem.CanShowStarterPackStoreItem());
         Assert.False(StoreItem.CoinDoubler.IsOwned);

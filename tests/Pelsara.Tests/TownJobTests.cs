@@ -138,7 +138,7 @@ public class TownJobTests
 
         TestGame.RunUntil(() => giftWindow.GetComponent<Window>().State == WindowState.Shown, 5f);
         Assert.False(gifts.GiftAvailable);
-        ((GenericButton)collect.Instance).OnPointerClick(null);
+        collect.Instance.OnPointerClick(null);
         TestGame.RunUntil(() => !GameState.InSequence.IsInState, 5f);
         Assert.Equal(coins + 10, CurrencyID.Coins.PlayerAmount.Value);
         Assert.True(group.interactable);

@@ -187,7 +187,7 @@ public class TownThoughtTests
     }
 
     static void CollectReward() =>
-        ((GenericButton)((GenericButtonSubprefab)typeof(RewardWindow).GetField("collectButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RewardWindow.Instance)).Instance).OnPointerClick(null);
+        ((GenericButtonSubprefab)typeof(RewardWindow).GetField("collectButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(RewardWindow.Instance)).Instance.OnPointerClick(null);
 
     /// A pet sent to town is welcomed by other town pets, gets the send-off coins once, then its career photo; a
     /// later ceremony is welcomed afresh.

@@ -92,7 +92,7 @@ namespace Pelsara.Splines
 				float endDist = distances[currentIndex + 1];
 				float fraction = (distance - startDist) / (endDist - startDist);
 
-				float startMarker = (float)currentIndex / (float)(distances.Length - 1);
+				float startMarker = (float)currentIndex / (distances.Length - 1);
 				return startMarker + fraction / (distances.Length - 1);
 			}
 			else

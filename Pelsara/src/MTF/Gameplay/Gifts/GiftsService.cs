@@ -144,7 +144,7 @@ namespace Pelsara.MTF.Gameplay.Gifts
 
             // Rounding down and capping at 3: 1.25 pays bracket 1, 2.5 bracket 2, 5.0 bracket 3; zero or
             // less falls to bracket 1.
-            int bracket = Mathf.Min(Mathf.FloorToInt((float)quotient), 3);
+            int bracket = Mathf.Min(Mathf.FloorToInt(quotient), 3);
 
             int coinAmount = 0;
             switch(bracket)

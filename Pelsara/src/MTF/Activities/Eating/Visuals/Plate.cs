@@ -124,8 +124,7 @@ namespace Pelsara.MTF.Activities.Eating.Visuals
 
 			Collider petCollider = ActiveTamagotchiVisual.Instance.TamagotchiBehaviour.Collider;
 			Ray ray = RectTransformUtility.ScreenPointToRay(eventData.pressEventCamera, eventData.position);
-			RaycastHit hit;
-			return petCollider != null && petCollider.Raycast(ray, out hit, 100f);
+			return petCollider != null && petCollider.Raycast(ray, out _, 100f);
 		}
 
 		/// <summary>

@@ -64,8 +64,7 @@ namespace Pelsara.MTF.UI.Activities.Bathing
 
         private static bool HitsPet(Ray ray)
         {
-            RaycastHit hit;
-            return ActiveTamagotchiVisual.Instance.TamagotchiBehaviour.Collider.Raycast(ray, out hit, Mathf.Infinity);
+            return ActiveTamagotchiVisual.Instance.TamagotchiBehaviour.Collider.Raycast(ray, out _, Mathf.Infinity);
         }
 
         private void OnGrabSoap(Draggable draggable)
