@@ -743,7 +743,7 @@ namespace Pelsara.MTF
             /// <summary>
             /// don't use this, weird stuff might happen
             /// </summary>
-            public Event<T2> Simplified(T1 t2)
+            public Event<T2> Simplified(T1 t1)
             {
                 return SimplifiedRemoveParam1();
             }

@@ -202,13 +202,13 @@ namespace Pelsara.Framework.UserInterface
             
             for (int i = 1; i < Count; i++)
             {
-                Window window2 = history[history.Count - 1 - i];
+                Window olderWindow = history[history.Count - 1 - i];
 
-                if (window2.Layer.Order < currentLayer.Order)
+                if (olderWindow.Layer.Order < currentLayer.Order)
                 {
-                    windows.Add(window2);
+                    windows.Add(olderWindow);
                     
-                    currentLayer = window2.Layer;
+                    currentLayer = olderWindow.Layer;
                     
                     if (currentLayer.Order == 0)
                     {

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
+using Pelsara.MTF.Gameplay.Statistics;
 using Pelsara.MTF.General;
 using Pelsara.MTF.Player;
 using UnityEngine;
-using statFillType = Pelsara.MTF.Gameplay.Statistics.StatFillType;
-using statType = Pelsara.MTF.Gameplay.Statistics.StatType;
 
 namespace Pelsara.MTF.Gameplay.DayNightSwitching
 {
@@ -47,11 +46,11 @@ namespace Pelsara.MTF.Gameplay.DayNightSwitching
 			if (isDay)
 			{
 				// The pet gets sleepier during the day and recovers at night.
-				Singleton<ActiveTamagotchi>.Instance.Stats[statType.Sleepiness].SetFillType(statFillType.Draining);
+				Singleton<ActiveTamagotchi>.Instance.Stats[StatType.Sleepiness].SetFillType(StatFillType.Draining);
 			}
 			else
 			{
-				Singleton<ActiveTamagotchi>.Instance.Stats[statType.Sleepiness].SetFillType(statFillType.Recharging);
+				Singleton<ActiveTamagotchi>.Instance.Stats[StatType.Sleepiness].SetFillType(StatFillType.Recharging);
 			}
 			// The stat change comes before the stored state, which IsDay reads.
 			Singleton<PlayerData>.Instance.SetIsDay(isDay);

@@ -125,10 +125,10 @@ namespace Pelsara.MTF.UI.Currencies
             int value = 0;
             if (s.EndsWith("m"))
             {
-                string s2 = s.Substring(0, s.Length - 1);
+                string number = s.Substring(0, s.Length - 1);
                 float floatValue;
                 // A failed parse leaves the value 0, so bad text gives 0.
-                float.TryParse(s2, out floatValue);
+                float.TryParse(number, out floatValue);
 
                 value = Mathf.FloorToInt(floatValue * 1000 * 1000);
             }

@@ -53,15 +53,15 @@ namespace Pelsara.MTF.UI.Onboarding
 				float f = angle * Mathf.Deg2Rad;
 				// Unit offset for the angle: 0 degrees gives (0, -1), so the hand sits below the
 				// target; 90 gives (1, 0).
-				Vector2 vector = new Vector2(Mathf.Sin(f), 0f - Mathf.Cos(f));
+				Vector2 offset = new Vector2(Mathf.Sin(f), 0f - Mathf.Cos(f));
 				// Blend weight grows over 0.5 s, for example 0.25 s in gives 0.5; without a
 				// previous pose it is 1 at once.
-				float num = (useFrom ? Mathf.Min(1f, blendTimer / BLEND_DURATION) : 1f);
-				uiTransform.localPosition = Vector3.Lerp(fromPosition, localPosition + vector * distance, num);
-				uiTransform.localRotation = Quaternion.Lerp(fromRotation, Quaternion.Euler(0f, 0f, angle), num);
+				float blend = (useFrom ? Mathf.Min(1f, blendTimer / BLEND_DURATION) : 1f);
+				uiTransform.localPosition = Vector3.Lerp(fromPosition, localPosition + offset * distance, blend);
+				uiTransform.localRotation = Quaternion.Lerp(fromRotation, Quaternion.Euler(0f, 0f, angle), blend);
 				// The clip starts only after the blend ends, and the scale stays 1 until then so
 				// the clip cannot distort the move.
-				if (num < 1f)
+				if (blend < 1f)
 				{
 					uiTransform.localScale = Vector3.one;
 					return;

@@ -136,9 +136,9 @@ namespace Pelsara.MTF.UI.Onboarding
 			Sequence sequence = DOTween.Sequence();
 			// Grows from the last bubble to the first, each 0.2 s with its fade starting at the
 			// same moment.
-			for (int num = bubbles.Length - 1; num >= 0; num--)
+			for (int i = bubbles.Length - 1; i >= 0; i--)
 			{
-				Image image = bubbles[num];
+				Image image = bubbles[i];
 				float time = sequence.Duration(includeLoops: true);
 				sequence.Append(image.transform.DOScale(Vector3.one, 0.2f).SetEase(Ease.OutBack));
 				sequence.Insert(time, image.DOFade(1f, 0.2f));
