@@ -205,6 +205,24 @@ public class MinigameGameTests
         Assert.Equal(manager.Score, PlayerData.HighScores.GetHighScore(MinigameID.MatchThree));
     }
 
+    [Fact]
+    public void MatchThreeReachingTheTargetStartsTheNextLevelAndReportsItOnce()
+    {
+        StartGameCore();
+        new GameObject("Analytics").AddComponent<Pelsara.MTF.Analytics.AnalyticsService>();
+        var manager = MatchThree();
+        Set(manager, "currentTargetScore", 1);
+
+        Swipe(manager.GetGridGem(3, 1), new Vector2(-1f, 0f));
+        RunUntil(() => manager.IsInteractable && manager.CurrentTargetScore > 1);
+        manager.TryToEndGame();
+        manager.DeclineContinue();
+
+        var sent = DeltaDNA.DDNA.Instance.RecordedEvents.Last(e => e.Name == "missionCompleted").Parameters;
+        Assert.Equal(2, sent["finalLevelReached"]);
+        Assert.Equal(1, sent["levels"]);
+    }
+
     /// The match three window opened on its loaded scene (its environment is switched to before it shows) starts
     /// the first round at level 1 with the round's target.
     [Fact]

@@ -99,6 +99,12 @@ public class SplineTests
         var right = new VertexData { point = new Vector3(1, 0, 0), normal = Vector3.up };
         shape.CreateNewEdge(left, top);
         shape.CreateNewEdge(top, right);
+        // An edge set made from vertex pairs keeps each different pair once.
+        var set = new EdgeDataSet();
+        set.Add(left, top);
+        set.Add(top, right);
+        set.Add(top, right);
+        Assert.Equal(2, set.Count);
 
         var go = new GameObject("Road");
         var extruder = go.AddComponent<SplineMeshExtruder>();

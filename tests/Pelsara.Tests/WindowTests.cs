@@ -153,4 +153,17 @@ public class WindowTests
         Assert.True(reward.gameObject.activeSelf);
         Assert.Equal(new[] { "Show", "Shown", "Focus", "Hide", "Unfocus", "Show", "Shown", "Focus" }, reward.GetComponent<Recorder>().Log);
     }
+
+    [Fact]
+    public void AnInstantHideClearsTheShownParameterOfAnAnimatorWidget()
+    {
+        var go = new GameObject("Widget");
+        var animator = go.AddComponent<Animator>();
+        var widget = go.AddComponent<AnimatorWidget>();
+        Set(widget, "isShownAnimatorParameter", "IsShown");
+        widget.Show();
+        Assert.True(animator.GetBool("IsShown"));
+        widget.Hide(true);
+        Assert.False(animator.GetBool("IsShown"));
+    }
 }

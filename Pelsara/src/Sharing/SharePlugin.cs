@@ -23,7 +23,11 @@ namespace Pelsara.Sharing
 
         private static void CreateInstance()
         {
+#if UNITY_ANDROID && !UNITY_EDITOR
             instance = new AndroidSharePlugin();
+#else
+            instance = new NonSupportedSharePlugin();
+#endif
         }
     }
 }

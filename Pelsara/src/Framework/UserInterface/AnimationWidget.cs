@@ -55,13 +55,15 @@ namespace Pelsara.Framework.UserInterface
 		}
 		
 		/// <summary>
-		/// Leaves the state at the clip's end time and completes at once.
+		/// Leaves the state at the clip's start time, where the reversed hide ends, and completes at
+		/// once.
 		/// </summary>
 		private void SetHiddenState()
 		{
 			AnimationState state = animation[clip.name];
 			
-			state.time = state.length;
+			state.speed = -1f;
+			state.time = 0f;
 			InvokeOnCompleteCallback();
 		}
 

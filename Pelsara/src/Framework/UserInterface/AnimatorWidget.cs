@@ -44,7 +44,7 @@ namespace Pelsara.Framework.UserInterface
 			}
 			else
 			{
-				// Instant hide completes immediately without touching the animator parameter.
+				// Instant hide clears the animator parameter and completes immediately.
 				SetHiddenState();
 			}
 		}
@@ -58,6 +58,7 @@ namespace Pelsara.Framework.UserInterface
 
 		private void SetHiddenState()
 		{
+			animator.SetBool(isShownAnimatorParameter, false);
 			InvokeOnCompleteCallback();
 		}
 

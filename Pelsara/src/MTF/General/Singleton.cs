@@ -66,9 +66,6 @@ namespace Pelsara.MTF.General
             }
 
             Singleton<T>.instance = instance;
-            // Waiters are notified before tweak and service registration and before OnCreated, so
-            // they may see a partly set-up instance.
-            NotifyListeners();
 
             var isTweakable = typeof(T).GetCustomAttributes(typeof(TweakableClassAttribute), true);
             if (isTweakable.Length > 0)
@@ -78,6 +75,9 @@ namespace Pelsara.MTF.General
 
             ServiceUtility.RegisterServices(instance);
             instance.OnCreated();
+            // Waiters are notified after tweak and service registration and OnCreated, so they see
+            // a set-up instance.
+            NotifyListeners();
         }
 
         private static void NotifyListeners()

@@ -71,8 +71,7 @@ namespace Pelsara.MTF.General
 
             SingletonBehaviour<T>.instance = instance;
 
-            // Services are registered before waiters are notified, unlike Singleton where waiters
-            // come first.
+            // Services are registered before waiters are notified, as in Singleton.
             ServiceUtility.RegisterServices(instance);
 
             NotifyListeners();

@@ -3,8 +3,8 @@ using System;
 namespace Pelsara.Splines.MeshGeneration
 {
     /// <summary>
-    /// Equality compares only the index pair and ignores the stored vertex data. Edges made through
-    /// the vertex overload all hold index 0 to 0, so they count as equal.
+    /// Equality compares the index pair and the stored vertex data, so edges made through the vertex
+    /// overload, which all hold index 0 to 0, differ by their vertices.
     /// </summary>
     [Serializable]
     public struct EdgeData : IEquatable<EdgeData>
@@ -15,7 +15,8 @@ namespace Pelsara.Splines.MeshGeneration
 
         public bool Equals(EdgeData other)
         {
-            return other.fromIndex == this.fromIndex && other.toIndex == this.toIndex;
+            return other.fromIndex == this.fromIndex && other.toIndex == this.toIndex
+                && other.vertexOne.Equals(this.vertexOne) && other.vertexTwo.Equals(this.vertexTwo);
         }
     }
 }

@@ -35,8 +35,8 @@ namespace Pelsara.Splines.MeshGeneration
         }
 
         /// <summary>
-        /// This leaves both indices at 0, so a second call with any vertices counts as a duplicate
-        /// of the first and is dropped.
+        /// This leaves both indices at 0, so only a second call with the same vertices counts as a
+        /// duplicate of the first and is dropped.
         /// </summary>
         public void Add(VertexData one, VertexData two)
         {

@@ -335,7 +335,6 @@ namespace Pelsara.MTF.Minigames.MatchThree
             roundScore = 0;
             currentMove = 0;
             onRoundFinishedEvent.Dispatch();
-            analyticsMission.IncreaseLevelsReachedCount(1);
             DispatchOnLevelCompleted();
 
             // This pause leaves room for the level-complete feedback before input comes back.
