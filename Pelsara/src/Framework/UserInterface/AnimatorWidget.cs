@@ -58,7 +58,12 @@ namespace Pelsara.Framework.UserInterface
 
 		private void SetHiddenState()
 		{
-			animator.SetBool(isShownAnimatorParameter, false);
+			// A widget not yet awake (inactive since its window was made) has no animator to clear;
+			// it starts from the animator's defaults.
+			if (animator != null)
+			{
+				animator.SetBool(isShownAnimatorParameter, false);
+			}
 			InvokeOnCompleteCallback();
 		}
 
